@@ -1,0 +1,453 @@
+namespace QuickFileLocker
+{
+    using QuickFileLocker.Properties;
+    using System;
+    using System.ComponentModel;
+    using System.Data;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    public partial class frmMain : CustomForm
+    {
+        private void UnlockAndOpenShellSelection(frmProgress progressForm)
+        {
+            DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4137));
+            if (rowArray.Length == 0)
+            {
+                LockHelper.ErrorMsg = LockHelper.ErrorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4192));
+            }
+            else
+            {
+                this.c19dfe2345e3736b3241de3ef2c237d96(progressForm);
+                // ErrorMsg is built up by concatenation, so the process starts only if no error is
+                // left in it from the call above or from earlier work since it was last cleared.
+                if (LockHelper.ErrorMsg == string.Empty)
+                {
+                    // Only the first matched row is opened, even when the filter matches several
+                    // rows.
+                    Process process = Process.Start(rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)].ToString());
+                }
+                // The flag is cleared on every matched row whether or not the process was started.
+                foreach (DataRow row in rowArray)
+                {
+                    row.BeginEdit();
+                    row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = false;
+                    // AcceptChanges covers the whole table, not just this row, and marks every row
+                    // Unchanged, so these edits never show up as pending changes.
+                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.AcceptChanges();
+                    row.EndEdit();
+                }
+                Instance.dgFiles.Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Releases any mutex held by this process, then waits for it again, either through the
+        /// background worker with a progress form or directly. After that it reloads the table from
+        /// the stored file if that file exists.
+        /// </summary>
+        private void WaitAndLoadFileList()
+        {
+            try
+            {
+                // Any failure while releasing is ignored, so loading goes on even when nothing was
+                // held.
+                LockHelper.ReleaseMutex();
+            }
+            catch
+            {
+            }
+            if (!LockHelper.IsSingleInstance())
+            {
+                this.bwProgress.RunWorkerAsync();
+                frmProgress o = new frmProgress(this);
+                o.SetMarquee();
+                o.Show(this);
+                // Pumping messages keeps the form responsive while the worker runs. It also lets
+                // user input and posted calls run inside this loop.
+                while (this.bwProgress.IsBusy)
+                {
+                    Application.DoEvents();
+                }
+                // The form is closed through the static Instance. The null check covers the case
+                // where it has already closed.
+                if (frmProgress.Instance != null)
+                {
+                    frmProgress.Instance.Close();
+                }
+            }
+            else
+            {
+                LockHelper.WaitForMutex();
+            }
+            if (System.IO.File.Exists(A.cbeeedfb75d0c108ed615cd5fa1d0de52.cc7fbd3c658950ba24d738779af1efbc0 + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbba)))
+            {
+                // The stored text is passed with a second string to
+                // c7b4544ffef340b7c1938dfe9c9acf9e1 and must come back as XML that ReadXml
+                // accepts. Otherwise the exception leaves this method.
+                string s = A.c5749de49beb4492af938ec839bdba680.c7b4544ffef340b7c1938dfe9c9acf9e1(System.IO.File.ReadAllText(A.cbeeedfb75d0c108ed615cd5fa1d0de52.cc7fbd3c658950ba24d738779af1efbc0 + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbba)), A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbcf));
+                int num = (int) A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.ReadXml(new StringReader(s));
+            }
+        }
+
+        /// <summary>
+        /// Routes LockHelper.WaitForMutex onto the thread that owns the form. On that thread it
+        /// waits directly; on any other thread it posts itself to the form and does not wait.
+        /// </summary>
+        private void WaitForMutexSafe()
+        {
+            if (this.InvokeRequired)
+            {
+                // BeginInvoke only posts the call and returns, so when this runs on the background
+                // worker, the worker finishes at once and the mutex wait runs later on the UI
+                // thread, once that thread processes its messages.
+                IAsyncResult result = base.BeginInvoke(new c8ddcc83bb102e447e7bf76e19128c849(this.WaitForMutexSafe));
+            }
+            else
+            {
+                LockHelper.WaitForMutex();
+            }
+        }
+
+        private void bwProgress_DoWork(object sender, DoWorkEventArgs e)
+        {
+            this.WaitForMutexSafe();
+        }
+
+        private void AddFiles_Click(object sender, EventArgs e)
+        {
+            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.Filter = A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4216);
+            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.Multiselect = true;
+            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.FileName = "";
+            // Cleared so that the message shown below lists only failures from this batch.
+            LockHelper.ErrorMsg = "";
+            // Rows at this index and after are treated as the ones just added, for selecting and
+            // scrolling.
+            int count = this.dgFiles.Rows.Count;
+            if (this.cb8c22ab53bff7f7d0fa0bb9a404efad5.ShowDialog() == DialogResult.OK)
+            {
+                frmProgress progress = new frmProgress(this);
+                progress.Show(this);
+                this.bwAddFiles.RunWorkerAsync(this.cb8c22ab53bff7f7d0fa0bb9a404efad5.FileNames);
+                while (this.bwAddFiles.IsBusy)
+                {
+                    Application.DoEvents();
+                }
+                progress.Close();
+                progress.Dispose();
+                progress = null;
+                Thread.Sleep(100);
+                this.dgFiles.Refresh();
+                // When ActionStopped is set, errors from the batch are not shown, but they stay in
+                // ErrorMsg.
+                if (!ActionStopped && (LockHelper.ErrorMsg != string.Empty))
+                {
+                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c4809f983d8eba891375cdcf6f4fe5982(LockHelper.ErrorMsg);
+                }
+                Thread.Sleep(100);
+                this.cdf8e61d249b2f9f632935482f18a9c58(null, null);
+                Thread.Sleep(100);
+                int index = count;
+                while (index < this.dgFiles.Rows.Count)
+                {
+                    this.dgFiles.Rows[index].Selected = true;
+                    Thread.Sleep(100);
+                    index++;
+                }
+            }
+            // This sits outside the dialog branch. After Cancel the row count is unchanged, so
+            // nothing scrolls.
+            if (this.dgFiles.Rows.Count > count)
+            {
+                this.dgFiles.FirstDisplayedScrollingRowIndex = this.dgFiles.Rows[count].Index;
+            }
+            this.UpdateFileCount();
+        }
+
+        /// <summary>
+        /// Shows DataView.Count, which counts only the rows that pass the view's filter, not every
+        /// row in the table. The cast throws if the grid is bound to anything other than a
+        /// DataView.
+        /// </summary>
+        private void UpdateFileCount()
+        {
+            DataView dataSource = (DataView) this.dgFiles.DataSource;
+            if (dataSource != null)
+            {
+                this.c2f82cdf8b59954e5360da7b1a9ba6c37.Text = dataSource.Count.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Plain file add: no shell selection flags, not part of a folder, not encrypted.
+        /// </summary>
+        public static DataRow AddFile(string filepath)
+        {
+            return AddFile(filepath, false, false, "");
+        }
+
+        public static DataRow AddFile(string filepath, bool selected_shellext, bool is_folder_file, string locked_folder)
+        {
+            return AddFile(filepath, selected_shellext, is_folder_file, locked_folder, false);
+        }
+
+        /// <summary>
+        /// Adds one file to the list or refreshes its flags. Returns null if LockHelper reports the
+        /// file as locked or if anything throws.
+        /// </summary>
+        public static DataRow AddFile(string filepath, bool selected_shellext, bool is_folder_file, string locked_folder, bool encrypt)
+        {
+            try
+            {
+                if (LockHelper.IsLockedFile(filepath))
+                {
+                    return null;
+                }
+                DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x423d) + A.cbeeedfb75d0c108ed615cd5fa1d0de52.c7085575d08f59171ebf1118d26608bc0(filepath) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x179));
+                // A path that is already listed is not added again. Only its two flag columns are
+                // updated and the existing row is returned.
+                if (rowArray.Length > 0)
+                {
+                    if (rowArray[0] == null)
+                    {
+                        return null;
+                    }
+                    rowArray[0].BeginEdit();
+                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
+                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = encrypt;
+                    // This commits every pending change in the table, not only this row.
+                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.AcceptChanges();
+                    rowArray[0].EndEdit();
+                    return rowArray[0];
+                }
+                DataRow row = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.NewRow();
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x33c3)] = Path.GetFileName(filepath);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)] = filepath;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd06)] = Path.GetDirectoryName(filepath);
+                // If the path is missing or is a folder, FileInfo.Length throws here. The catch
+                // below then records the path, and no partial row is added because the row joins
+                // the table only at the end.
+                long length = new FileInfo(filepath).Length;
+                // Size is shown in KB to two decimals, e.g. 1536 bytes gives 1.5 and 1000 bytes
+                // gives 0.98. decimal.Round defaults to round-half-to-even, so 128 bytes (0.125)
+                // shows as 0.12.
+                decimal num2 = length / 1024m;
+                num2 = decimal.Round(num2, 2);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4265)] = num2;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4272)] = new FileInfo(filepath).LastWriteTime;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4283)] = new FileInfo(filepath).IsReadOnly;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4296)] = (new FileInfo(filepath).Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42a3)] = (new FileInfo(filepath).Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42ba)] = (new FileInfo(filepath).Attributes & FileAttributes.System) == FileAttributes.System;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42c7)] = true;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = encrypt;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42d8)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd13)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd26)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42f1)] = is_folder_file;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = false;
+                if (Instance != null)
+                {
+                    Instance.AddTableRow(row);
+                }
+                else
+                {
+                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Rows.Add(row);
+                }
+                return row;
+            }
+            catch
+            {
+                // Errors pile up in ErrorMsg, one entry per failing path, until a caller clears
+                // it.
+                string errorMsg = LockHelper.ErrorMsg;
+                LockHelper.ErrorMsg = errorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4345)) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4378) + filepath + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x437f);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Folder version of AddFile. An existing row gets a different second flag than in AddFile.
+        /// A new row gets no size value, and the column set to an empty string is filled in by
+        /// other code.
+        /// </summary>
+        public static DataRow AddFolder(string filepath, bool selected_shellext, bool rename_folder)
+        {
+            try
+            {
+                if (LockHelper.IsLockedFile(filepath))
+                {
+                    return null;
+                }
+                DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x423d) + A.cbeeedfb75d0c108ed615cd5fa1d0de52.c7085575d08f59171ebf1118d26608bc0(filepath) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x179));
+                if (rowArray.Length > 0)
+                {
+                    if (rowArray[0] == null)
+                    {
+                        return null;
+                    }
+                    rowArray[0].BeginEdit();
+                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
+                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
+                    rowArray[0].Table.AcceptChanges();
+                    rowArray[0].EndEdit();
+                    return rowArray[0];
+                }
+                DataRow row = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.NewRow();
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x33c3)] = Path.GetFileName(filepath);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)] = filepath;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd06)] = Path.GetDirectoryName(filepath);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42f1)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd26)] = true;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4326)] = "";
+                // Any exception from here until the row is added leaves the table unchanged and
+                // goes to the catch.
+                DirectoryInfo info = new DirectoryInfo(filepath);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4272)] = info.LastWriteTime;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4283)] = (info.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4296)] = (info.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42ba)] = (info.Attributes & FileAttributes.System) == FileAttributes.System;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42a3)] = (info.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42c7)] = true;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42d8)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd13)] = false;
+                if (Instance != null)
+                {
+                    Instance.AddTableRow(row);
+                }
+                else
+                {
+                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Rows.Add(row);
+                }
+                return row;
+            }
+            catch
+            {
+                // Unlike AddFile, nothing is appended after the path.
+                LockHelper.ErrorMsg = LockHelper.ErrorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4382)) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4378) + filepath;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Unlike the overload above, this one does not ask LockHelper whether the path is locked.
+        /// It skips only names that end with the suffix below.
+        /// </summary>
+        public static DataRow AddFolder(string filepath, bool selected_shellext, bool add_subdirs, bool is_folder_file, string locked_folder, bool rename_folder)
+        {
+            try
+            {
+                string skipSuffix = A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x43b9);
+                // With a trailing separator, e.g. "C:\a\b\", GetFileName returns an empty string,
+                // so the suffix never matches and the folder is not skipped.
+                if (Path.GetFileName(filepath).EndsWith(skipSuffix))
+                {
+                    return null;
+                }
+                DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x423d) + A.cbeeedfb75d0c108ed615cd5fa1d0de52.c7085575d08f59171ebf1118d26608bc0(filepath) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x179));
+                if (rowArray.Length > 0)
+                {
+                    if (rowArray[0] == null)
+                    {
+                        return null;
+                    }
+                    rowArray[0].BeginEdit();
+                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
+                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
+                    rowArray[0].Table.AcceptChanges();
+                    rowArray[0].EndEdit();
+                    return rowArray[0];
+                }
+                DataRow row = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.NewRow();
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x33c3)] = Path.GetFileName(filepath);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)] = filepath;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd06)] = Path.GetDirectoryName(filepath);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42f1)] = is_folder_file;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd26)] = true;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4326)] = "";
+                DirectoryInfo info = new DirectoryInfo(filepath);
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4272)] = info.LastWriteTime;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4283)] = (info.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4296)] = (info.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42ba)] = (info.Attributes & FileAttributes.System) == FileAttributes.System;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42a3)] = (info.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42c7)] = true;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42d8)] = false;
+                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd13)] = false;
+                if (Instance != null)
+                {
+                    Instance.AddTableRow(row);
+                }
+                else
+                {
+                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Rows.Add(row);
+                }
+                return row;
+            }
+            catch
+            {
+                LockHelper.ErrorMsg = LockHelper.ErrorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4382)) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4378) + filepath;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// GridColumns lists the DataPropertyNames of the visible columns. A blank setting shows
+        /// every column, and any column not listed is hidden.
+        /// </summary>
+        private void ApplyGridColumns()
+        {
+            string gridColumns = Settings.Default.GridColumns;
+            // RemoveEmptyEntries drops the gaps left by doubled or trailing separators. Entries
+            // are not trimmed and are compared case-sensitively, so a stray space stops a name
+            // from matching.
+            string[] strArray = gridColumns.Split(new string[] { A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4408) }, StringSplitOptions.RemoveEmptyEntries);
+            bool flag = false;
+            if (Settings.Default.GridColumns.Trim() == string.Empty)
+            {
+                flag = true;
+            }
+            // Widths and minimum widths are captured only on the first call, before any column is
+            // hidden. Later calls keep that first snapshot.
+            if (this.cad497f3828498aa950b43fafd1ffca8e == null)
+            {
+                this.cad497f3828498aa950b43fafd1ffca8e = new int[this.dgFiles.Columns.Count];
+                this.cc740a21c5743fe6f5486cb5e5c1dfdcb = new int[this.dgFiles.Columns.Count];
+                for (int i = 0; i < this.dgFiles.Columns.Count; i++)
+                {
+                    this.cad497f3828498aa950b43fafd1ffca8e[i] = this.dgFiles.Columns[i].Width;
+                    this.cc740a21c5743fe6f5486cb5e5c1dfdcb[i] = this.dgFiles.Columns[i].MinimumWidth;
+                }
+            }
+            for (int j = 0; j < this.dgFiles.Columns.Count; j++)
+            {
+                bool visible = false;
+                if (!flag)
+                {
+                    for (int k = 0; k < strArray.Length; k++)
+                    {
+                        if (strArray[k] == this.dgFiles.Columns[j].DataPropertyName)
+                        {
+                            visible = true;
+                            break;
+                        }
+                    }
+                }
+                else
+                {
+                    visible = true;
+                }
+                this.dgFiles.Columns[j].Visible = visible;
+            }
+        }
+    }
+}
