@@ -245,7 +245,7 @@ namespace QuickFileLocker
                     if (isfolder)
                     {
                         fileid = "quicklocker" + Guid.NewGuid();
-                        if (!Utils.Is_Locked_Folder(filepath))
+                        if (!LockHelper.IsLockedFolder(filepath))
                         {
                             ErrorMsg += errmsg + "\r\n";
                             if (frmMain.Instance != null) frmMain.Instance.bwLock.ReportProgress(0);
@@ -840,7 +840,7 @@ namespace QuickFileLocker
             MyDocs.LockTable = new DataTable("Mytable");
             if (File.Exists(MyDocs.appdir + @"\lockhistory"))
             {
-                String st = Utils.Decrypt(File.ReadAllText(MyDocs.appdir + @"\lockhistory"), "ENCRYPTION_KEY_PLACEHOLDER");
+                String st = A.Crypto.Decrypt(File.ReadAllText(MyDocs.appdir + @"\lockhistory"), "ENCRYPTION_KEY_PLACEHOLDER");
                 System.IO.StringReader reader1 = new System.IO.StringReader(st);
                 System.Data.XmlReadMode bla = MyDocs.LockTable.ReadXml(reader1);
             }

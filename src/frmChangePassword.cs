@@ -18,7 +18,7 @@ namespace QuickFileLocker
 			{
 				Label3.Visible = false;
 				txtOldPassword.Visible = false;
-				Text = StringUtilities.Translate("Please set a password");
+				Text = Localization.Translate("Please set a password");
 			}
 			
 		}
@@ -47,30 +47,30 @@ namespace QuickFileLocker
 			{
 				if (Settings.Default.Password != SecurityUtilities.md5(txtOldPassword.Text, "QuickFileLocker"))
 				{
-					MessageUtilities.InformationMessage("Old password is incorrect.");
+					Holder.ShowMessage("Old password is incorrect.");
 					return;
 				}
 			}
 			if (txtNewPassword.Text != txtConfirmNewPassword.Text)
 			{
-				MessageUtilities.InformationMessage("New password and confirm new password are not same.");
+				Holder.ShowMessage("New password and confirm new password are not same.");
 				return;
 			}
 			Settings.Default.Password = SecurityUtilities.md5(txtNewPassword.Text, "QuickFileLocker");
 			if ((numbertosetPC1))
 			{
-				MessageUtilities.InformationMessage("Password set successfully.");
+				Holder.ShowMessage("Password set successfully.");
 			}
 			else
 			{
-				MessageUtilities.InformationMessage("Password changed successfully.");
+				Holder.ShowMessage("Password changed successfully.");
 			}
 			DialogResult = System.Windows.Forms.DialogResult.OK;
 		}
 		
 		void frmChangePassword_Load(object sender, EventArgs e)
 		{
-			Text = MessageUtilities.Pre_Title + " - " + Text;
+			Text = A.Messages.AppTitle + " - " + Text;
 		}
 		
 		protected override void Dispose(bool disposing)
@@ -101,7 +101,7 @@ namespace QuickFileLocker
 			// cmdCancel
 			// 
 			cmdCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			cmdCancel.Image = Resources.exit;
+			cmdCancel.Image = body.exit;
 			resources.ApplyResources(cmdCancel, "cmdCancel");
 			cmdCancel.Name = "cmdCancel";
 			cmdCancel.UseVisualStyleBackColor = true;
@@ -109,7 +109,7 @@ namespace QuickFileLocker
 			// 
 			// cmdOK
 			// 
-			cmdOK.Image = Resources.check;
+			cmdOK.Image = body.check;
 			resources.ApplyResources(cmdOK, "cmdOK");
 			cmdOK.Name = "cmdOK";
 			cmdOK.UseVisualStyleBackColor = true;

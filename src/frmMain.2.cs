@@ -13,30 +13,30 @@ namespace QuickFileLocker
     {
         private void UnlockAndOpenShellSelection(frmProgress progressForm)
         {
-            DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4137));
+            DataRow[] rowArray = MyDocs.LockTable.Select(A.StringTable.Get(0x4137));
             if (rowArray.Length == 0)
             {
-                LockHelper.ErrorMsg = LockHelper.ErrorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4192));
+                LockHelper.ErrorMsg = LockHelper.ErrorMsg + Localization.Translate(A.StringTable.Get(0x4192));
             }
             else
             {
-                this.c19dfe2345e3736b3241de3ef2c237d96(progressForm);
+                this.bwUnlock_DoWork(progressForm);
                 // ErrorMsg is built up by concatenation, so the process starts only if no error is
                 // left in it from the call above or from earlier work since it was last cleared.
                 if (LockHelper.ErrorMsg == string.Empty)
                 {
                     // Only the first matched row is opened, even when the filter matches several
                     // rows.
-                    Process process = Process.Start(rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)].ToString());
+                    Process process = Process.Start(rowArray[0][A.StringTable.Get(0xbe2)].ToString());
                 }
                 // The flag is cleared on every matched row whether or not the process was started.
                 foreach (DataRow row in rowArray)
                 {
                     row.BeginEdit();
-                    row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = false;
+                    row[A.StringTable.Get(0x41f3)] = false;
                     // AcceptChanges covers the whole table, not just this row, and marks every row
                     // Unchanged, so these edits never show up as pending changes.
-                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.AcceptChanges();
+                    MyDocs.LockTable.AcceptChanges();
                     row.EndEdit();
                 }
                 Instance.dgFiles.Refresh();
@@ -82,13 +82,13 @@ namespace QuickFileLocker
             {
                 LockHelper.WaitForMutex();
             }
-            if (System.IO.File.Exists(A.cbeeedfb75d0c108ed615cd5fa1d0de52.cc7fbd3c658950ba24d738779af1efbc0 + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbba)))
+            if (System.IO.File.Exists(MyDocs.appdir + A.StringTable.Get(0xbba)))
             {
                 // The stored text is passed with a second string to
-                // c7b4544ffef340b7c1938dfe9c9acf9e1 and must come back as XML that ReadXml
+                // A.Crypto.Decrypt and must come back as XML that ReadXml
                 // accepts. Otherwise the exception leaves this method.
-                string s = A.c5749de49beb4492af938ec839bdba680.c7b4544ffef340b7c1938dfe9c9acf9e1(System.IO.File.ReadAllText(A.cbeeedfb75d0c108ed615cd5fa1d0de52.cc7fbd3c658950ba24d738779af1efbc0 + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbba)), A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbcf));
-                int num = (int) A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.ReadXml(new StringReader(s));
+                string s = A.Crypto.Decrypt(System.IO.File.ReadAllText(MyDocs.appdir + A.StringTable.Get(0xbba)), A.StringTable.Get(0xbcf));
+                int num = (int) MyDocs.LockTable.ReadXml(new StringReader(s));
             }
         }
 
@@ -103,7 +103,7 @@ namespace QuickFileLocker
                 // BeginInvoke only posts the call and returns, so when this runs on the background
                 // worker, the worker finishes at once and the mutex wait runs later on the UI
                 // thread, once that thread processes its messages.
-                IAsyncResult result = base.BeginInvoke(new c8ddcc83bb102e447e7bf76e19128c849(this.WaitForMutexSafe));
+                IAsyncResult result = base.BeginInvoke(new MethodInvoker(this.WaitForMutexSafe));
             }
             else
             {
@@ -118,7 +118,7 @@ namespace QuickFileLocker
 
         private void AddFiles_Click(object sender, EventArgs e)
         {
-            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.Filter = A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4216);
+            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.Filter = A.StringTable.Get(0x4216);
             this.cb8c22ab53bff7f7d0fa0bb9a404efad5.Multiselect = true;
             this.cb8c22ab53bff7f7d0fa0bb9a404efad5.FileName = "";
             // Cleared so that the message shown below lists only failures from this batch.
@@ -144,10 +144,10 @@ namespace QuickFileLocker
                 // ErrorMsg.
                 if (!ActionStopped && (LockHelper.ErrorMsg != string.Empty))
                 {
-                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c4809f983d8eba891375cdcf6f4fe5982(LockHelper.ErrorMsg);
+                    Holder.ShowMessage(LockHelper.ErrorMsg);
                 }
                 Thread.Sleep(100);
-                this.cdf8e61d249b2f9f632935482f18a9c58(null, null);
+                this.btnRefresh_Click(null, null);
                 Thread.Sleep(100);
                 int index = count;
                 while (index < this.dgFiles.Rows.Count)
@@ -205,7 +205,7 @@ namespace QuickFileLocker
                 {
                     return null;
                 }
-                DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x423d) + A.cbeeedfb75d0c108ed615cd5fa1d0de52.c7085575d08f59171ebf1118d26608bc0(filepath) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x179));
+                DataRow[] rowArray = MyDocs.LockTable.Select(A.StringTable.Get(0x423d) + MyDocs.Sanitize(filepath) + A.StringTable.Get(0x179));
                 // A path that is already listed is not added again. Only its two flag columns are
                 // updated and the existing row is returned.
                 if (rowArray.Length > 0)
@@ -215,17 +215,17 @@ namespace QuickFileLocker
                         return null;
                     }
                     rowArray[0].BeginEdit();
-                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
-                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = encrypt;
+                    rowArray[0][A.StringTable.Get(0x41f3)] = selected_shellext;
+                    rowArray[0][A.StringTable.Get(0x4256)] = encrypt;
                     // This commits every pending change in the table, not only this row.
-                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.AcceptChanges();
+                    MyDocs.LockTable.AcceptChanges();
                     rowArray[0].EndEdit();
                     return rowArray[0];
                 }
-                DataRow row = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.NewRow();
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x33c3)] = Path.GetFileName(filepath);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)] = filepath;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd06)] = Path.GetDirectoryName(filepath);
+                DataRow row = MyDocs.LockTable.NewRow();
+                row[A.StringTable.Get(0x33c3)] = Path.GetFileName(filepath);
+                row[A.StringTable.Get(0xbe2)] = filepath;
+                row[A.StringTable.Get(0xd06)] = Path.GetDirectoryName(filepath);
                 // If the path is missing or is a folder, FileInfo.Length throws here. The catch
                 // below then records the path, and no partial row is added because the row joins
                 // the table only at the end.
@@ -235,27 +235,27 @@ namespace QuickFileLocker
                 // shows as 0.12.
                 decimal num2 = length / 1024m;
                 num2 = decimal.Round(num2, 2);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4265)] = num2;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4272)] = new FileInfo(filepath).LastWriteTime;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4283)] = new FileInfo(filepath).IsReadOnly;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4296)] = (new FileInfo(filepath).Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42a3)] = (new FileInfo(filepath).Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42ba)] = (new FileInfo(filepath).Attributes & FileAttributes.System) == FileAttributes.System;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42c7)] = true;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = encrypt;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42d8)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd13)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd26)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42f1)] = is_folder_file;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = false;
+                row[A.StringTable.Get(0x4265)] = num2;
+                row[A.StringTable.Get(0x4272)] = new FileInfo(filepath).LastWriteTime;
+                row[A.StringTable.Get(0x4283)] = new FileInfo(filepath).IsReadOnly;
+                row[A.StringTable.Get(0x4296)] = (new FileInfo(filepath).Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+                row[A.StringTable.Get(0x42a3)] = (new FileInfo(filepath).Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+                row[A.StringTable.Get(0x42ba)] = (new FileInfo(filepath).Attributes & FileAttributes.System) == FileAttributes.System;
+                row[A.StringTable.Get(0x42c7)] = true;
+                row[A.StringTable.Get(0x41f3)] = selected_shellext;
+                row[A.StringTable.Get(0x4256)] = encrypt;
+                row[A.StringTable.Get(0x42d8)] = false;
+                row[A.StringTable.Get(0xd13)] = false;
+                row[A.StringTable.Get(0xd26)] = false;
+                row[A.StringTable.Get(0x42f1)] = is_folder_file;
+                row[A.StringTable.Get(0x42fc)] = false;
                 if (Instance != null)
                 {
                     Instance.AddTableRow(row);
                 }
                 else
                 {
-                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Rows.Add(row);
+                    MyDocs.LockTable.Rows.Add(row);
                 }
                 return row;
             }
@@ -264,7 +264,7 @@ namespace QuickFileLocker
                 // Errors pile up in ErrorMsg, one entry per failing path, until a caller clears
                 // it.
                 string errorMsg = LockHelper.ErrorMsg;
-                LockHelper.ErrorMsg = errorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4345)) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4378) + filepath + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x437f);
+                LockHelper.ErrorMsg = errorMsg + Localization.Translate(A.StringTable.Get(0x4345)) + A.StringTable.Get(0x4378) + filepath + A.StringTable.Get(0x437f);
             }
             return null;
         }
@@ -282,7 +282,7 @@ namespace QuickFileLocker
                 {
                     return null;
                 }
-                DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x423d) + A.cbeeedfb75d0c108ed615cd5fa1d0de52.c7085575d08f59171ebf1118d26608bc0(filepath) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x179));
+                DataRow[] rowArray = MyDocs.LockTable.Select(A.StringTable.Get(0x423d) + MyDocs.Sanitize(filepath) + A.StringTable.Get(0x179));
                 if (rowArray.Length > 0)
                 {
                     if (rowArray[0] == null)
@@ -290,47 +290,47 @@ namespace QuickFileLocker
                         return null;
                     }
                     rowArray[0].BeginEdit();
-                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
-                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
+                    rowArray[0][A.StringTable.Get(0x41f3)] = selected_shellext;
+                    rowArray[0][A.StringTable.Get(0x42fc)] = rename_folder;
                     rowArray[0].Table.AcceptChanges();
                     rowArray[0].EndEdit();
                     return rowArray[0];
                 }
-                DataRow row = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.NewRow();
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x33c3)] = Path.GetFileName(filepath);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)] = filepath;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd06)] = Path.GetDirectoryName(filepath);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42f1)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd26)] = true;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4326)] = "";
+                DataRow row = MyDocs.LockTable.NewRow();
+                row[A.StringTable.Get(0x33c3)] = Path.GetFileName(filepath);
+                row[A.StringTable.Get(0xbe2)] = filepath;
+                row[A.StringTable.Get(0xd06)] = Path.GetDirectoryName(filepath);
+                row[A.StringTable.Get(0x42f1)] = false;
+                row[A.StringTable.Get(0xd26)] = true;
+                row[A.StringTable.Get(0x42fc)] = rename_folder;
+                row[A.StringTable.Get(0x4326)] = "";
                 // Any exception from here until the row is added leaves the table unchanged and
                 // goes to the catch.
                 DirectoryInfo info = new DirectoryInfo(filepath);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4272)] = info.LastWriteTime;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4283)] = (info.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4296)] = (info.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42ba)] = (info.Attributes & FileAttributes.System) == FileAttributes.System;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42a3)] = (info.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42c7)] = true;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42d8)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd13)] = false;
+                row[A.StringTable.Get(0x4272)] = info.LastWriteTime;
+                row[A.StringTable.Get(0x4283)] = (info.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+                row[A.StringTable.Get(0x4296)] = (info.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+                row[A.StringTable.Get(0x42ba)] = (info.Attributes & FileAttributes.System) == FileAttributes.System;
+                row[A.StringTable.Get(0x42a3)] = (info.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+                row[A.StringTable.Get(0x42c7)] = true;
+                row[A.StringTable.Get(0x41f3)] = selected_shellext;
+                row[A.StringTable.Get(0x4256)] = false;
+                row[A.StringTable.Get(0x42d8)] = false;
+                row[A.StringTable.Get(0xd13)] = false;
                 if (Instance != null)
                 {
                     Instance.AddTableRow(row);
                 }
                 else
                 {
-                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Rows.Add(row);
+                    MyDocs.LockTable.Rows.Add(row);
                 }
                 return row;
             }
             catch
             {
                 // Unlike AddFile, nothing is appended after the path.
-                LockHelper.ErrorMsg = LockHelper.ErrorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4382)) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4378) + filepath;
+                LockHelper.ErrorMsg = LockHelper.ErrorMsg + Localization.Translate(A.StringTable.Get(0x4382)) + A.StringTable.Get(0x4378) + filepath;
             }
             return null;
         }
@@ -343,14 +343,14 @@ namespace QuickFileLocker
         {
             try
             {
-                string skipSuffix = A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x43b9);
+                string skipSuffix = A.StringTable.Get(0x43b9);
                 // With a trailing separator, e.g. "C:\a\b\", GetFileName returns an empty string,
                 // so the suffix never matches and the folder is not skipped.
                 if (Path.GetFileName(filepath).EndsWith(skipSuffix))
                 {
                     return null;
                 }
-                DataRow[] rowArray = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Select(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x423d) + A.cbeeedfb75d0c108ed615cd5fa1d0de52.c7085575d08f59171ebf1118d26608bc0(filepath) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x179));
+                DataRow[] rowArray = MyDocs.LockTable.Select(A.StringTable.Get(0x423d) + MyDocs.Sanitize(filepath) + A.StringTable.Get(0x179));
                 if (rowArray.Length > 0)
                 {
                     if (rowArray[0] == null)
@@ -358,44 +358,44 @@ namespace QuickFileLocker
                         return null;
                     }
                     rowArray[0].BeginEdit();
-                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
-                    rowArray[0][A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
+                    rowArray[0][A.StringTable.Get(0x41f3)] = selected_shellext;
+                    rowArray[0][A.StringTable.Get(0x42fc)] = rename_folder;
                     rowArray[0].Table.AcceptChanges();
                     rowArray[0].EndEdit();
                     return rowArray[0];
                 }
-                DataRow row = A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.NewRow();
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x33c3)] = Path.GetFileName(filepath);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xbe2)] = filepath;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd06)] = Path.GetDirectoryName(filepath);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42f1)] = is_folder_file;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd26)] = true;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42fc)] = rename_folder;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4326)] = "";
+                DataRow row = MyDocs.LockTable.NewRow();
+                row[A.StringTable.Get(0x33c3)] = Path.GetFileName(filepath);
+                row[A.StringTable.Get(0xbe2)] = filepath;
+                row[A.StringTable.Get(0xd06)] = Path.GetDirectoryName(filepath);
+                row[A.StringTable.Get(0x42f1)] = is_folder_file;
+                row[A.StringTable.Get(0xd26)] = true;
+                row[A.StringTable.Get(0x42fc)] = rename_folder;
+                row[A.StringTable.Get(0x4326)] = "";
                 DirectoryInfo info = new DirectoryInfo(filepath);
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4272)] = info.LastWriteTime;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4283)] = (info.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4296)] = (info.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42ba)] = (info.Attributes & FileAttributes.System) == FileAttributes.System;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42a3)] = (info.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42c7)] = true;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x41f3)] = selected_shellext;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4256)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x42d8)] = false;
-                row[A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0xd13)] = false;
+                row[A.StringTable.Get(0x4272)] = info.LastWriteTime;
+                row[A.StringTable.Get(0x4283)] = (info.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+                row[A.StringTable.Get(0x4296)] = (info.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;
+                row[A.StringTable.Get(0x42ba)] = (info.Attributes & FileAttributes.System) == FileAttributes.System;
+                row[A.StringTable.Get(0x42a3)] = (info.Attributes & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed;
+                row[A.StringTable.Get(0x42c7)] = true;
+                row[A.StringTable.Get(0x41f3)] = selected_shellext;
+                row[A.StringTable.Get(0x4256)] = false;
+                row[A.StringTable.Get(0x42d8)] = false;
+                row[A.StringTable.Get(0xd13)] = false;
                 if (Instance != null)
                 {
                     Instance.AddTableRow(row);
                 }
                 else
                 {
-                    A.cbeeedfb75d0c108ed615cd5fa1d0de52.c111356ac1d2ad916e27a5b9f1ecbe26f.Rows.Add(row);
+                    MyDocs.LockTable.Rows.Add(row);
                 }
                 return row;
             }
             catch
             {
-                LockHelper.ErrorMsg = LockHelper.ErrorMsg + A.cd568d89148eb327db60cd8ccdc49c514.cae0659ed93b6a6da1bfd2b0b727e2c08(A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4382)) + A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4378) + filepath;
+                LockHelper.ErrorMsg = LockHelper.ErrorMsg + Localization.Translate(A.StringTable.Get(0x4382)) + A.StringTable.Get(0x4378) + filepath;
             }
             return null;
         }
@@ -410,7 +410,7 @@ namespace QuickFileLocker
             // RemoveEmptyEntries drops the gaps left by doubled or trailing separators. Entries
             // are not trimmed and are compared case-sensitively, so a stray space stops a name
             // from matching.
-            string[] strArray = gridColumns.Split(new string[] { A.c75650d585c41b1b3ae8aa15af0d4a401.c87c3c50d24ac15d547a1e75e1afa8e22(0x4408) }, StringSplitOptions.RemoveEmptyEntries);
+            string[] strArray = gridColumns.Split(new string[] { A.StringTable.Get(0x4408) }, StringSplitOptions.RemoveEmptyEntries);
             bool flag = false;
             if (Settings.Default.GridColumns.Trim() == string.Empty)
             {

@@ -69,7 +69,7 @@ namespace QuickFileLocker
             if (cf1df44594518394f096c09742a39ebba.Text == string.Empty)
             {
                 DataView dataView = new DataView();
-                dataView.Table = Holder.SelectedFiles;
+                dataView.Table = MyDocs.LockTable;
                 // Directory rows are always hidden. Empty search text shows every non-directory
                 // row.
                 dataView.RowFilter = "[Directory] = false";
@@ -78,7 +78,7 @@ namespace QuickFileLocker
             else
             {
                 DataView dataView2 = new DataView();
-                dataView2.Table = Holder.SelectedFiles;
+                dataView2.Table = MyDocs.LockTable;
                 // The text is escaped so its wildcards and quotes match literally. For example,
                 // "a%b" gives "[Name] LIKE '%a[%]b%'".
                 dataView2.RowFilter = "[Directory] = false And [Name] LIKE '%" + EscapeLikeValue(cf1df44594518394f096c09742a39ebba.Text) +
@@ -253,7 +253,7 @@ namespace QuickFileLocker
                 return;
             }
             // The lock handler is reused with null sender and args, so it must not depend on them.
-            btnLock_Click(null, null);
+            btnLockFile_Click(null, null);
         }
 
         //Handles unlocking the selected files in the data grid
@@ -264,7 +264,7 @@ namespace QuickFileLocker
             {
                 return;
             }
-            btnUnlock_Click(null, null);
+            btnUnlockFile_Click(null, null);
         }
 
         private void ctxSetDir_Click(object sender,
@@ -279,7 +279,7 @@ namespace QuickFileLocker
                 // The flag is set on every selected row before the lock handler runs.
                 dgFiles.SelectedRows[i].Cells["Dir"].Value = true;
             }
-            btnLock_Click(null, null);
+            btnLockFile_Click(null, null);
         }
 
         //Open up a selected file
@@ -292,7 +292,7 @@ namespace QuickFileLocker
             }
             // The file is opened only if the unlock left LockHelper.ErrorMsg empty. Only the first
             // selected row is opened.
-            btnUnlock_Click(null, null);
+            btnUnlockFile_Click(null, null);
             string text = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
             if (LockHelper.ErrorMsg == string.Empty)
             {
@@ -426,23 +426,23 @@ namespace QuickFileLocker
                             if (flag4)
                             {
                                 DataRow[] array =
-                                    Holder.SelectedFiles.Select(
-                                        "[Path] <> '" + Holder.Quotify(path) + "' AND [ParentDir] = '" +
-                                        Holder.Quotify(path) + "'");
+                                    MyDocs.LockTable.Select(
+                                        "[Path] <> '" + MyDocs.Sanitize(path) + "' AND [ParentDir] = '" +
+                                        MyDocs.Sanitize(path) + "'");
                                 for (int k = 0; k < array.Length; k++)
                                 {
                                     // A row may already be gone because it was the child of an
                                     // earlier selected row. Checking IndexOf first avoids removing
                                     // it twice.
-                                    if (Holder.SelectedFiles.Rows.IndexOf(array[k]) >= 0)
+                                    if (MyDocs.LockTable.Rows.IndexOf(array[k]) >= 0)
                                     {
-                                        Holder.SelectedFiles.Rows.Remove(array[k]);
+                                        MyDocs.LockTable.Rows.Remove(array[k]);
                                     }
                                 }
                             }
-                            if (Holder.SelectedFiles.Rows.IndexOf(row) >= 0)
+                            if (MyDocs.LockTable.Rows.IndexOf(row) >= 0)
                             {
-                                Holder.SelectedFiles.Rows.Remove(row);
+                                MyDocs.LockTable.Rows.Remove(row);
                             }
                         }
                     }
@@ -459,20 +459,20 @@ namespace QuickFileLocker
                         if (flag5)
                         {
                             DataRow[] array2 =
-                                Holder.SelectedFiles.Select(
-                                    "[Path] <> '" + Holder.Quotify(path2) + "' AND [ParentDir] = '" +
-                                    Holder.Quotify(path2) + "'");
+                                MyDocs.LockTable.Select(
+                                    "[Path] <> '" + MyDocs.Sanitize(path2) + "' AND [ParentDir] = '" +
+                                    MyDocs.Sanitize(path2) + "'");
                             for (int m = 0; m < array2.Length; m++)
                             {
-                                if (Holder.SelectedFiles.Rows.IndexOf(array2[m]) >= 0)
+                                if (MyDocs.LockTable.Rows.IndexOf(array2[m]) >= 0)
                                 {
-                                    Holder.SelectedFiles.Rows.Remove(array2[m]);
+                                    MyDocs.LockTable.Rows.Remove(array2[m]);
                                 }
                             }
                         }
-                        if (Holder.SelectedFiles.Rows.IndexOf(row2) >= 0)
+                        if (MyDocs.LockTable.Rows.IndexOf(row2) >= 0)
                         {
-                            Holder.SelectedFiles.Rows.Remove(row2);
+                            MyDocs.LockTable.Rows.Remove(row2);
                         }
                     }
                     return;
@@ -489,19 +489,19 @@ namespace QuickFileLocker
                     if (flag6)
                     {
                         DataRow[] array3 =
-                            Holder.SelectedFiles.Select("[Path] <> '" + Holder.Quotify(path3) + "' AND [ParentDir] = '" +
-                                                        Holder.Quotify(path3) + "'");
+                            MyDocs.LockTable.Select("[Path] <> '" + MyDocs.Sanitize(path3) + "' AND [ParentDir] = '" +
+                                                        MyDocs.Sanitize(path3) + "'");
                         for (int num = 0; num < array3.Length; num++)
                         {
-                            if (Holder.SelectedFiles.Rows.IndexOf(array3[num]) >= 0)
+                            if (MyDocs.LockTable.Rows.IndexOf(array3[num]) >= 0)
                             {
-                                Holder.SelectedFiles.Rows.Remove(array3[num]);
+                                MyDocs.LockTable.Rows.Remove(array3[num]);
                             }
                         }
                     }
-                    if (Holder.SelectedFiles.Rows.IndexOf(row3) >= 0)
+                    if (MyDocs.LockTable.Rows.IndexOf(row3) >= 0)
                     {
-                        Holder.SelectedFiles.Rows.Remove(row3);
+                        MyDocs.LockTable.Rows.Remove(row3);
                     }
                 }
             }
@@ -654,9 +654,9 @@ namespace QuickFileLocker
                     // below then replaces it, so this order decides which view stays.
                     cf1df44594518394f096c09742a39ebba.Text = text;
                     DataView dataView = new DataView();
-                    dataView.Table = Holder.SelectedFiles;
+                    dataView.Table = MyDocs.LockTable;
                     // Shows the rows whose ParentDir is the encrypted item's path.
-                    dataView.RowFilter = "[ParentDir] = '" + Holder.Quotify(text) + "'";
+                    dataView.RowFilter = "[ParentDir] = '" + MyDocs.Sanitize(text) + "'";
                     dgFiles.DataSource = dataView;
                     UpdateFileCount();
                 }

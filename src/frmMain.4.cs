@@ -54,7 +54,7 @@ namespace QuickFileLocker {
                     // password must be chosen instead of entering the old one.
                     if (Properties.Settings.Default.Password == "KeinPasswortVerwenden")
                     {
-                        Database.ShowMessage("QuickFileLocker wurde auf einen neuen Rechner übertragen.\r\nBitte legen Sie ein eigenes Passwort fest.");
+                        Holder.ShowMessage("QuickFileLocker wurde auf einen neuen Rechner übertragen.\r\nBitte legen Sie ein eigenes Passwort fest.");
 
                         frmChangePassword frm = new frmChangePassword(true);
                         if (frm.ShowDialog() != DialogResult.OK)
@@ -112,9 +112,9 @@ namespace QuickFileLocker {
 
             if (dr != null)
             {
-                Database.DataTable.Rows.Add(dr);
+                MyDocs.LockTable.Rows.Add(dr);
                 // Marks the new row as unchanged so it is not left as a pending addition.
-                Database.DataTable.AcceptChanges();
+                MyDocs.LockTable.AcceptChanges();
             }
         }
         private void dgv_DataError(object sender, DataGridViewDataErrorEventArgs e)

@@ -87,7 +87,7 @@ namespace QuickFileLocker
             {
                 // Any exception in this method ends up here; the user is told, and false is
                 // returned.
-                Utils.fn_ShowMsg("Register HotKey failed !!");
+                Holder.ShowMessage("Register HotKey failed !!");
                 return false;
             }
         }
@@ -155,7 +155,7 @@ namespace QuickFileLocker
             }
             catch
             {
-                Utils.fn_ShowMsg("Register HotKey failed !!");
+                Holder.ShowMessage("Register HotKey failed !!");
                 return false;
             }
         }
@@ -223,7 +223,7 @@ namespace QuickFileLocker
             }
             catch
             {
-                Utils.fn_ShowMsg("Register HotKey failed !!");
+                Holder.ShowMessage("Register HotKey failed !!");
                 return false;
             }
         }
@@ -273,7 +273,7 @@ namespace QuickFileLocker
                     // The folder box is cleared, then search, refresh and lock run in the same
                     // order the buttons would be pressed.
                     cf1df44594518394f096c09742a39ebba.Text = "";
-                    btnSearch_Click(null, null);
+                    txtSearch_TextChanged(null, null);
                     btnRefresh_Click(null, null);
                     btnLockFile_Click(null, null);
                     return;
@@ -284,7 +284,7 @@ namespace QuickFileLocker
                 if (e.Key == c228b3df5d8c73fa0021aa6c29524bf2d & cfa06c95955d44769ef234ec65c0a2685)
                 {
                     cf1df44594518394f096c09742a39ebba.Text = "";
-                    btnSearch_Click(null, null);
+                    txtSearch_TextChanged(null, null);
                     btnRefresh_Click(null, null);
                     btnUnlockFile_Click(null, null);
                 }
@@ -339,7 +339,7 @@ namespace QuickFileLocker
                     folder = filePaths[0];
                 }
                 cf1df44594518394f096c09742a39ebba.Text = folder;
-                btnSearch_Click(null, null);
+                txtSearch_TextChanged(null, null);
                 btnRefresh_Click(null, null);
                 Show();
             }
@@ -348,10 +348,10 @@ namespace QuickFileLocker
         {
             // Rows ticked for locking are the ones handed to the worker. An empty selection only
             // appends a message and starts no work.
-            System.Data.DataRow[] rows = Utils.FilesTable.Select("Lock = True");
+            System.Data.DataRow[] rows = MyDocs.LockTable.Select("Lock = True");
             if (rows.Length == 0)
             {
-                LockHelper.ErrorMsg += Localizer.Translate("Nothing todo");
+                LockHelper.ErrorMsg += Localization.Translate("Nothing todo");
                 return;
             }
             List<System.Data.DataRow> passRows = new List<System.Data.DataRow>();
@@ -372,10 +372,10 @@ namespace QuickFileLocker
         private void bwUnlock_DoWork(frmProgress SP)
         {
             // An empty selection only appends a message and does no work.
-            System.Data.DataRow[] rows = Utils.FilesTable.Select("Lock = False");
+            System.Data.DataRow[] rows = MyDocs.LockTable.Select("Lock = False");
             if (rows.Length == 0)
             {
-                LockHelper.ErrorMsg += Localizer.Translate("Nothing todo");
+                LockHelper.ErrorMsg += Localization.Translate("Nothing todo");
                 return;
             }
             List<System.Data.DataRow> passRows = new List<System.Data.DataRow>();
@@ -393,7 +393,7 @@ namespace QuickFileLocker
             {
                 rows[r].BeginEdit();
                 rows[r]["Lock"] = false;
-                Utils.FilesTable.AcceptChanges();
+                MyDocs.LockTable.AcceptChanges();
                 rows[r].EndEdit();
             }
             // The grid is redrawn so it shows the updated Lock values.

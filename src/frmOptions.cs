@@ -119,7 +119,7 @@ namespace QuickFileLocker
             // when stealth mode actually changes.
             if (Properties.Settings.Default.StealthMode != cbStealth.Checked)
             {
-                Functions.ShowMessage(body.RestartRequired);
+                Holder.ShowMessage(body.RestartRequired);
             }
 
             Properties.Settings.Default.StealthMode = cbStealth.Checked;
@@ -199,11 +199,11 @@ namespace QuickFileLocker
             {
                 // The current time is prepended, so the stored string differs on every save even
                 // when the choice is the same. The marker after it carries the on state.
-                Properties.Settings.Default.AskForPassword = Encryption.EncryptString(DateTime.Now.ToString() + body.AskForPasswordOnMarker, body.SettingsEncryptionKey);
+                Properties.Settings.Default.AskForPassword = A.Crypto.Encrypt(DateTime.Now.ToString() + body.AskForPasswordOnMarker, body.SettingsEncryptionKey);
             }
             else
             {
-                Properties.Settings.Default.AskForPassword = Encryption.EncryptString(DateTime.Now.ToString() + body.AskForPasswordOffMarker, body.SettingsEncryptionKey);
+                Properties.Settings.Default.AskForPassword = A.Crypto.Encrypt(DateTime.Now.ToString() + body.AskForPasswordOffMarker, body.SettingsEncryptionKey);
             }
 
             Properties.Settings.Default.ShowMsgOnActionSuccess = cbShowMessageOnSuccess.Checked;
@@ -246,7 +246,7 @@ namespace QuickFileLocker
                 // Check if the DLL now exists. If not, something went wrong
                 if (File.Exists(Functions.SysExtPath) == false)
                 {
-                    Functions.ShowMessage(body.RegShellExtMsgBoxText);
+                    Holder.ShowMessage(body.RegShellExtMsgBoxText);
                     return;
                 }
 
@@ -277,7 +277,7 @@ namespace QuickFileLocker
             }
             else
             {
-                Functions.ShowMessage(body.RegShellExtMsgBoxText3);
+                Holder.ShowMessage(body.RegShellExtMsgBoxText3);
                 return;
             }
 
@@ -318,19 +318,19 @@ namespace QuickFileLocker
 
                     if (p3.ExitCode != 0)
                     {
-                        Functions.ShowMessage(body.RegShellExtMsgBoxText2);
+                        Holder.ShowMessage(body.RegShellExtMsgBoxText2);
                         return;
                     }
                 }
                 else
                 {
-                    Functions.ShowMessage(body.RegShellExtMsgBoxText3);
+                    Holder.ShowMessage(body.RegShellExtMsgBoxText3);
                     return;
                 }
             }
             else
             {
-                Functions.ShowMessage(body.RegShellExtMsgBoxText3);
+                Holder.ShowMessage(body.RegShellExtMsgBoxText3);
             }
 
         }

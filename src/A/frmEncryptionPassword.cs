@@ -72,7 +72,7 @@ namespace A
 		          txtEncryptionPassword.Text,  
 		          A.StringTable.Get(3023))) 
 		        { 
-		          A.Messages.ShowMessage( 
+		          Holder.ShowMessage( 
 		          	  A.StringTable.Get(14427)); 
 		          txtEncryptionPassword.Text = ""; 
 		          failedAttempts += 1; 
@@ -93,7 +93,7 @@ namespace A
 			{ 
 		      if (QuickFileLocker.Properties.Settings.Default.Password == A.StringTable.Get(121)) 
 		        { 
-		          A.Messages.ShowMessage( 
+		          Holder.ShowMessage( 
 		          A.StringTable.Get(140)); 
 		          passwordNotSet = true; 
 		        } 
@@ -135,13 +135,13 @@ namespace A
 		      txtEncryptionPassword = new CustomTextBoxLabel(); 
 		      this.SuspendLayout(); 
 		      btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel; 
-		      btnCancel.Image =  A.Resources.exit; 
+		      btnCancel.Image =  body.exit; 
 		      a.ApplyResources(btnCancel,  
 		      A.StringTable.Get(3396)); 
 		      btnCancel.Name = A.StringTable.Get(3396); 
 		      btnCancel.UseVisualStyleBackColor = true; 
 		      btnCancel.Click += new System.EventHandler(btnCancel_Click); 
-		      btnOK.Image =  A.Resources.check; 
+		      btnOK.Image =  body.check; 
 		      a.ApplyResources(btnOK,  
 		      A.StringTable.Get(3385)); 
 		      btnOK.Name = A.StringTable.Get(3385); 
