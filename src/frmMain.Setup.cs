@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using QuickFileLocker.Properties;
+
+namespace QuickFileLocker
+{
+    public partial class frmMain : CustomForm
+    {
+        public static frmMain Instance;
+        // Set by the progress form's Stop button; each action clears it before it starts.
+        public static bool ActionStopped;
+
+        public KeyboardHook hook;
+        private readonly string[] explorerPaths;
+        private bool programClosing;
+        private bool programDeActive;
+        private bool activatedAfterStart;
+
+        // WM_HOTKEY
+        private const int cc7f11f37b19d92599aee4317c2309b2c = 0x0312;
+        public event EventHandler<KeyPressedEventArgs> caffa0d261e8c5eb364ce78310542d380;
+
+        // Modifiers, keys and registered flags of hotkeys 1 (show/hide), 2 (lock) and 3 (unlock).
+        private ModifierKeys ccdbf896f1b97c54a7fc29457fe12d7ce;
+        private ModifierKeys c7ca37d769cd2418c9f6f85a099bd1b0a;
+        private ModifierKeys c1adea8a50ba9a2cc2dd5f9203bcc94c6;
+        private Keys c8497cfa90e34bd8d6d41fd72524bd526;
+        private Keys ce8ad64b6443c6ba0ba324789f2802d4b;
+        private Keys c228b3df5d8c73fa0021aa6c29524bf2d;
+        private bool c403d942a4535d4770425cb63cb7976df;
+        private bool cc033901429c60d7892f3fd4f307e2127;
+        private bool cfa06c95955d44769ef234ec65c0a2685;
+
+        // Column widths and minimum widths captured by ApplyGridColumns.
+        private int[] cad497f3828498aa950b43fafd1ffca8e;
+        private int[] cc740a21c5743fe6f5486cb5e5c1dfdcb;
+        // Set while files are dragged over the window.
+        private bool c49af246bd4b987e3feacf8e5e73d9290;
+
+        /// <param name="paths">The paths the file manager sent, without the action.</param>
+        public frmMain(string[] paths)
+        {
+            InitializeComponent();
+            Instance = this;
+            explorerPaths = paths;
+            hook = new KeyboardHook(this);
+            caffa0d261e8c5eb364ce78310542d380 += hook_KeyPressed;
+            Application.ApplicationExit += ApplicationClosing;
+            foreach (DataGridViewColumn column in dgFiles.Columns)
+            {
+                ToolStripMenuItem item = new ToolStripMenuItem(column.HeaderText);
+                item.Tag = column.DataPropertyName;
+                item.Click += mnuColumn_Click;
+                cb5884d35b350bc6f06b9fcca514c992a.Items.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// Runs once the password is accepted: loads the list, restores the window, registers the
+        /// hotkeys and carries out what the file manager asked for.
+        /// </summary>
+        private void SetupOnLoad()
+        {
+            WaitAndLoadFileList();
+            if (Settings.Default.Width > 0 && Settings.Default.Height > 0)
+            {
+                Bounds = new Rectangle(Settings.Default.Left, Settings.Default.Top, Settings.Default.Width, Settings.Default.Height);
+            }
+            if (Settings.Default.Maximized)
+            {
+                WindowState = FormWindowState.Maximized;
+            }
+            txtSearch_TextChanged(null, null);
+            ApplyGridColumns();
+            if (Settings.Default.HK1Enable)
+            {
+                RegisterHotKey1();
+            }
+            if (Settings.Default.HK2Enable)
+            {
+                RegisterHotKey2();
+            }
+            if (Settings.Default.HK3Enable)
+            {
+                RegisterHotKey3();
+            }
+            if (Settings.Default.StartMinimized)
+            {
+                WindowState = FormWindowState.Minimized;
+            }
+            if (Settings.Default.StealthMode)
+            {
+                ShowInTaskbar = false;
+                notifyIcon1.Visible = false;
+            }
+            if (LockHelper.LockActionFromWindowsExplorer == LockHelper.LockActionShellExt.Lock)
+            {
+                if (explorerPaths.Length > 0)
+                {
+                    new LockHelper().ExecuteFromWindowsExplorer(explorerPaths, LockHelper.LockActionFromWindowsExplorer);
+                }
+                // The list may have been read anew into another table.
+                txtSearch_TextChanged(null, null);
+                btnLockFile_Click(null, null);
+            }
+            else if (LockHelper.LockActionFromWindowsExplorer == LockHelper.LockActionShellExt.UnlockOpen)
+            {
+                RunWithProgress(UnlockAndOpenShellSelection);
+            }
+            else if (explorerPaths.Length > 0)
+            {
+                HandleExplorerRequest(explorerPaths);
+            }
+        }
+
+        /// <summary>
+        /// Runs a lock or unlock action with the progress form shown, then reports the result.
+        /// </summary>
+        private void RunWithProgress(Action<frmProgress> action)
+        {
+            ActionStopped = false;
+            frmProgress progress = new frmProgress(this);
+            progress.Show(this);
+            action(progress);
+            progress.Close();
+            string message = LockHelper.GetErrorMsg();
+            if (message != string.Empty)
+            {
+                Holder.ShowMessage(message);
+            }
+            btnRefresh_Click(null, null);
+        }
+
+        private void btnLockFile_Click(object sender, EventArgs e)
+        {
+            RunWithProgress(bwLock_DoWork);
+        }
+
+        private void btnUnlockFile_Click(object sender, EventArgs e)
+        {
+            DataRow[] ticked = MyDocs.LockTable.Select("Lock = True");
+            RunWithProgress(bwUnlock_DoWork);
+            if (Settings.Default.RemoveUnlock)
+            {
+                foreach (DataRow row in ticked)
+                {
+                    if (row.RowState != DataRowState.Detached && !(bool)row["IsLocked"])
+                    {
+                        MyDocs.LockTable.Rows.Remove(row);
+                    }
+                }
+            }
+        }
+
+        private void btnRefresh_Click(object sender, EventArgs e)
+        {
+            dgFiles.Refresh();
+            UpdateFileCount();
+        }
+
+        private void bwLock_DoWork(object sender, DoWorkEventArgs e)
+        {
+            new LockHelper().LockFilesFolders((List<DataRow>)e.Argument);
+        }
+
+        private void bwAddFiles_DoWork(object sender, DoWorkEventArgs e)
+        {
+            foreach (string path in (string[])e.Argument)
+            {
+                AddFile(path);
+            }
+        }
+
+        private void bw_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            if (frmProgress.Instance != null)
+            {
+                frmProgress.Instance.progressBar1.PerformStep();
+            }
+        }
+
+        internal void tsmiShow_Click(object sender, EventArgs e)
+        {
+            notifyIcon1_DoubleClick(sender, e);
+        }
+
+        private void tsmiExit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void mnuChangePassword_Click(object sender, EventArgs e)
+        {
+            frmChangePassword frm = new frmChangePassword(false);
+            frm.ShowDialog();
+        }
+
+        private void mnuColumns_DropDownOpening(object sender, EventArgs e)
+        {
+            // One item a column, in the grid's order.
+            for (int i = 0; i < dgFiles.Columns.Count; i++)
+            {
+                ((ToolStripMenuItem)cb5884d35b350bc6f06b9fcca514c992a.Items[i]).Checked = dgFiles.Columns[i].Visible;
+            }
+        }
+
+        /// <summary>
+        /// Offers to lock the ticked files, then keeps the list, the window placement and the
+        /// settings for the next start.
+        /// </summary>
+        private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (Settings.Default.AskForLockOnExit &&
+                Holder.QuestionYesNo(Localization.Translate("Lock the ticked files before closing?"), A.Messages.AppTitle) == DialogResult.Yes)
+            {
+                btnLockFile_Click(null, null);
+            }
+            StringWriter writer = new StringWriter();
+            MyDocs.LockTable.WriteXml(writer, XmlWriteMode.WriteSchema);
+            File.WriteAllText(MyDocs.appdir + @"\lockhistory", A.Crypto.Encrypt(writer.ToString(), "ENCRYPTION_KEY_PLACEHOLDER"));
+            Settings.Default.Maximized = WindowState == FormWindowState.Maximized;
+            if (WindowState == FormWindowState.Normal)
+            {
+                Settings.Default.Left = Left;
+                Settings.Default.Top = Top;
+                Settings.Default.Width = Width;
+                Settings.Default.Height = Height;
+            }
+            Settings.Default.Save();
+        }
+    }
+}
