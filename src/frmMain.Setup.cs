@@ -138,7 +138,15 @@ namespace QuickFileLocker
 
         private void btnLockFile_Click(object sender, EventArgs e)
         {
-            RunWithProgress(bwLock_DoWork);
+            RunWithProgress(progress =>
+            {
+                // The worker changes the listed rows on its own thread, so the grid lets go of
+                // them meanwhile.
+                object view = dgFiles.DataSource;
+                dgFiles.DataSource = null;
+                bwLock_DoWork(progress);
+                dgFiles.DataSource = view;
+            });
         }
 
         private void btnUnlockFile_Click(object sender, EventArgs e)
