@@ -51,6 +51,7 @@ namespace QuickFileLocker.Tests
                 {
                     try
                     {
+                        ResetSettings();
                         body();
                     }
                     catch (Exception e)
@@ -59,11 +60,11 @@ namespace QuickFileLocker.Tests
                     }
                     finally
                     {
+                        ResetSettings();
                         foreach (Form form in new List<Form>(Forms()))
                         {
                             form.Dispose();
                         }
-                        Settings.Reload();
                         done.Set();
                     }
                 });
@@ -73,6 +74,19 @@ namespace QuickFileLocker.Tests
             {
                 ExceptionDispatchInfo.Capture(error).Throw();
             }
+        }
+
+        /// <summary>
+        /// Back to the default settings: the runner's saved user settings are deleted.
+        /// </summary>
+        private static void ResetSettings()
+        {
+            string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            foreach (string folder in Directory.GetDirectories(data, "xunit.console.exe_*", SearchOption.AllDirectories))
+            {
+                Directory.Delete(folder, true);
+            }
+            Settings.Reload();
         }
 
         private static IEnumerable<Form> Forms()
@@ -106,14 +120,21 @@ namespace QuickFileLocker.Tests
             }
         }
 
-        public static void Pump(Func<bool> until)
+        public static void Pump(Func<bool> until, int milliseconds = 10000)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (!until() && watch.ElapsedMilliseconds < 10000)
+            while (!until() && watch.ElapsedMilliseconds < milliseconds)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        public static void Minimize(Form form)
+        {
+            form.WindowState = FormWindowState.Minimized;
+            Pump(() => form.WindowState == FormWindowState.Minimized && (!form.Visible || Application.OpenForms.Count > 0));
+            Pump(() => false, 300);
         }
 
         /// <summary>

@@ -46,5 +46,41 @@ namespace QuickFileLocker.Tests
                 Assert.IsType<TypeInitializationException>(stopped);
             });
         }
+
+        [Fact]
+        public void ChangePasswordFromTheMainMenuTakesTheRightOldPassword()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Settings["Password"] = SecurityUtilities.md5("old", "QuickFileLocker");
+                frmMain main = Ui.OpenMain();
+                using (Dialogs dialogs = new Dialogs(FillPassword("old", "new", "new")))
+                {
+                    Ui.Get<ToolStripMenuItem>(main, "mnuChangePassword").PerformClick();
+                    Assert.Equal("Password changed successfully.", dialogs.Texts[1]);
+                }
+                Assert.Equal(SecurityUtilities.md5("new", "QuickFileLocker"), Ui.Settings["Password"]);
+            });
+        }
+
+        [Fact]
+        public void WrongOldPasswordAndMismatchingConfirmAreRefused()
+        {
+            Ui.Run(() =>
+            {
+                string stored = SecurityUtilities.md5("old", "QuickFileLocker");
+                Ui.Settings["Password"] = stored;
+                frmChangePassword change = new frmChangePassword(false);
+                change.Show();
+                using (Dialogs dialogs = new Dialogs())
+                {
+                    FillPassword("wrong", "new", "new")(change);
+                    FillPassword("old", "new", "other")(change);
+                    Assert.Equal(new[] { "Old password is incorrect.", "New password and confirm new password are not same." }, dialogs.Texts);
+                }
+                Assert.Equal(DialogResult.None, change.DialogResult);
+                Assert.Equal(stored, Ui.Settings["Password"]);
+            });
+        }
     }
 }

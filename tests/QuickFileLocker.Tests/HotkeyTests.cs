@@ -1,0 +1,131 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace QuickFileLocker.Tests
+{
+    public class HotkeyTests
+    {
+        /// <summary>
+        /// Sends WM_HOTKEY with the given modifiers and key to the main window.
+        /// </summary>
+        private static void Press(frmMain main, ModifierKeys modifiers, Keys key)
+        {
+            Message message = Message.Create(main.Handle, 0x0312, IntPtr.Zero, new IntPtr(((int)key << 16) | (int)modifiers));
+            Ui.Call(main, "WndProc", message);
+        }
+
+        /// <summary>
+        /// Enables the three hotkeys in the options dialog and clicks its OK.
+        /// </summary>
+        private static void EnableHotkeys(frmMain main)
+        {
+            using (new Dialogs(form =>
+            {
+                Ui.Get<CheckBox>(form, "checkBox17").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK1Ctrl").Checked = true;
+                Ui.Get<ComboBox>(form, "cbHotkeyToggle").SelectedItem = "F8";
+                Ui.Get<CheckBox>(form, "checkBox9").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK2Ctrl").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK2Alt").Checked = true;
+                Ui.Get<ComboBox>(form, "cbHotkeyLock").SelectedItem = "L";
+                Ui.Get<CheckBox>(form, "checkBox18").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK3Ctrl").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK3Alt").Checked = true;
+                Ui.Get<ComboBox>(form, "cbHotkeyMain").SelectedItem = "U";
+                Ui.Get<Button>(form, "btnOK").PerformClick();
+            }))
+            {
+                Ui.Get<ToolStripMenuItem>(main, "mnuOptions").PerformClick();
+            }
+        }
+
+        [Fact]
+        public void HotkeyOneHidesAndBringsBackTheWindow()
+        {
+            Ui.Run(() =>
+            {
+                frmMain main = Ui.OpenMain();
+                EnableHotkeys(main);
+                try
+                {
+                    Ui.Minimize(main);
+                    Press(main, ModifierKeys.Control, Keys.F8);
+                    Ui.Pump(() => main.WindowState == FormWindowState.Normal);
+                    Assert.Equal(FormWindowState.Normal, main.WindowState);
+                    Press(main, ModifierKeys.Control, Keys.F8);
+                    Ui.Pump(() => main.WindowState == FormWindowState.Minimized);
+                    Assert.Equal(FormWindowState.Minimized, main.WindowState);
+                    Press(main, ModifierKeys.Control | ModifierKeys.Shift, Keys.F8);
+                    Press(main, ModifierKeys.Control, Keys.F9);
+                    Ui.Pump(() => false, 500);
+                    Assert.Equal(FormWindowState.Minimized, main.WindowState);
+                }
+                finally
+                {
+                    main.hook.HookUnregisterHotKey();
+                }
+            });
+        }
+
+        [Fact]
+        public void HotkeysTwoAndThreeLockAndUnlockTheTickedFiles()
+        {
+            Ui.Run(() =>
+            {
+                DataRow row = Ui.NewList("a.txt")[0];
+                string path = row["ID"].ToString();
+                frmMain main = Ui.OpenMain();
+                EnableHotkeys(main);
+                try
+                {
+                    using (Dialogs dialogs = new Dialogs())
+                    {
+                        Press(main, ModifierKeys.Control | ModifierKeys.Alt, Keys.L);
+                        Assert.True((bool)row["IsLocked"]);
+                        Assert.False(File.Exists(path));
+                        Press(main, ModifierKeys.Control | ModifierKeys.Alt, Keys.U);
+                        Assert.False((bool)row["IsLocked"]);
+                        Assert.Equal(new[] { "The operation completed successfully.", "The operation completed successfully." }, dialogs.Texts);
+                    }
+                    Assert.Equal("content of a.txt", File.ReadAllText(path));
+                }
+                finally
+                {
+                    main.hook.HookUnregisterHotKey();
+                }
+            });
+        }
+
+        [Fact]
+        public void EmptyHotkeyRegistersNothingAndATakenOneIsReported()
+        {
+            Ui.Run(() =>
+            {
+                frmMain main = Ui.OpenMain();
+                try
+                {
+                    Ui.Minimize(main);
+                    Assert.True(main.RegisterHotKey1());
+                    Press(main, ModifierKeys.None, Keys.None);
+                    Ui.Pump(() => false, 500);
+                    Assert.Equal(FormWindowState.Minimized, main.WindowState);
+                    Ui.Settings["HK1"] = "Q";
+                    Ui.Settings["HK2"] = "Q";
+                    Assert.True(main.RegisterHotKey1());
+                    using (Dialogs dialogs = new Dialogs())
+                    {
+                        Assert.False(main.RegisterHotKey2());
+                        Assert.Equal(new[] { "Register HotKey failed !!" }, dialogs.Texts);
+                    }
+                }
+                finally
+                {
+                    main.hook.HookUnregisterHotKey();
+                }
+            });
+        }
+    }
+}
