@@ -398,7 +398,7 @@ namespace QuickFileLocker
                 }
             }
             // A prompt appears only when at least one selected row is a directory. Cancel changes
-            // nothing. Yes removes only the non-directory rows. No removes every selected row.
+            // nothing. Yes removes only the directory rows. No removes every selected row.
             if (flag)
             {
                 DialogResult dialogResult =
@@ -415,7 +415,7 @@ namespace QuickFileLocker
                     for (int j = 0; j < list.Count; j++)
                     {
                         bool flag3 = (bool) list[j].Cells["IsDir"].Value;
-                        if (!flag3)
+                        if (flag3)
                         {
                             DataRowView dataRowView = (DataRowView) list[j].DataBoundItem;
                             DataRow row = dataRowView.Row;
@@ -550,24 +550,24 @@ namespace QuickFileLocker
                         else if (Directory.Exists(array[i]))
                         {
                             bool doNotRenameFolder = false;
-                            // 0 renames folders, 1 does not, and 2 asks once for each dropped
-                            // folder. Answering Yes means rename.
+                            // 0 renames folders, 1 asks once for each dropped folder, and 2
+                            // does not. Answering Yes means rename.
                             if (Properties.Settings.Default.DoNotRenameFolder == 0)
                             {
                                 doNotRenameFolder = false;
                             }
-                            else if (Properties.Settings.Default.DoNotRenameFolder == 1)
+                            else if (Properties.Settings.Default.DoNotRenameFolder == 2)
                             {
                                 doNotRenameFolder = true;
                             }
-                            else if (Properties.Settings.Default.DoNotRenameFolder == 2)
+                            else if (Properties.Settings.Default.DoNotRenameFolder == 1)
                             {
                                 DialogResult dialogResult =
                                     Holder.QuestionYesNo(Localization.Translate("Rename Surplus Folders?"), Localization.Translate(" LLK Rename Surplus Folders? "));
                                 doNotRenameFolder = (dialogResult == DialogResult.No);
                             }
-                            AddFolder(array[i], false, doNotRenameFolder);
-                            AddFolder(array[i], false, doNotRenameFolder);
+                            AddFolder(array[i], false, !doNotRenameFolder);
+                            AddFolder(array[i], false, !doNotRenameFolder);
                         }
                     }
                     if (LockHelper.ErrorMsg != string.Empty)

@@ -372,7 +372,7 @@ namespace QuickFileLocker
         private void bwUnlock_DoWork(frmProgress SP)
         {
             // An empty selection only appends a message and does no work.
-            System.Data.DataRow[] rows = MyDocs.LockTable.Select("Lock = False");
+            System.Data.DataRow[] rows = MyDocs.LockTable.Select("Lock = True");
             if (rows.Length == 0)
             {
                 LockHelper.ErrorMsg += Localization.Translate("Nothing todo");
