@@ -646,7 +646,9 @@ namespace QuickFileLocker
             // Selecting an encrypted row, not only double-clicking it, switches the view.
             if (dgFiles.SelectedRows.Count > 0)
             {
-                bool flag = (bool) dgFiles.SelectedRows[0].Cells["Encrypted"].Value;
+                // Under Mono this also runs while a selected row is being removed, when its cell
+                // has no value left; such a row counts as not encrypted.
+                bool flag = true.Equals(dgFiles.SelectedRows[0].Cells["Encrypted"].Value);
                 if (flag)
                 {
                     string text = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
