@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace QuickFileLocker.Tests
+{
+    public class GridTests
+    {
+        private static void ClickItem(frmMain main, string item)
+        {
+            Ui.Get<ToolStripMenuItem>(main, item).PerformClick();
+        }
+
+        private static string Count(frmMain main)
+        {
+            return Ui.Get<Label>(main, "c2f82cdf8b59954e5360da7b1a9ba6c37").Text;
+        }
+
+        private static void Select(frmMain main, params int[] indexes)
+        {
+            main.dgFiles.ClearSelection();
+            foreach (int index in indexes)
+            {
+                main.dgFiles.Rows[index].Selected = true;
+            }
+        }
+
+        /// <summary>
+        /// Opens the grid's menu with the mouse at the given point of the grid.
+        /// </summary>
+        private static bool OpenMenuAt(frmMain main, Point point)
+        {
+            Cursor.Position = main.dgFiles.PointToScreen(point);
+            Ui.Pump(() => Control.MousePosition == Cursor.Position);
+            CancelEventArgs e = new CancelEventArgs();
+            Ui.Call(main, "ctxGrid_Opening", main.dgFiles, e);
+            return !e.Cancel;
+        }
+
+        private static bool[] MenuState(frmMain main)
+        {
+            string[] items = { "c3a1ecbcbcfe3c74b47004c579d0612b1", "cf0678b4fc4fc96a70fb7a02c3728198b", "c94b52c9211b381cb1ac58eccd7083eca", "c2642b88fe65406c04e9f0db8e27f5bca", "cdb3a562f4b71ebc789d4dc8bedf79deb" };
+            return Array.ConvertAll(items, item => Ui.Get<ToolStripMenuItem>(main, item).Enabled);
+        }
+
+        private static DataRow AddInner(DataRow parent, string name, bool isFolder)
+        {
+            DataRow row = MyDocs.LockTable.NewRow();
+            row["ID"] = Path.Combine(parent["ID"].ToString(), name);
+            row["o_ID"] = parent["ID"];
+            row["FilenameSafe"] = name;
+            row["IsFolder"] = isFolder;
+            MyDocs.LockTable.Rows.Add(row);
+            MyDocs.LockTable.AcceptChanges();
+            return row;
+        }
+
+        [Fact]
+        public void SelectingAnEncryptedRowListsItsContentAndTheMenuFitsEachKind()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("plain.txt", "sealed.txt");
+                rows[1]["Encrypted"] = true;
+                AddInner(rows[1], "inner", true);
+                AddInner(rows[1], "inner.txt", false);
+                frmMain main = Ui.OpenMain();
+                Assert.Equal("3", Count(main));
+                Rectangle first = main.dgFiles.GetRowDisplayRectangle(0, false);
+                Assert.True(OpenMenuAt(main, new Point(first.X + 60, first.Y + 5)));
+                Assert.Equal(new[] { false, false, true, true, false }, MenuState(main));
+                Select(main, 1);
+                Assert.Equal("2", Count(main));
+                Assert.Equal(rows[1]["ID"], Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba").Text);
+                int folder = (bool)main.dgFiles.Rows[0].Cells["IsDir"].Value ? 0 : 1;
+                Rectangle bounds = main.dgFiles.GetRowDisplayRectangle(folder, false);
+                Assert.True(OpenMenuAt(main, new Point(bounds.X + 60, bounds.Y + 5)));
+                Assert.Equal(new[] { true, true, false, false, false }, MenuState(main));
+                Assert.False(OpenMenuAt(main, new Point(60, main.dgFiles.Height - 5)));
+            });
+        }
+
+        [Fact]
+        public void ContextMenuLocksAndUnlocksAndLockAsFolderMarksTheRow()
+        {
+            Ui.Run(() =>
+            {
+                DataRow row = Ui.NewList("a.txt")[0];
+                frmMain main = Ui.OpenMain();
+                Select(main, 0);
+                using (Dialogs dialogs = new Dialogs())
+                {
+                    ClickItem(main, "ctxLock");
+                    Assert.True((bool)row["IsLocked"]);
+                    row["Lock"] = true;
+                    ClickItem(main, "ctxUnlock");
+                    Assert.False((bool)row["IsLocked"]);
+                    row["Lock"] = true;
+                    ClickItem(main, "c3a1ecbcbcfe3c74b47004c579d0612b1");
+                    Assert.Equal("Error locking:  " + row["ID"] + "\r\n", dialogs.Texts[2]);
+                }
+                Assert.True((bool)row["IsActive"]);
+                Assert.False((bool)row["IsLocked"]);
+            });
+        }
+
+        [Fact]
+        public void OpenFileUnlocksTheTickedFilesAndStartsTheSelectedOne()
+        {
+            Ui.Run(() =>
+            {
+                DataRow row = Ui.NewList("open.sh")[0];
+                string marker = row["ID"] + ".opened";
+                File.WriteAllText(row["ID"].ToString(), "#!/bin/sh\ntouch \"$0.opened\"\n");
+                System.Diagnostics.Process.Start("chmod", "+x \"" + row["ID"] + "\"").WaitForExit();
+                frmMain main = Ui.OpenMain();
+                using (new Dialogs())
+                {
+                    Ui.Get<Button>(main, "btnLockFile").PerformClick();
+                    row["Lock"] = true;
+                    Select(main, 0);
+                    ClickItem(main, "c94b52c9211b381cb1ac58eccd7083eca");
+                }
+                Ui.Pump(() => File.Exists(marker));
+                Assert.True(File.Exists(marker));
+                Assert.False((bool)row["IsLocked"]);
+            });
+        }
+
+        [Fact]
+        public void CopyPathAndPropertiesUseTheSelectedRow()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("a.txt", "b.txt");
+                frmMain main = Ui.OpenMain();
+                Select(main, 1);
+                ClickItem(main, "c2642b88fe65406c04e9f0db8e27f5bca");
+                Assert.Equal(rows[1]["ID"], Clipboard.GetText());
+                ClickItem(main, "ctxProperties");
+            });
+        }
+
+        [Fact]
+        public void RemoveAsksOnlyForDirectoriesAndYesRemovesThemAlone()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("a.txt", "sealed.txt");
+                rows[1]["Encrypted"] = true;
+                DataRow folder = AddInner(rows[1], "inner", true);
+                DataRow file = AddInner(rows[1], "inner.txt", false);
+                frmMain main = Ui.OpenMain();
+                Select(main, 0);
+                ClickItem(main, "ctxRemove");
+                Assert.Equal(DataRowState.Detached, rows[0].RowState);
+                Select(main, 0);
+                Assert.Equal("2", Count(main));
+                using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.Cancel), Dialogs.Reply(DialogResult.Yes)))
+                {
+                    Select(main, 0, 1);
+                    ClickItem(main, "ctxRemove");
+                    Assert.Equal(3, MyDocs.LockTable.Rows.Count);
+                    ClickItem(main, "ctxRemove");
+                    Assert.Equal(2, dialogs.Texts.Count);
+                }
+                Assert.Equal(DataRowState.Detached, folder.RowState);
+                Assert.NotEqual(DataRowState.Detached, file.RowState);
+            });
+        }
+
+        [Fact]
+        public void SearchMatchesWildcardsAndQuotesLiterallyAndClearShowsAll()
+        {
+            Ui.Run(() =>
+            {
+                Ui.NewList("a*b.txt", "a%b.txt", "a[1].txt", "it's.txt", "axb.txt");
+                frmMain main = Ui.OpenMain();
+                TextBox search = Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba");
+                Button clear = Ui.Get<Button>(main, "c043eebb9f9fd3e261b011c24617453e9");
+                foreach (string text in new[] { "a*b", "%", "[1]", "'" })
+                {
+                    search.Text = text;
+                    Assert.Equal("1", Count(main));
+                }
+                search.Text = "a";
+                Assert.Equal("4", Count(main));
+                Assert.True(clear.Visible);
+                clear.PerformClick();
+                Assert.Equal("", search.Text);
+                Assert.Equal("5", Count(main));
+                Assert.False(clear.Visible);
+            });
+        }
+
+        [Fact]
+        public void ColumnChooserShowsAndHidesColumnsAndSavesThem()
+        {
+            Ui.Run(() =>
+            {
+                frmMain main = Ui.OpenMain();
+                ToolStripMenuItem columns = Ui.Get<ToolStripMenuItem>(main, "mnuColumns");
+                Ui.Call(main, "mnuColumns_DropDownOpening", columns, EventArgs.Empty);
+                ToolStripMenuItem name = (ToolStripMenuItem)columns.DropDownItems[1];
+                Assert.True(name.Checked);
+                name.PerformClick();
+                Assert.False(main.dgFiles.Columns["Name"].Visible);
+                Assert.Equal("Lock|Path|IsFolder|IsLocked|Encrypted|IsActive", Ui.Settings["GridColumns"]);
+                Ui.Call(main, "mnuColumns_DropDownOpening", columns, EventArgs.Empty);
+                Assert.False(name.Checked);
+                name.PerformClick();
+                Assert.True(main.dgFiles.Columns["Name"].Visible);
+                Assert.Equal("Lock|Name|Path|IsFolder|IsLocked|Encrypted|IsActive", Ui.Settings["GridColumns"]);
+            });
+        }
+
+        [Fact]
+        public void DroppedFolderAsksAboutRenamingOnlyWhenSetToAskThenStopsAtTheHiddenAdd()
+        {
+            Ui.Run(() =>
+            {
+                DataRow row = Ui.NewList("folder/")[0];
+                frmMain main = Ui.OpenMain();
+                DragEventArgs drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { row["ID"].ToString() }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+                foreach (int setting in new[] { 0, 1, 2 })
+                {
+                    Ui.Settings["DoNotRenameFolder"] = setting;
+                    using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.Yes)))
+                    {
+                        Assert.Throws<TypeInitializationException>(() => Ui.Call(main, "frmMain_DragDrop", main, drop));
+                        Assert.Equal(setting == 1 ? new[] { "Rename Surplus Folders?" } : new string[0], dialogs.Texts);
+                    }
+                }
+            });
+        }
+    }
+}
