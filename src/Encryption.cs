@@ -22,7 +22,6 @@ namespace QuickFileLocker
                     EncryptFile(row);
                 }
             }
-            MyDocs.LockTable.AcceptChanges();
         }
 
         public static void FormsSelectDecrypt()
@@ -37,7 +36,6 @@ namespace QuickFileLocker
                     row["Encrypted"] = false;
                 }
             }
-            MyDocs.LockTable.AcceptChanges();
         }
 
         /// <summary>
@@ -71,7 +69,6 @@ namespace QuickFileLocker
                     }
                 }
             }
-            MyDocs.LockTable.AcceptChanges();
         }
 
         public static void FormsOpenLLK()
