@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace QuickFileLocker.Tests
+{
+    public class MenuTests
+    {
+        private static void ClickItem(frmMain main, string item)
+        {
+            Ui.Get<ToolStripMenuItem>(main, item).PerformClick();
+        }
+
+        private static List<DataRow> LockedList(params string[] names)
+        {
+            List<DataRow> rows = Ui.NewList(names);
+            foreach (DataRow row in rows)
+            {
+                string locked = "quicklocker" + Guid.NewGuid();
+                File.Move(row["ID"].ToString(), Path.Combine(row["o_ID"].ToString(), locked));
+                row["FilePath"] = locked;
+                row["IsLocked"] = true;
+                row["Lock"] = false;
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void SystemCheckPassesWithTheProgramsFilesAndReportsAMissingOne()
+        {
+            Ui.Run(() =>
+            {
+                frmMain main = Ui.OpenMain();
+                string setup = Path.Combine(Application.StartupPath, "Utils", "UnlockSetup.exe");
+                using (Dialogs dialogs = new Dialogs())
+                {
+                    ClickItem(main, "mnuSystemCheck");
+                    File.Move(setup, setup + ".away");
+                    try
+                    {
+                        ClickItem(main, "mnuSystemCheck");
+                    }
+                    finally
+                    {
+                        File.Move(setup + ".away", setup);
+                    }
+                    Assert.Equal(new[] { "System Check failed. Ensure the application is properly unblocked." }, dialogs.Texts);
+                }
+            });
+        }
+
+        [Fact]
+        public void UnlockerStartsTheSetupInTheUtilsFolder()
+        {
+            Ui.Run(() => ClickItem(Ui.OpenMain(), "mnuUnlocker"));
+        }
+
+        [Fact]
+        public void AboutShowsTitleAndVersion()
+        {
+            Ui.Run(() =>
+            {
+                string[] shown = null;
+                using (new Dialogs(form =>
+                {
+                    shown = new[] { Ui.Get<Label>(form, "lblTitle").Text, Ui.Get<Label>(form, "lblVersion").Text };
+                    form.DialogResult = DialogResult.OK;
+                }))
+                {
+                    ClickItem(Ui.OpenMain(), "mnuAbout");
+                }
+                Assert.Equal(new[] { Application.ProductName, "Version " + Application.ProductVersion }, shown);
+            });
+        }
+
+        [Fact]
+        public void UninstallUnlocksEveryLockedFileOnOkAndNothingOnCancel()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = LockedList("a.txt", "b.txt");
+                frmMain main = Ui.OpenMain();
+                using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.Cancel)))
+                {
+                    ClickItem(main, "mnuUninstall");
+                    Assert.All(rows, row => Assert.True((bool)row["IsLocked"]));
+                }
+                using (Dialogs dialogs = new Dialogs(form =>
+                {
+                    Ui.Get<ComboBox>(form, "cbReason").SelectedIndex = 0;
+                    Dialogs.Click("cmdOK")(form);
+                }))
+                {
+                    ClickItem(main, "mnuUninstall");
+                    Assert.Equal("The operation completed successfully.", dialogs.Texts[1]);
+                }
+                Assert.All(rows, row => Assert.True(File.Exists(row["ID"].ToString())));
+                Assert.All(rows, row => Assert.False((bool)row["IsLocked"]));
+            });
+        }
+
+        [Fact]
+        public void CrashRecoverListsTheLockedFilesAndRecoversThem()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = LockedList("a.txt", "b.txt");
+                File.Delete(Path.Combine(rows[1]["o_ID"].ToString(), rows[1]["FilePath"].ToString()));
+                string[] listed = null;
+                using (Dialogs dialogs = new Dialogs(form =>
+                {
+                    listed = Ui.Get<ListBox>(form, "lstLocked").Items.Cast<string>().ToArray();
+                    Dialogs.Click("cmdRecover")(form);
+                    form.DialogResult = DialogResult.Cancel;
+                }))
+                {
+                    ClickItem(Ui.OpenMain(), "cmdMnuDebugCrashRecover");
+                    Assert.Contains("Error unlocking:  " + rows[1]["ID"], dialogs.Texts[1]);
+                }
+                Assert.Equal(rows.Select(row => row["ID"].ToString()), listed);
+                Assert.Equal("content of a.txt", File.ReadAllText(rows[0]["ID"].ToString()));
+                Assert.True((bool)rows[1]["IsLocked"]);
+            });
+        }
+
+        [Fact]
+        public void EncryptAndDecryptSelectedRoundTripTheFileContent()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("a.bin", "b.bin");
+                byte[] content = { 0, 1, 2, 255, 128, 10, 13 };
+                File.WriteAllBytes(rows[1]["ID"].ToString(), content);
+                Ui.Settings["Password"] = "key";
+                frmMain main = Ui.OpenMain();
+                main.dgFiles.ClearSelection();
+                main.dgFiles.Rows[1].Selected = true;
+                ClickItem(main, "mnuSelectEncrypt");
+                Assert.True((bool)rows[1]["Encrypted"]);
+                Assert.NotEqual(content, File.ReadAllBytes(rows[1]["ID"].ToString()));
+                Assert.Equal("content of a.bin", File.ReadAllText(rows[0]["ID"].ToString()));
+                ClickItem(main, "mnuSelectDecrypt");
+                Assert.False((bool)rows[1]["Encrypted"]);
+                Assert.Equal(content, File.ReadAllBytes(rows[1]["ID"].ToString()));
+            });
+        }
+
+        [Fact]
+        public void SelectProtectedSelectsTheLockedRows()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("a.txt", "b.txt", "c.txt");
+                rows[1]["IsLocked"] = true;
+                frmMain main = Ui.OpenMain();
+                ClickItem(main, "mnuSelectProtected");
+                Assert.Equal(new[] { rows[1] }, main.dgFiles.SelectedRows.Cast<DataGridViewRow>().Select(row => ((DataRowView)row.DataBoundItem).Row));
+            });
+        }
+
+        [Fact]
+        public void EncryptFilesEncryptsTheListedFilesPickedInTheDialog()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("a.txt", "b.txt");
+                frmMain main = Ui.OpenMain();
+                using (new Dialogs(form =>
+                {
+                    ComboBox name = Controls(form).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown);
+                    name.Text = rows[0]["ID"].ToString();
+                    Controls(form).OfType<Button>().First(button => button.Text == "Open").PerformClick();
+                }))
+                {
+                    ClickItem(main, "mnuFormsPart1");
+                }
+                Assert.True((bool)rows[0]["Encrypted"]);
+                Assert.NotEqual("content of a.txt", File.ReadAllText(rows[0]["ID"].ToString()));
+                Assert.False((bool)rows[1]["Encrypted"]);
+            });
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in Controls(control))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        [Fact]
+        public void OpenMainWindowBringsItBackFromTheTray()
+        {
+            Ui.Run(() =>
+            {
+                Ui.Settings["MinimizeToTray"] = true;
+                frmMain main = Ui.OpenMain();
+                Ui.Minimize(main);
+                Assert.False(main.Visible);
+                ClickItem(main, "mnuOpenLLK");
+                Assert.True(main.Visible);
+            });
+        }
+    }
+}
