@@ -11,11 +11,6 @@ namespace QuickFileLocker.Tests
 {
     public class GridTests
     {
-        private static void ClickItem(frmMain main, string item)
-        {
-            Ui.Get<ToolStripMenuItem>(main, item).PerformClick();
-        }
-
         private static string Count(frmMain main)
         {
             return Ui.Get<Label>(main, "c2f82cdf8b59954e5360da7b1a9ba6c37").Text;
@@ -95,13 +90,13 @@ namespace QuickFileLocker.Tests
                 Select(main, 0);
                 using (Dialogs dialogs = new Dialogs())
                 {
-                    ClickItem(main, "ctxLock");
+                    Ui.ClickItem(main, "ctxLock");
                     Assert.True((bool)row["IsLocked"]);
                     row["Lock"] = true;
-                    ClickItem(main, "ctxUnlock");
+                    Ui.ClickItem(main, "ctxUnlock");
                     Assert.False((bool)row["IsLocked"]);
                     row["Lock"] = true;
-                    ClickItem(main, "c3a1ecbcbcfe3c74b47004c579d0612b1");
+                    Ui.ClickItem(main, "c3a1ecbcbcfe3c74b47004c579d0612b1");
                     Assert.Equal("Error locking:  " + row["ID"] + "\r\n", dialogs.Texts[2]);
                 }
                 Assert.True((bool)row["IsActive"]);
@@ -124,7 +119,7 @@ namespace QuickFileLocker.Tests
                     Ui.Get<Button>(main, "btnLockFile").PerformClick();
                     row["Lock"] = true;
                     Select(main, 0);
-                    ClickItem(main, "c94b52c9211b381cb1ac58eccd7083eca");
+                    Ui.ClickItem(main, "c94b52c9211b381cb1ac58eccd7083eca");
                 }
                 Ui.Pump(() => File.Exists(marker));
                 Assert.True(File.Exists(marker));
@@ -140,9 +135,9 @@ namespace QuickFileLocker.Tests
                 List<DataRow> rows = Ui.NewList("a.txt", "b.txt");
                 frmMain main = Ui.OpenMain();
                 Select(main, 1);
-                ClickItem(main, "c2642b88fe65406c04e9f0db8e27f5bca");
+                Ui.ClickItem(main, "c2642b88fe65406c04e9f0db8e27f5bca");
                 Assert.Equal(rows[1]["ID"], Clipboard.GetText());
-                ClickItem(main, "ctxProperties");
+                Ui.ClickItem(main, "ctxProperties");
             });
         }
 
@@ -157,16 +152,16 @@ namespace QuickFileLocker.Tests
                 DataRow file = AddInner(rows[1], "inner.txt", false);
                 frmMain main = Ui.OpenMain();
                 Select(main, 0);
-                ClickItem(main, "ctxRemove");
+                Ui.ClickItem(main, "ctxRemove");
                 Assert.Equal(DataRowState.Detached, rows[0].RowState);
                 Select(main, 0);
                 Assert.Equal("2", Count(main));
                 using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.Cancel), Dialogs.Reply(DialogResult.Yes)))
                 {
                     Select(main, 0, 1);
-                    ClickItem(main, "ctxRemove");
+                    Ui.ClickItem(main, "ctxRemove");
                     Assert.Equal(3, MyDocs.LockTable.Rows.Count);
-                    ClickItem(main, "ctxRemove");
+                    Ui.ClickItem(main, "ctxRemove");
                     Assert.Equal(2, dialogs.Texts.Count);
                 }
                 Assert.Equal(DataRowState.Detached, folder.RowState);

@@ -107,6 +107,11 @@ namespace QuickFileLocker.Tests
             owner.GetType().GetField(name, Members).SetValue(owner, value);
         }
 
+        public static void ClickItem(Form form, string item)
+        {
+            Get<ToolStripMenuItem>(form, item).PerformClick();
+        }
+
         public static object Call(object owner, string name, params object[] args)
         {
             try

@@ -38,7 +38,7 @@ namespace QuickFileLocker.Tests
                 Ui.Get<Button>(form, "btnOK").PerformClick();
             }))
             {
-                Ui.Get<ToolStripMenuItem>(main, "mnuOptions").PerformClick();
+                Ui.ClickItem(main, "mnuOptions");
             }
         }
 

@@ -10,11 +10,6 @@ namespace QuickFileLocker.Tests
 {
     public class MenuTests
     {
-        private static void ClickItem(frmMain main, string item)
-        {
-            Ui.Get<ToolStripMenuItem>(main, item).PerformClick();
-        }
-
         private static List<DataRow> LockedList(params string[] names)
         {
             List<DataRow> rows = Ui.NewList(names);
@@ -38,11 +33,11 @@ namespace QuickFileLocker.Tests
                 string setup = Path.Combine(Application.StartupPath, "Utils", "UnlockSetup.exe");
                 using (Dialogs dialogs = new Dialogs())
                 {
-                    ClickItem(main, "mnuSystemCheck");
+                    Ui.ClickItem(main, "mnuSystemCheck");
                     File.Move(setup, setup + ".away");
                     try
                     {
-                        ClickItem(main, "mnuSystemCheck");
+                        Ui.ClickItem(main, "mnuSystemCheck");
                     }
                     finally
                     {
@@ -56,7 +51,7 @@ namespace QuickFileLocker.Tests
         [Fact]
         public void UnlockerStartsTheSetupInTheUtilsFolder()
         {
-            Ui.Run(() => ClickItem(Ui.OpenMain(), "mnuUnlocker"));
+            Ui.Run(() => Ui.ClickItem(Ui.OpenMain(), "mnuUnlocker"));
         }
 
         [Fact]
@@ -71,7 +66,7 @@ namespace QuickFileLocker.Tests
                     form.DialogResult = DialogResult.OK;
                 }))
                 {
-                    ClickItem(Ui.OpenMain(), "mnuAbout");
+                    Ui.ClickItem(Ui.OpenMain(), "mnuAbout");
                 }
                 Assert.Equal(new[] { Application.ProductName, "Version " + Application.ProductVersion }, shown);
             });
@@ -86,7 +81,7 @@ namespace QuickFileLocker.Tests
                 frmMain main = Ui.OpenMain();
                 using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.Cancel)))
                 {
-                    ClickItem(main, "mnuUninstall");
+                    Ui.ClickItem(main, "mnuUninstall");
                     Assert.All(rows, row => Assert.True((bool)row["IsLocked"]));
                 }
                 using (Dialogs dialogs = new Dialogs(form =>
@@ -95,7 +90,7 @@ namespace QuickFileLocker.Tests
                     Dialogs.Click("cmdOK")(form);
                 }))
                 {
-                    ClickItem(main, "mnuUninstall");
+                    Ui.ClickItem(main, "mnuUninstall");
                     Assert.Equal("The operation completed successfully.", dialogs.Texts[1]);
                 }
                 Assert.All(rows, row => Assert.True(File.Exists(row["ID"].ToString())));
@@ -118,7 +113,7 @@ namespace QuickFileLocker.Tests
                     form.DialogResult = DialogResult.Cancel;
                 }))
                 {
-                    ClickItem(Ui.OpenMain(), "cmdMnuDebugCrashRecover");
+                    Ui.ClickItem(Ui.OpenMain(), "cmdMnuDebugCrashRecover");
                     Assert.Contains("Error unlocking:  " + rows[1]["ID"], dialogs.Texts[1]);
                 }
                 Assert.Equal(rows.Select(row => row["ID"].ToString()), listed);
@@ -139,11 +134,11 @@ namespace QuickFileLocker.Tests
                 frmMain main = Ui.OpenMain();
                 main.dgFiles.ClearSelection();
                 main.dgFiles.Rows[1].Selected = true;
-                ClickItem(main, "mnuSelectEncrypt");
+                Ui.ClickItem(main, "mnuSelectEncrypt");
                 Assert.True((bool)rows[1]["Encrypted"]);
                 Assert.NotEqual(content, File.ReadAllBytes(rows[1]["ID"].ToString()));
                 Assert.Equal("content of a.bin", File.ReadAllText(rows[0]["ID"].ToString()));
-                ClickItem(main, "mnuSelectDecrypt");
+                Ui.ClickItem(main, "mnuSelectDecrypt");
                 Assert.False((bool)rows[1]["Encrypted"]);
                 Assert.Equal(content, File.ReadAllBytes(rows[1]["ID"].ToString()));
             });
@@ -157,7 +152,7 @@ namespace QuickFileLocker.Tests
                 List<DataRow> rows = Ui.NewList("a.txt", "b.txt", "c.txt");
                 rows[1]["IsLocked"] = true;
                 frmMain main = Ui.OpenMain();
-                ClickItem(main, "mnuSelectProtected");
+                Ui.ClickItem(main, "mnuSelectProtected");
                 Assert.Equal(new[] { rows[1] }, main.dgFiles.SelectedRows.Cast<DataGridViewRow>().Select(row => ((DataRowView)row.DataBoundItem).Row));
             });
         }
@@ -176,7 +171,7 @@ namespace QuickFileLocker.Tests
                     Controls(form).OfType<Button>().First(button => button.Text == "Open").PerformClick();
                 }))
                 {
-                    ClickItem(main, "mnuFormsPart1");
+                    Ui.ClickItem(main, "mnuFormsPart1");
                 }
                 Assert.True((bool)rows[0]["Encrypted"]);
                 Assert.NotEqual("content of a.txt", File.ReadAllText(rows[0]["ID"].ToString()));
@@ -205,7 +200,7 @@ namespace QuickFileLocker.Tests
                 frmMain main = Ui.OpenMain();
                 Ui.Minimize(main);
                 Assert.False(main.Visible);
-                ClickItem(main, "mnuOpenLLK");
+                Ui.ClickItem(main, "mnuOpenLLK");
                 Assert.True(main.Visible);
             });
         }

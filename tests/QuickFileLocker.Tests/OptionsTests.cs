@@ -42,7 +42,7 @@ namespace QuickFileLocker.Tests
                 Ui.Get<Button>(form, "btnOK").PerformClick();
             }))
             {
-                Ui.Get<ToolStripMenuItem>(main, "mnuOptions").PerformClick();
+                Ui.ClickItem(main, "mnuOptions");
                 return dialogs.Texts.GetRange(1, dialogs.Texts.Count - 1).ToArray();
             }
         }

@@ -56,7 +56,7 @@ namespace QuickFileLocker.Tests
                 frmMain main = Ui.OpenMain();
                 using (Dialogs dialogs = new Dialogs(FillPassword("old", "new", "new")))
                 {
-                    Ui.Get<ToolStripMenuItem>(main, "mnuChangePassword").PerformClick();
+                    Ui.ClickItem(main, "mnuChangePassword");
                     Assert.Equal("Password changed successfully.", dialogs.Texts[1]);
                 }
                 Assert.Equal(SecurityUtilities.md5("new", "QuickFileLocker"), Ui.Settings["Password"]);

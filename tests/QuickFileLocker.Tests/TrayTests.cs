@@ -23,7 +23,7 @@ namespace QuickFileLocker.Tests
                 Assert.False(tray.Visible);
                 Assert.Equal(FormWindowState.Normal, main.WindowState);
                 Ui.Minimize(main);
-                Ui.Get<ToolStripMenuItem>(main, "tsmiShow").PerformClick();
+                Ui.ClickItem(main, "tsmiShow");
                 Ui.Pump(() => main.WindowState == FormWindowState.Normal);
                 Assert.True(main.Visible);
                 Assert.Equal(FormWindowState.Normal, main.WindowState);
