@@ -138,7 +138,8 @@ namespace QuickFileLocker.Tests
         public static void Minimize(Form form)
         {
             form.WindowState = FormWindowState.Minimized;
-            Pump(() => form.WindowState == FormWindowState.Minimized && (!form.Visible || Application.OpenForms.Count > 0));
+            Pump(() => form.WindowState == FormWindowState.Minimized);
+            // The window manager's resize follows, and with it the hiding to the tray.
             Pump(() => false, 300);
         }
 
