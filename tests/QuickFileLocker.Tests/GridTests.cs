@@ -11,20 +11,6 @@ namespace QuickFileLocker.Tests
 {
     public class GridTests
     {
-        private static string Count(frmMain main)
-        {
-            return Ui.Get<Label>(main, "c2f82cdf8b59954e5360da7b1a9ba6c37").Text;
-        }
-
-        private static void Select(frmMain main, params int[] indexes)
-        {
-            main.dgFiles.ClearSelection();
-            foreach (int index in indexes)
-            {
-                main.dgFiles.Rows[index].Selected = true;
-            }
-        }
-
         /// <summary>
         /// Opens the grid's menu with the mouse at the given point of the grid.
         /// </summary>
@@ -43,18 +29,6 @@ namespace QuickFileLocker.Tests
             return Array.ConvertAll(items, item => Ui.Get<ToolStripMenuItem>(main, item).Enabled);
         }
 
-        private static DataRow AddInner(DataRow parent, string name, bool isFolder)
-        {
-            DataRow row = MyDocs.LockTable.NewRow();
-            row["ID"] = Path.Combine(parent["ID"].ToString(), name);
-            row["o_ID"] = parent["ID"];
-            row["FilenameSafe"] = name;
-            row["IsFolder"] = isFolder;
-            MyDocs.LockTable.Rows.Add(row);
-            MyDocs.LockTable.AcceptChanges();
-            return row;
-        }
-
         [Fact]
         public void SelectingAnEncryptedRowListsItsContentAndTheMenuFitsEachKind()
         {
@@ -62,15 +36,15 @@ namespace QuickFileLocker.Tests
             {
                 List<DataRow> rows = Ui.NewList("plain.txt", "sealed.txt");
                 rows[1]["Encrypted"] = true;
-                AddInner(rows[1], "inner", true);
-                AddInner(rows[1], "inner.txt", false);
+                Ui.AddInner(rows[1], "inner", true);
+                Ui.AddInner(rows[1], "inner.txt", false);
                 frmMain main = Ui.OpenMain();
-                Assert.Equal("3", Count(main));
+                Assert.Equal("3", Ui.Count(main));
                 Rectangle first = main.dgFiles.GetRowDisplayRectangle(0, false);
                 Assert.True(OpenMenuAt(main, new Point(first.X + 60, first.Y + 5)));
                 Assert.Equal(new[] { false, false, true, true, false }, MenuState(main));
-                Select(main, 1);
-                Assert.Equal("2", Count(main));
+                Ui.Select(main, 1);
+                Assert.Equal("2", Ui.Count(main));
                 Assert.Equal(rows[1]["ID"], Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba").Text);
                 int folder = (bool)main.dgFiles.Rows[0].Cells["IsDir"].Value ? 0 : 1;
                 Rectangle bounds = main.dgFiles.GetRowDisplayRectangle(folder, false);
@@ -87,7 +61,7 @@ namespace QuickFileLocker.Tests
             {
                 DataRow row = Ui.NewList("a.txt")[0];
                 frmMain main = Ui.OpenMain();
-                Select(main, 0);
+                Ui.Select(main, 0);
                 using (Dialogs dialogs = new Dialogs())
                 {
                     Ui.ClickItem(main, "ctxLock");
@@ -110,15 +84,13 @@ namespace QuickFileLocker.Tests
             Ui.Run(() =>
             {
                 DataRow row = Ui.NewList("open.sh")[0];
-                string marker = row["ID"] + ".opened";
-                File.WriteAllText(row["ID"].ToString(), "#!/bin/sh\ntouch \"$0.opened\"\n");
-                System.Diagnostics.Process.Start("chmod", "+x \"" + row["ID"] + "\"").WaitForExit();
+                string marker = Ui.Recorder(row["o_ID"].ToString(), "open.sh");
                 frmMain main = Ui.OpenMain();
                 using (new Dialogs())
                 {
                     Ui.Get<Button>(main, "btnLockFile").PerformClick();
                     row["Lock"] = true;
-                    Select(main, 0);
+                    Ui.Select(main, 0);
                     Ui.ClickItem(main, "c94b52c9211b381cb1ac58eccd7083eca");
                 }
                 Ui.Pump(() => File.Exists(marker));
@@ -134,10 +106,23 @@ namespace QuickFileLocker.Tests
             {
                 List<DataRow> rows = Ui.NewList("a.txt", "b.txt");
                 frmMain main = Ui.OpenMain();
-                Select(main, 1);
+                Ui.Select(main, 1);
                 Ui.ClickItem(main, "c2642b88fe65406c04e9f0db8e27f5bca");
                 Assert.Equal(rows[1]["ID"], Clipboard.GetText());
-                Ui.ClickItem(main, "ctxProperties");
+                string bin = Ui.NewFolder();
+                string properties = Ui.Recorder(bin, "rundll32.exe");
+                string path = Environment.GetEnvironmentVariable("PATH");
+                Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+                try
+                {
+                    Ui.ClickItem(main, "ctxProperties");
+                    Ui.Pump(() => File.Exists(properties));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("PATH", path);
+                }
+                Assert.Equal("shell32.dll,Options_RunDLL 12 " + rows[1]["ID"] + "\n", File.ReadAllText(properties));
             });
         }
 
@@ -148,17 +133,17 @@ namespace QuickFileLocker.Tests
             {
                 List<DataRow> rows = Ui.NewList("a.txt", "sealed.txt");
                 rows[1]["Encrypted"] = true;
-                DataRow folder = AddInner(rows[1], "inner", true);
-                DataRow file = AddInner(rows[1], "inner.txt", false);
+                DataRow folder = Ui.AddInner(rows[1], "inner", true);
+                DataRow file = Ui.AddInner(rows[1], "inner.txt", false);
                 frmMain main = Ui.OpenMain();
-                Select(main, 0);
+                Ui.Select(main, 0);
                 Ui.ClickItem(main, "ctxRemove");
                 Assert.Equal(DataRowState.Detached, rows[0].RowState);
-                Select(main, 0);
-                Assert.Equal("2", Count(main));
+                Ui.Select(main, 0);
+                Assert.Equal("2", Ui.Count(main));
                 using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.Cancel), Dialogs.Reply(DialogResult.Yes)))
                 {
-                    Select(main, 0, 1);
+                    Ui.Select(main, 0, 1);
                     Ui.ClickItem(main, "ctxRemove");
                     Assert.Equal(3, MyDocs.LockTable.Rows.Count);
                     Ui.ClickItem(main, "ctxRemove");
@@ -174,21 +159,21 @@ namespace QuickFileLocker.Tests
         {
             Ui.Run(() =>
             {
-                Ui.NewList("a*b.txt", "a%b.txt", "a[1].txt", "it's.txt", "axb.txt");
+                Ui.NewList("z*y.txt", "z%y.txt", "z[1].txt", "it's.txt", "zwy.txt");
                 frmMain main = Ui.OpenMain();
                 TextBox search = Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba");
                 Button clear = Ui.Get<Button>(main, "c043eebb9f9fd3e261b011c24617453e9");
-                foreach (string text in new[] { "a*b", "%", "[1]", "'" })
+                foreach (string text in new[] { "z*y", "%", "[1]", "'" })
                 {
                     search.Text = text;
-                    Assert.Equal("1", Count(main));
+                    Assert.Equal("1", Ui.Count(main));
                 }
-                search.Text = "a";
-                Assert.Equal("4", Count(main));
+                search.Text = "z";
+                Assert.Equal("4", Ui.Count(main));
                 Assert.True(clear.Visible);
                 clear.PerformClick();
                 Assert.Equal("", search.Text);
-                Assert.Equal("5", Count(main));
+                Assert.Equal("5", Ui.Count(main));
                 Assert.False(clear.Visible);
             });
         }

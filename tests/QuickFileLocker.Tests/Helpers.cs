@@ -23,8 +23,16 @@ namespace QuickFileLocker.Tests
         private const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
+        /// <summary>
+        /// The run's own folder: the program's application data (the stored list) and every
+        /// test's files are kept in it, and it is deleted when the run ends.
+        /// </summary>
+        public static readonly string Root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "QuickFileLocker.Tests-" + Guid.NewGuid())).FullName;
+
         static Ui()
         {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Root);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Root, true);
             Thread thread = new Thread(() =>
             {
                 foreach (Action action in work.GetConsumingEnumerable())
@@ -52,6 +60,7 @@ namespace QuickFileLocker.Tests
                     try
                     {
                         ResetSettings();
+                        NewList();
                         body();
                     }
                     catch (Exception e)
@@ -61,6 +70,7 @@ namespace QuickFileLocker.Tests
                     finally
                     {
                         ResetSettings();
+                        frmMain.ActionStopped = false;
                         foreach (Form form in new List<Form>(Forms()))
                         {
                             form.Dispose();
@@ -147,9 +157,9 @@ namespace QuickFileLocker.Tests
         /// The main window as it stands once the password is accepted and the stored list is
         /// loaded (both stop at the hidden strings), with the grid bound to the list.
         /// </summary>
-        public static frmMain OpenMain()
+        public static frmMain OpenMain(params string[] paths)
         {
-            frmMain main = new frmMain(new string[0]);
+            frmMain main = new frmMain(paths);
             Set(main, "activatedAfterStart", true);
             main.Show();
             Call(main, "txtSearch_TextChanged", null, null);
@@ -163,8 +173,7 @@ namespace QuickFileLocker.Tests
         {
             MyDocs.LockTable = new DataTable("Mytable");
             MyDocs.Init();
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(folder);
+            string folder = NewFolder();
             List<DataRow> rows = new List<DataRow>();
             foreach (string name in names)
             {
@@ -189,6 +198,56 @@ namespace QuickFileLocker.Tests
             }
             MyDocs.LockTable.AcceptChanges();
             return rows;
+        }
+
+        public static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Root, Guid.NewGuid().ToString())).FullName;
+        }
+
+        /// <summary>
+        /// Writes an executable script under the given name that records its arguments, and
+        /// returns the file it records them in.
+        /// </summary>
+        public static string Recorder(string folder, string name)
+        {
+            string log = Path.Combine(NewFolder(), "arguments");
+            string script = Path.Combine(folder, name);
+            File.WriteAllText(script, "#!/bin/sh\necho \"$@\" > '" + log + "'\n");
+            Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
+            return log;
+        }
+
+        /// <summary>
+        /// Adds a row for an item inside the given row's path.
+        /// </summary>
+        public static DataRow AddInner(DataRow parent, string name, bool isFolder)
+        {
+            DataRow row = MyDocs.LockTable.NewRow();
+            row["ID"] = Path.Combine(parent["ID"].ToString(), name);
+            row["o_ID"] = parent["ID"];
+            row["FilenameSafe"] = name;
+            row["IsFolder"] = isFolder;
+            MyDocs.LockTable.Rows.Add(row);
+            MyDocs.LockTable.AcceptChanges();
+            return row;
+        }
+
+        public static void Select(frmMain main, params int[] indexes)
+        {
+            main.dgFiles.ClearSelection();
+            foreach (int index in indexes)
+            {
+                main.dgFiles.Rows[index].Selected = true;
+            }
+        }
+
+        /// <summary>
+        /// The file count the window shows.
+        /// </summary>
+        public static string Count(frmMain main)
+        {
+            return Get<Label>(main, "c2f82cdf8b59954e5360da7b1a9ba6c37").Text;
         }
     }
 

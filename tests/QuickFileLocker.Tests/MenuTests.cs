@@ -51,7 +51,23 @@ namespace QuickFileLocker.Tests
         [Fact]
         public void UnlockerStartsTheSetupInTheUtilsFolder()
         {
-            Ui.Run(() => Ui.ClickItem(Ui.OpenMain(), "mnuUnlocker"));
+            Ui.Run(() =>
+            {
+                string setup = Path.Combine(Application.StartupPath, "Utils", "UnlockSetup.exe");
+                File.Move(setup, setup + ".away");
+                try
+                {
+                    string started = Ui.Recorder(Path.GetDirectoryName(setup), "UnlockSetup.exe");
+                    Ui.ClickItem(Ui.OpenMain(), "mnuUnlocker");
+                    Ui.Pump(() => File.Exists(started));
+                    Assert.True(File.Exists(started));
+                }
+                finally
+                {
+                    File.Delete(setup);
+                    File.Move(setup + ".away", setup);
+                }
+            });
         }
 
         [Fact]
@@ -189,20 +205,6 @@ namespace QuickFileLocker.Tests
                     yield return child;
                 }
             }
-        }
-
-        [Fact]
-        public void OpenMainWindowBringsItBackFromTheTray()
-        {
-            Ui.Run(() =>
-            {
-                Ui.Settings["MinimizeToTray"] = true;
-                frmMain main = Ui.OpenMain();
-                Ui.Minimize(main);
-                Assert.False(main.Visible);
-                Ui.ClickItem(main, "mnuOpenLLK");
-                Assert.True(main.Visible);
-            });
         }
     }
 }

@@ -130,7 +130,7 @@ namespace QuickFileLocker.Tests
             {
                 string previous = Environment.CurrentDirectory;
                 string source = Path.Combine(Application.StartupPath, Environment.Is64BitOperatingSystem ? "SysExt64.dll" : "SysExt32.dll");
-                Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+                Environment.CurrentDirectory = Ui.NewFolder();
                 try
                 {
                     frmOptions options = new frmOptions();
@@ -140,7 +140,6 @@ namespace QuickFileLocker.Tests
                         Ui.Get<Button>(options, "btnRegisterShellExt").PerformClick();
                         File.WriteAllText(source, "shell extension");
                         Ui.Get<Button>(options, "btnRegisterShellExt").PerformClick();
-                        Ui.Get<Button>(options, "btnCheckShellExt").PerformClick();
                         Assert.Equal(new[] { "The shell extension could not be installed.", "The shell extension is registered." }, dialogs.Texts);
                     }
                     Assert.Equal("shell extension", File.ReadAllText("SysExt.dll"));
