@@ -47,7 +47,7 @@ namespace QuickFileLocker
             LockTable.Columns.Add("Path", typeof(string), "ID");
             LockTable.Columns.Add("ParentDir", typeof(string), "o_ID");
             LockTable.Columns.Add("Directory", typeof(bool), "IsFolder");
-            LockTable.Columns.Add("Name", typeof(string), "FilenameSafe");
+            LockTable.Columns.Add("Name", typeof(string), "ID");
         }
 
         /// <summary>

@@ -26,6 +26,7 @@ namespace QuickFileLocker
         /// </summary>
         internal static void UnlockLockedRows()
         {
+            frmMain.ActionStopped = false;
             new LockHelper().UnlockFiles(new List<DataRow>(MyDocs.LockTable.Select("IsLocked = True")), false);
             string message = LockHelper.GetErrorMsg();
             if (message != string.Empty)

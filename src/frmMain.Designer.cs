@@ -307,7 +307,7 @@ namespace QuickFileLocker
             this.colLock.HeaderText = "Lock";
             this.colLock.Name = "Lock";
             this.colLock.Width = 40;
-            this.colName.DataPropertyName = "Name";
+            this.colName.DataPropertyName = "FilenameSafe";
             this.colName.HeaderText = "Name";
             this.colName.Name = "Name";
             this.colName.ReadOnly = true;
@@ -332,7 +332,7 @@ namespace QuickFileLocker
             this.colEncrypted.Name = "Encrypted";
             this.colEncrypted.ReadOnly = true;
             this.colEncrypted.Width = 60;
-            this.colSubstitutionPath.DataPropertyName = "Path";
+            this.colSubstitutionPath.DataPropertyName = "ID";
             this.colSubstitutionPath.HeaderText = "Substitution path";
             this.colSubstitutionPath.Name = "SubstitutionPath";
             this.colSubstitutionPath.ReadOnly = true;
@@ -380,6 +380,7 @@ namespace QuickFileLocker
             this.ctxRemove.Name = "ctxRemove";
             this.ctxRemove.Text = "Remove from list";
             this.ctxRemove.Click += new System.EventHandler(this.ctxRemove_Click);
+            this.ctxRemove.Click += new System.EventHandler(this.btnRefresh_Click);
             this.cdb3a562f4b71ebc789d4dc8bedf79deb.Name = "ctxDecrypt";
             this.cdb3a562f4b71ebc789d4dc8bedf79deb.Text = "Decrypt";
             this.cdb3a562f4b71ebc789d4dc8bedf79deb.Click += new System.EventHandler(this.mnuSelectDecrypt_Click);

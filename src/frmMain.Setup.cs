@@ -20,6 +20,8 @@ namespace QuickFileLocker
         private bool programClosing;
         private bool programDeActive;
         private bool activatedAfterStart;
+        // Set once the stored list is loaded; until then closing must not overwrite it.
+        private bool listLoaded;
 
         // WM_HOTKEY
         private const int cc7f11f37b19d92599aee4317c2309b2c = 0x0312;
@@ -67,6 +69,7 @@ namespace QuickFileLocker
         private void SetupOnLoad()
         {
             WaitAndLoadFileList();
+            listLoaded = true;
             if (Settings.Default.Width > 0 && Settings.Default.Height > 0)
             {
                 Bounds = new Rectangle(Settings.Default.Left, Settings.Default.Top, Settings.Default.Width, Settings.Default.Height);
@@ -98,17 +101,38 @@ namespace QuickFileLocker
                 ShowInTaskbar = false;
                 notifyIcon1.Visible = false;
             }
-            if (LockHelper.LockActionFromWindowsExplorer == LockHelper.LockActionShellExt.Lock)
+            CarryOutExplorerRequest();
+        }
+
+        /// <summary>
+        /// Carries out what the file manager asked for: the requested rows alone are ticked, then
+        /// locked or unlocked as the buttons do.
+        /// </summary>
+        private void CarryOutExplorerRequest()
+        {
+            LockHelper.LockActionShellExt action = LockHelper.LockActionFromWindowsExplorer;
+            if (action == LockHelper.LockActionShellExt.Lock || action == LockHelper.LockActionShellExt.Unlock || action == LockHelper.LockActionShellExt.UnlockFolder)
             {
                 if (explorerPaths.Length > 0)
                 {
-                    new LockHelper().ExecuteFromWindowsExplorer(explorerPaths, LockHelper.LockActionFromWindowsExplorer);
+                    new LockHelper().ExecuteFromWindowsExplorer(explorerPaths, action);
+                    foreach (DataRow row in MyDocs.LockTable.Rows)
+                    {
+                        row["Lock"] = Array.IndexOf(explorerPaths, row["ID"].ToString()) >= 0;
+                    }
                 }
                 // The list may have been read anew into another table.
                 txtSearch_TextChanged(null, null);
-                btnLockFile_Click(null, null);
+                if (action == LockHelper.LockActionShellExt.Lock)
+                {
+                    btnLockFile_Click(null, null);
+                }
+                else
+                {
+                    btnUnlockFile_Click(null, null);
+                }
             }
-            else if (LockHelper.LockActionFromWindowsExplorer == LockHelper.LockActionShellExt.UnlockOpen)
+            else if (action == LockHelper.LockActionShellExt.UnlockOpen)
             {
                 RunWithProgress(UnlockAndOpenShellSelection);
             }
@@ -124,12 +148,13 @@ namespace QuickFileLocker
         private void RunWithProgress(Action<frmProgress> action)
         {
             ActionStopped = false;
+            LockHelper.ErrorMsg = "";
             frmProgress progress = new frmProgress(this);
             progress.Show(this);
             action(progress);
             progress.Close();
             string message = LockHelper.GetErrorMsg();
-            if (message != string.Empty)
+            if (!ActionStopped && message != string.Empty)
             {
                 Holder.ShowMessage(message);
             }
@@ -162,6 +187,7 @@ namespace QuickFileLocker
                         MyDocs.LockTable.Rows.Remove(row);
                     }
                 }
+                UpdateFileCount();
             }
         }
 
@@ -223,14 +249,17 @@ namespace QuickFileLocker
         /// </summary>
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (Settings.Default.AskForLockOnExit &&
-                Holder.QuestionYesNo(Localization.Translate("Lock the ticked files before closing?"), A.Messages.AppTitle) == DialogResult.Yes)
+            if (listLoaded)
             {
-                btnLockFile_Click(null, null);
+                if (Settings.Default.AskForLockOnExit &&
+                    Holder.QuestionYesNo(Localization.Translate("Lock the ticked files before closing?"), A.Messages.AppTitle) == DialogResult.Yes)
+                {
+                    btnLockFile_Click(null, null);
+                }
+                StringWriter writer = new StringWriter();
+                MyDocs.LockTable.WriteXml(writer, XmlWriteMode.WriteSchema);
+                File.WriteAllText(MyDocs.appdir + @"\lockhistory", A.Crypto.Encrypt(writer.ToString(), "ENCRYPTION_KEY_PLACEHOLDER"));
             }
-            StringWriter writer = new StringWriter();
-            MyDocs.LockTable.WriteXml(writer, XmlWriteMode.WriteSchema);
-            File.WriteAllText(MyDocs.appdir + @"\lockhistory", A.Crypto.Encrypt(writer.ToString(), "ENCRYPTION_KEY_PLACEHOLDER"));
             Settings.Default.Maximized = WindowState == FormWindowState.Maximized;
             if (WindowState == FormWindowState.Normal)
             {

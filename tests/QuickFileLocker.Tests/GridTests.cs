@@ -139,8 +139,8 @@ namespace QuickFileLocker.Tests
                 Ui.Select(main, 0);
                 Ui.ClickItem(main, "ctxRemove");
                 Assert.Equal(DataRowState.Detached, rows[0].RowState);
-                Ui.Select(main, 0);
                 Assert.Equal("2", Ui.Count(main));
+                Ui.Select(main, 0);
                 using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.Cancel), Dialogs.Reply(DialogResult.Yes)))
                 {
                     Ui.Select(main, 0, 1);
@@ -186,16 +186,17 @@ namespace QuickFileLocker.Tests
                 frmMain main = Ui.OpenMain();
                 ToolStripMenuItem columns = Ui.Get<ToolStripMenuItem>(main, "mnuColumns");
                 Ui.Call(main, "mnuColumns_DropDownOpening", columns, EventArgs.Empty);
-                ToolStripMenuItem name = (ToolStripMenuItem)columns.DropDownItems[1];
-                Assert.True(name.Checked);
-                name.PerformClick();
-                Assert.False(main.dgFiles.Columns["Name"].Visible);
-                Assert.Equal("Lock|Path|IsFolder|IsLocked|Encrypted|IsActive", Ui.Settings["GridColumns"]);
+                ToolStripMenuItem path = (ToolStripMenuItem)columns.DropDownItems[2];
+                Assert.True(path.Checked);
+                path.PerformClick();
+                Assert.False(main.dgFiles.Columns["Path"].Visible);
+                Assert.Equal("Lock|FilenameSafe|IsFolder|IsLocked|Encrypted|IsActive", Ui.Settings["GridColumns"]);
                 Ui.Call(main, "mnuColumns_DropDownOpening", columns, EventArgs.Empty);
-                Assert.False(name.Checked);
-                name.PerformClick();
-                Assert.True(main.dgFiles.Columns["Name"].Visible);
-                Assert.Equal("Lock|Name|Path|IsFolder|IsLocked|Encrypted|IsActive", Ui.Settings["GridColumns"]);
+                Assert.False(path.Checked);
+                path.PerformClick();
+                Assert.True(main.dgFiles.Columns["Path"].Visible);
+                Assert.False(main.dgFiles.Columns["SubstitutionPath"].Visible);
+                Assert.Equal("Lock|FilenameSafe|Path|IsFolder|IsLocked|Encrypted|IsActive", Ui.Settings["GridColumns"]);
             });
         }
 

@@ -11,37 +11,76 @@ namespace QuickFileLocker.Tests
     public class ListTests
     {
         [Fact]
-        public void ClosingKeepsTheListEncryptedAndALockRequestReadsItBack()
+        public void ClosingKeepsTheLoadedListEncryptedAndNeverOneThatWasNotLoaded()
         {
             Ui.Run(() =>
             {
-                List<DataRow> rows = Ui.NewList("a.txt", "b.txt");
-                rows[1]["Lock"] = false;
-                string path = rows[0]["ID"].ToString();
+                Ui.NewList("a.txt", "b.txt");
+                string stored = MyDocs.appdir + @"\lockhistory";
+                File.Delete(stored);
                 Ui.Settings["AskForLockOnExit"] = true;
                 frmMain main = Ui.OpenMain();
                 main.Size = new Size(520, 410);
                 Ui.Pump(() => main.Width == 520);
                 using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.No)))
                 {
+                    Ui.OpenMain().Close();
+                    Assert.False(File.Exists(stored));
+                    Ui.Set(main, "listLoaded", true);
                     main.Close();
                     Assert.Equal(new[] { "Lock the ticked files before closing?" }, dialogs.Texts);
                 }
                 Assert.Equal(520, Ui.Settings["Width"]);
                 Assert.Equal(410, Ui.Settings["Height"]);
-                Assert.DoesNotContain("a.txt", File.ReadAllText(MyDocs.appdir + @"\lockhistory"));
+                Assert.DoesNotContain("a.txt", File.ReadAllText(stored));
+            });
+        }
 
-                MyDocs.LockTable = new DataTable("Mytable");
-                new LockHelper().ExecuteFromWindowsExplorer(new[] { path }, LockHelper.LockActionShellExt.Lock);
-                frmMain next = Ui.OpenMain();
-                Assert.Equal(2, MyDocs.LockTable.Rows.Count);
+        /// <summary>
+        /// Starts the main window as the file manager does, with the stored list loaded, carries
+        /// out the request and closes the window, which stores the list again.
+        /// </summary>
+        private static void Request(LockHelper.LockActionShellExt action, params string[] paths)
+        {
+            frmMain main = Ui.OpenMain(paths);
+            Ui.Set(main, "listLoaded", true);
+            LockHelper.LockActionFromWindowsExplorer = action;
+            try
+            {
                 using (new Dialogs())
                 {
-                    Ui.Get<Button>(next, "btnLockFile").PerformClick();
+                    Ui.Call(main, "CarryOutExplorerRequest");
+                    main.Close();
                 }
-                DataRow[] read = MyDocs.LockTable.Select("ID = '" + path + "'");
-                Assert.True((bool)read[0]["IsLocked"]);
-                Assert.False(File.Exists(path));
+            }
+            finally
+            {
+                LockHelper.LockActionFromWindowsExplorer = LockHelper.LockActionShellExt.None;
+            }
+        }
+
+        [Fact]
+        public void LockUnlockAndUnlockFolderRequestsActOnTheRequestedRowsAlone()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("a.txt", "b.txt", "folder/");
+                string a = rows[0]["ID"].ToString(), b = rows[1]["ID"].ToString(), folder = rows[2]["ID"].ToString();
+                rows[0]["Lock"] = false;
+                Directory.Move(folder, Path.Combine(rows[2]["o_ID"].ToString(), "7_QClockerId_"));
+                rows[2]["FilePath"] = "7_QClockerId_";
+                rows[2]["IsLocked"] = true;
+                rows[2]["Lock_Contents"] = true;
+                Request(LockHelper.LockActionShellExt.None);
+                Request(LockHelper.LockActionShellExt.Lock, a);
+                Assert.False(File.Exists(a));
+                Assert.True(File.Exists(b));
+                Request(LockHelper.LockActionShellExt.Unlock, a);
+                Assert.Equal("content of a.txt", File.ReadAllText(a));
+                Assert.False(Directory.Exists(folder));
+                Request(LockHelper.LockActionShellExt.UnlockFolder, folder);
+                Assert.True(Directory.Exists(folder));
+                Assert.True(File.Exists(b));
             });
         }
 
@@ -63,6 +102,7 @@ namespace QuickFileLocker.Tests
                     LockHelper.LockActionFromWindowsExplorer = LockHelper.LockActionShellExt.None;
                 }
                 Assert.Equal(row["o_ID"], Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba").Text);
+                Assert.Equal("1", Ui.Count(main));
                 Assert.True(main.Visible);
             });
         }

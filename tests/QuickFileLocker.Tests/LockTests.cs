@@ -92,6 +92,7 @@ namespace QuickFileLocker.Tests
                     Assert.Contains("Error unlocking:  " + rows[0]["ID"], dialogs.Texts[1]);
                 }
                 Assert.Equal(new[] { rows[0] }, MyDocs.LockTable.Select());
+                Assert.Equal("1", Ui.Count(main));
                 Assert.True((bool)rows[0]["IsLocked"]);
                 Assert.True(File.Exists(kept));
             });
@@ -132,6 +133,41 @@ namespace QuickFileLocker.Tests
                 new LockHelper().LockFilesFolders(rows, false, false);
                 Assert.False((bool)rows[0]["IsLocked"]);
                 Assert.True(File.Exists(rows[0]["ID"].ToString()));
+            });
+        }
+
+        [Fact]
+        public void EachActionReportsItsOwnResultNoneAfterAStopAndRecoverRunsAfterIt()
+        {
+            Ui.Run(() =>
+            {
+                List<DataRow> rows = Ui.NewList("a.txt", "b.txt");
+                frmMain main = Ui.OpenMain();
+                using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK), Dialogs.Reply(DialogResult.OK), Dialogs.Reply(DialogResult.OK), form =>
+                {
+                    if (form is frmCrashRecover)
+                    {
+                        Dialogs.Click("cmdRecover")(form);
+                    }
+                    form.DialogResult = DialogResult.Cancel;
+                }))
+                {
+                    rows[0]["Lock"] = false;
+                    rows[1]["Lock"] = false;
+                    Click(main, "btnLockFile");
+                    Click(main, "btnLockFile");
+                    rows[0]["Lock"] = true;
+                    Click(main, "btnLockFile");
+                    rows[1]["Lock"] = true;
+                    main.bwLock.ProgressChanged += (s, e) => Ui.Get<Button>(frmProgress.Instance, "btnStop").PerformClick();
+                    Click(main, "btnLockFile");
+                    Ui.Pump(() => false, 300);
+                    Assert.Equal(new[] { "Nothing todo", "Nothing todo", "The operation completed successfully." }, dialogs.Texts);
+                    Ui.ClickItem(main, "cmdMnuDebugCrashRecover");
+                    Assert.Equal("The operation completed successfully.", dialogs.Texts[4]);
+                }
+                Assert.Equal("content of a.txt", File.ReadAllText(rows[0]["ID"].ToString()));
+                Assert.All(rows, row => Assert.False((bool)row["IsLocked"]));
             });
         }
     }
