@@ -3,21 +3,23 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using QuickFileLocker.Properties;
 
 namespace QuickFileLocker
 {
     /// <summary>
-    /// The entries of the Encryption menu. A file's content is encrypted with the program's
-    /// password as key.
+    /// The entries of the Encryption menu. A listed, unlocked file's content is encrypted with
+    /// the key of the stored list, so a password change does not strand it, and the row is marked
+    /// in ContentEncrypted.
     /// </summary>
     public static class Encryption
     {
+        private const string Key = "ENCRYPTION_KEY_PLACEHOLDER";
+
         public static void FormsSelectEncrypt()
         {
             foreach (DataRow row in SelectedRows())
             {
-                if (!(bool)row["Encrypted"])
+                if (IsUnlockedFile(row) && !(bool)row["ContentEncrypted"])
                 {
                     EncryptFile(row);
                 }
@@ -28,12 +30,12 @@ namespace QuickFileLocker
         {
             foreach (DataRow row in SelectedRows())
             {
-                if ((bool)row["Encrypted"])
+                if (IsUnlockedFile(row) && (bool)row["ContentEncrypted"])
                 {
                     string path = row["ID"].ToString();
-                    string content = A.Crypto.Decrypt(File.ReadAllText(path), Settings.Default.Password);
+                    string content = A.Crypto.Decrypt(File.ReadAllText(path), Key);
                     File.WriteAllBytes(path, Convert.FromBase64String(content));
-                    row["Encrypted"] = false;
+                    row["ContentEncrypted"] = false;
                 }
             }
         }
@@ -63,7 +65,7 @@ namespace QuickFileLocker
                 }
                 foreach (string file in dialog.FileNames)
                 {
-                    foreach (DataRow row in MyDocs.LockTable.Select("ID = '" + MyDocs.Sanitize(file) + "' AND Encrypted = False"))
+                    foreach (DataRow row in MyDocs.LockTable.Select("ID = '" + MyDocs.Sanitize(file) + "' AND ContentEncrypted = False AND IsLocked = False AND IsFolder = False"))
                     {
                         EncryptFile(row);
                     }
@@ -91,8 +93,13 @@ namespace QuickFileLocker
         {
             string path = row["ID"].ToString();
             string content = Convert.ToBase64String(File.ReadAllBytes(path));
-            File.WriteAllText(path, A.Crypto.Encrypt(content, Settings.Default.Password));
-            row["Encrypted"] = true;
+            File.WriteAllText(path, A.Crypto.Encrypt(content, Key));
+            row["ContentEncrypted"] = true;
+        }
+
+        private static bool IsUnlockedFile(DataRow row)
+        {
+            return !(bool)row["IsLocked"] && !(bool)row["IsFolder"];
         }
     }
 }

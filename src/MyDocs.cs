@@ -40,7 +40,7 @@ namespace QuickFileLocker
             }
             foreach (string name in new string[] { "IsFolder", "IsLocked", "IsActive", "Lock_Contents", "LockedFromExt",
                 "SelectedVisibleCheck", "SelectedActiveCheck", "ReadOnlyAtt", "Hiden", "IndexedAtt", "ArchiveAtt",
-                "Lock", "Include", "Encrypted" })
+                "Lock", "Include", "Encrypted", "ContentEncrypted" })
             {
                 LockTable.Columns.Add(name, typeof(bool)).DefaultValue = false;
             }

@@ -139,24 +139,36 @@ namespace QuickFileLocker.Tests
         }
 
         [Fact]
-        public void EncryptAndDecryptSelectedRoundTripTheFileContent()
+        public void EncryptAndDecryptSelectedActOnUnlockedFilesAloneWithAKeyThePasswordLeaves()
         {
             Ui.Run(() =>
             {
-                List<DataRow> rows = Ui.NewList("a.bin", "b.bin");
+                List<DataRow> rows = Ui.NewList("a.bin", "b.bin", "box.bin");
                 byte[] content = { 0, 1, 2, 255, 128, 10, 13 };
                 File.WriteAllBytes(rows[1]["ID"].ToString(), content);
-                Ui.Settings["Password"] = "key";
+                rows[2]["Encrypted"] = true;
+                DataRow folder = Ui.AddInner(rows[2], "inner", true);
+                DataRow locked = Ui.AddInner(rows[2], "inner.bin", false);
+                locked["IsLocked"] = true;
                 frmMain main = Ui.OpenMain();
-                main.dgFiles.ClearSelection();
-                main.dgFiles.Rows[1].Selected = true;
+                Ui.Select(main, 0, 1);
                 Ui.ClickItem(main, "mnuSelectEncrypt");
-                Assert.True((bool)rows[1]["Encrypted"]);
+                Assert.NotEqual("content of a.bin", File.ReadAllText(rows[0]["ID"].ToString()));
                 Assert.NotEqual(content, File.ReadAllBytes(rows[1]["ID"].ToString()));
-                Assert.Equal("content of a.bin", File.ReadAllText(rows[0]["ID"].ToString()));
+                Ui.Select(main, 1);
+                Ui.Select(main, 0);
+                Assert.Equal("4", Ui.Count(main));
+                Ui.Settings["Password"] = "changed";
+                Ui.Select(main, 0, 1);
                 Ui.ClickItem(main, "mnuSelectDecrypt");
-                Assert.False((bool)rows[1]["Encrypted"]);
+                Assert.Equal("content of a.bin", File.ReadAllText(rows[0]["ID"].ToString()));
                 Assert.Equal(content, File.ReadAllBytes(rows[1]["ID"].ToString()));
+                Ui.Select(main, 2);
+                Assert.Equal("2", Ui.Count(main));
+                Ui.Select(main, 0, 1);
+                Ui.ClickItem(main, "mnuSelectEncrypt");
+                Assert.False((bool)folder["ContentEncrypted"]);
+                Assert.False((bool)locked["ContentEncrypted"]);
             });
         }
 
@@ -189,9 +201,8 @@ namespace QuickFileLocker.Tests
                 {
                     Ui.ClickItem(main, "mnuFormsPart1");
                 }
-                Assert.True((bool)rows[0]["Encrypted"]);
                 Assert.NotEqual("content of a.txt", File.ReadAllText(rows[0]["ID"].ToString()));
-                Assert.False((bool)rows[1]["Encrypted"]);
+                Assert.Equal("content of b.txt", File.ReadAllText(rows[1]["ID"].ToString()));
             });
         }
 
