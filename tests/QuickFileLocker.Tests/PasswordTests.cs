@@ -25,12 +25,17 @@ namespace QuickFileLocker.Tests
             Ui.Run(() =>
             {
                 Ui.Settings["Password"] = "KeinPasswortVerwenden";
+                string tabOrder = null;
                 Exception stopped = null;
                 ThreadExceptionEventHandler handler = (s, e) => stopped = e.Exception;
                 Application.ThreadException += handler;
                 try
                 {
-                    using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK), FillPassword("", "secret", "secret")))
+                    using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK), form =>
+                    {
+                        tabOrder = form.ActiveControl.Name + " " + form.GetNextControl(form.ActiveControl, true).Name;
+                        FillPassword("", "secret", "secret")(form);
+                    }))
                     {
                         frmMain main = new frmMain(new string[0]);
                         main.Show();
@@ -44,6 +49,7 @@ namespace QuickFileLocker.Tests
                 }
                 Assert.Equal(SecurityUtilities.md5("secret", "QuickFileLocker"), Ui.Settings["Password"]);
                 Assert.IsType<TypeInitializationException>(stopped);
+                Assert.Equal("txtNewPassword txtConfirmNewPassword", tabOrder);
             });
         }
 
