@@ -1,7 +1,10 @@
 /* Stand-in for the user32.dll calls the program makes (build: gcc -shared -fPIC -o libuser32.so
  * user32.c). Hotkeys are registered in a table, one combination per id, and a combination can
  * be registered only once, as on Windows; no key press is ever delivered. The foreground window
- * is the one last brought to the front through this library. */
+ * is the client window that has the X input focus, read through libX11 (loaded at run time, on
+ * the display named by DISPLAY); with no display it is the one last brought to the front through
+ * this library. */
+#include <dlfcn.h>
 #include <stdint.h>
 
 #define MAX_HOTKEYS 64
@@ -38,9 +41,35 @@ int UnregisterHotKey(void *window, int id)
     return 0;
 }
 
+typedef unsigned long xwindow;
+
 void *GetForegroundWindow(void)
 {
-    return foreground;
+    static int loaded;
+    static void *display;
+    static int (*get_input_focus)(void *, xwindow *, int *);
+    static int (*query_tree)(void *, xwindow, xwindow *, xwindow *, xwindow **, unsigned *);
+    static int (*x_free)(void *);
+    if (!loaded) {
+        loaded = 1;
+        void *x11 = dlopen("libX11.so.6", RTLD_NOW);
+        void *(*open_display)(const char *) = x11 ? dlsym(x11, "XOpenDisplay") : 0;
+        get_input_focus = x11 ? dlsym(x11, "XGetInputFocus") : 0;
+        query_tree = x11 ? dlsym(x11, "XQueryTree") : 0;
+        x_free = x11 ? dlsym(x11, "XFree") : 0;
+        display = open_display && get_input_focus && query_tree && x_free ? open_display(0) : 0;
+    }
+    if (!display) return foreground;
+    xwindow focus = 0, root, parent, *children = 0;
+    unsigned count = 0;
+    int revert;
+    get_input_focus(display, &focus, &revert);
+    /* 0 is None and 1 PointerRoot: no window has the focus. */
+    if (focus <= 1) return 0;
+    /* The window manager focuses the frame around a client window, the frame's only child. */
+    if (query_tree(display, focus, &root, &parent, &children, &count) && count == 1) focus = children[0];
+    if (children) x_free(children);
+    return (void *)focus;
 }
 
 void *SetForegroundWindow(void *window)

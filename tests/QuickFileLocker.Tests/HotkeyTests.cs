@@ -51,13 +51,14 @@ namespace QuickFileLocker.Tests
                 EnableHotkeys(main);
                 try
                 {
-                    Ui.Minimize(main);
-                    Press(main, ModifierKeys.Control, Keys.F8);
-                    Ui.Pump(() => main.WindowState == FormWindowState.Normal);
-                    Assert.Equal(FormWindowState.Normal, main.WindowState);
-                    Press(main, ModifierKeys.Control, Keys.F8);
-                    Ui.Pump(() => main.WindowState == FormWindowState.Minimized);
-                    Assert.Equal(FormWindowState.Minimized, main.WindowState);
+                    foreach (FormWindowState state in new[] { FormWindowState.Minimized, FormWindowState.Normal, FormWindowState.Minimized })
+                    {
+                        // The window manager gives the focus back to the window it shows.
+                        Ui.Pump(() => main.WindowState == FormWindowState.Minimized || Form.ActiveForm == main);
+                        Press(main, ModifierKeys.Control, Keys.F8);
+                        Ui.Pump(() => main.WindowState == state);
+                        Assert.Equal(state, main.WindowState);
+                    }
                     Press(main, ModifierKeys.Control | ModifierKeys.Shift, Keys.F8);
                     Press(main, ModifierKeys.Control, Keys.F9);
                     Ui.Pump(() => false, 500);
