@@ -6,8 +6,8 @@ namespace QuickFileLocker
 {
     public class frmAbout : CustomForm
     {
-        public Label lblTitle;
-        public Label lblVersion;
+        private Label lblTitle;
+        private Label lblVersion;
         private Button cmdOK;
 
         public frmAbout()

@@ -11,7 +11,7 @@ namespace QuickFileLocker
     /// </summary>
     public class frmCrashRecover : CustomForm
     {
-        public ListBox lstLocked;
+        private ListBox lstLocked;
         private Button cmdRecover;
         private Button cmdClose;
 

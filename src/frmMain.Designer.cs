@@ -5,7 +5,6 @@ namespace QuickFileLocker
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem mnuFile;
-        private System.Windows.Forms.ToolStripMenuItem mnuAddFiles;
         private System.Windows.Forms.ToolStripMenuItem mnuOptions;
         private System.Windows.Forms.ToolStripMenuItem mnuChangePassword;
         private System.Windows.Forms.ToolStripMenuItem mnuColumns;
@@ -68,7 +67,6 @@ namespace QuickFileLocker
             this.components = new System.ComponentModel.Container();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.mnuFile = new System.Windows.Forms.ToolStripMenuItem();
-            this.mnuAddFiles = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuOptions = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuChangePassword = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuColumns = new System.Windows.Forms.ToolStripMenuItem();
@@ -144,15 +142,11 @@ namespace QuickFileLocker
             // mnuFile
             // 
             this.mnuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.mnuAddFiles,
             this.mnuOptions,
             this.mnuChangePassword,
             this.mnuColumns});
             this.mnuFile.Name = "mnuFile";
             this.mnuFile.Text = "&File";
-            this.mnuAddFiles.Name = "mnuAddFiles";
-            this.mnuAddFiles.Text = "Add files...";
-            this.mnuAddFiles.Click += new System.EventHandler(this.AddFiles_Click);
             this.mnuOptions.Name = "mnuOptions";
             this.mnuOptions.Text = "Options...";
             this.mnuOptions.Click += new System.EventHandler(this.mnuOptions_Click);

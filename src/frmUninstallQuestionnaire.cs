@@ -13,7 +13,7 @@ namespace QuickFileLocker
         private readonly bool exitAfterUnlock;
 
         private Label lblReason;
-        public ComboBox cbReason;
+        private ComboBox cbReason;
         private Button cmdOK;
         private Button cmdCancel;
 
