@@ -162,6 +162,8 @@ namespace QuickFileLocker.Tests
             frmMain main = new frmMain(paths);
             Set(main, "activatedAfterStart", true);
             main.Show();
+            // Placed and focused by the window manager, so its screen position holds.
+            Pump(() => Form.ActiveForm == main);
             Call(main, "txtSearch_TextChanged", null, null);
             return main;
         }
