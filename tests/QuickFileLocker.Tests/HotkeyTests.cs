@@ -51,13 +51,26 @@ namespace QuickFileLocker.Tests
                 EnableHotkeys(main);
                 try
                 {
-                    foreach (FormWindowState state in new[] { FormWindowState.Minimized, FormWindowState.Normal, FormWindowState.Minimized })
+                    foreach (FormWindowState state in new[] { FormWindowState.Minimized, FormWindowState.Normal })
                     {
                         // The window manager gives the focus back to the window it shows.
                         Ui.Pump(() => main.WindowState == FormWindowState.Minimized || Form.ActiveForm == main);
                         Press(main, ModifierKeys.Control, Keys.F8);
                         Ui.Pump(() => main.WindowState == state);
                         Assert.Equal(state, main.WindowState);
+                    }
+                    using (Form other = new Form())
+                    {
+                        // With another window in front, the main window is brought forward first.
+                        Ui.Pump(() => Form.ActiveForm == main);
+                        other.Show();
+                        Ui.Pump(() => Form.ActiveForm == other);
+                        Press(main, ModifierKeys.Control, Keys.F8);
+                        Ui.Pump(() => Utils.GetCurrentWindowHandle() == main.Handle);
+                        Assert.Equal(main.Handle, Utils.GetCurrentWindowHandle());
+                        Press(main, ModifierKeys.Control, Keys.F8);
+                        Ui.Pump(() => main.WindowState == FormWindowState.Minimized);
+                        Assert.Equal(FormWindowState.Minimized, main.WindowState);
                     }
                     Press(main, ModifierKeys.Control | ModifierKeys.Shift, Keys.F8);
                     Press(main, ModifierKeys.Control, Keys.F9);
