@@ -180,7 +180,7 @@ namespace QuickFileLocker
                 if (!isfolder)
                 {
                     //case2 -->locks it
-                    LockProcess(frows[i], originalfile, filename, active, b_shellext);
+                    LockProcess(frows[i], originalfile, filename, isfolder, b_shellext);
                 }
                 else if (isfolder == true)
                 {
@@ -493,22 +493,22 @@ namespace QuickFileLocker
             if (a0)
             {
                 FileInfo ia1 = new FileInfo(dr["ID"].ToString());
-                ia1.Attributes &= ~FileAttributes.Hidden;
+                ia1.Attributes |= FileAttributes.ReadOnly;
             }
             if (a1)
             {
                 FileInfo ia1 = new FileInfo(dr["ID"].ToString());
-                ia1.Attributes &= ~FileAttributes.System;
+                ia1.Attributes |= FileAttributes.Hidden;
             }
             if (a3)
             {
                 FileInfo ia1 = new FileInfo(dr["ID"].ToString());
-                ia1.Attributes |= FileAttributes.NotContentIndexed;
+                ia1.Attributes |= FileAttributes.Archive;
             }
             if (a2)
             {
                 FileInfo ia1 = new FileInfo(dr["ID"].ToString());
-                ia1.Attributes |= FileAttributes.ReadOnly;
+                ia1.Attributes |= FileAttributes.NotContentIndexed;
             }
             dr.BeginEdit();
             dr["FilePath"] = "";
@@ -539,22 +539,22 @@ namespace QuickFileLocker
             if (a0)
             {
                 DirectoryInfo ia1 = new DirectoryInfo(dr["ID"].ToString());
-                ia1.Attributes &= ~FileAttributes.Hidden;
+                ia1.Attributes |= FileAttributes.ReadOnly;
             }
             if (a1)
             {
                 DirectoryInfo ia1 = new DirectoryInfo(dr["ID"].ToString());
-                ia1.Attributes &= ~FileAttributes.System;
+                ia1.Attributes |= FileAttributes.Hidden;
             }
             if (a3)
             {
                 DirectoryInfo ia1 = new DirectoryInfo(dr["ID"].ToString());
-                ia1.Attributes |= FileAttributes.NotContentIndexed;
+                ia1.Attributes |= FileAttributes.Archive;
             }
             if (a2)
             {
                 DirectoryInfo ia1 = new DirectoryInfo(dr["ID"].ToString());
-                ia1.Attributes |= FileAttributes.ReadOnly;
+                ia1.Attributes |= FileAttributes.NotContentIndexed;
             }
             dr.BeginEdit();
             dr["FilePath"] = "";
@@ -874,7 +874,7 @@ namespace QuickFileLocker
                     pos += previous_locked_folder_path.Length;
                     if (abspath.Length >= pos)
                     {
-                        string changedpath = Path.Combine(new_locked_folder_path, abspath.Substring(pos));
+                        string changedpath = Path.Combine(new_locked_folder_path, abspath.Substring(pos).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
                         drs[j]["ID"] = changedpath;
                     }
                 }

@@ -71,10 +71,12 @@ namespace QuickFileLocker.Tests
                     Assert.False((bool)row["IsLocked"]);
                     row["Lock"] = true;
                     Ui.ClickItem(main, "c3a1ecbcbcfe3c74b47004c579d0612b1");
-                    Assert.Equal("Error locking:  " + row["ID"] + "\r\n", dialogs.Texts[2]);
+                    Assert.Equal("The operation completed successfully.", dialogs.Texts[2]);
                 }
+                // A file marked as folder is still locked as a file.
                 Assert.True((bool)row["IsActive"]);
-                Assert.False((bool)row["IsLocked"]);
+                Assert.True((bool)row["IsLocked"]);
+                Assert.False(File.Exists(row["ID"].ToString()));
             });
         }
 

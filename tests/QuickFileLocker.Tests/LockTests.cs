@@ -26,6 +26,9 @@ namespace QuickFileLocker.Tests
             {
                 List<DataRow> rows = Ui.NewList("a.txt", "b.txt", "c.txt");
                 rows[2]["Lock"] = false;
+                // A stored read-only flag comes back on unlocking; an "as folder" file is locked as a file.
+                rows[0]["ReadOnlyAtt"] = true;
+                rows[1]["IsActive"] = true;
                 frmMain main = Ui.OpenMain();
                 List<string> steps = new List<string>();
                 main.bwLock.ProgressChanged += (s, e) => steps.Add(frmProgress.Instance.progressBar1.Value + "/" + frmProgress.Instance.progressBar1.Maximum);
@@ -47,6 +50,7 @@ namespace QuickFileLocker.Tests
                     Assert.Equal(new[] { "The operation completed successfully.", "The operation completed successfully." }, dialogs.Texts);
                 }
                 Assert.Equal("content of a.txt", File.ReadAllText(rows[0]["ID"].ToString()));
+                Assert.True(new FileInfo(rows[0]["ID"].ToString()).IsReadOnly);
                 Assert.Equal("", rows[0]["FilePath"]);
                 Assert.False((bool)rows[0]["Lock"]);
                 Assert.True((bool)rows[1]["IsLocked"]);
@@ -109,12 +113,14 @@ namespace QuickFileLocker.Tests
                 row["FilePath"] = "7_QClockerId_";
                 row["IsLocked"] = true;
                 row["Lock_Contents"] = true;
+                row["IndexedAtt"] = true;
                 frmMain main = Ui.OpenMain();
                 using (new Dialogs())
                 {
                     Click(main, "btnUnlockFile");
                 }
                 Assert.True(Directory.Exists(path));
+                Assert.False(new DirectoryInfo(path).Attributes.HasFlag(FileAttributes.ReadOnly));
                 Assert.False((bool)row["IsLocked"]);
             });
         }
