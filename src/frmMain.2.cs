@@ -94,16 +94,15 @@ namespace QuickFileLocker
 
         /// <summary>
         /// Routes LockHelper.WaitForMutex onto the thread that owns the form. On that thread it
-        /// waits directly; on any other thread it posts itself to the form and does not wait.
+        /// waits directly; on any other thread it runs itself on the form and waits until it ends.
         /// </summary>
         private void WaitForMutexSafe()
         {
             if (this.InvokeRequired)
             {
-                // BeginInvoke only posts the call and returns, so when this runs on the background
-                // worker, the worker finishes at once and the mutex wait runs later on the UI
-                // thread, once that thread processes its messages.
-                IAsyncResult result = base.BeginInvoke(new MethodInvoker(this.WaitForMutexSafe));
+                // Invoke returns only once the UI thread holds the mutex, so the background worker
+                // stays busy until then and the list is loaded after it.
+                base.Invoke(new MethodInvoker(this.WaitForMutexSafe));
             }
             else
             {

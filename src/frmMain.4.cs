@@ -60,6 +60,7 @@ namespace QuickFileLocker {
                         if (frm.ShowDialog() != DialogResult.OK)
                         {
                             Application.Exit();
+                            return;
                         }
                     }
                     else
@@ -68,6 +69,7 @@ namespace QuickFileLocker {
                         if (frmPSW.ShowDialog() != DialogResult.OK)
                         {
                             Application.Exit();
+                            return;
                         }
                     }
                     

@@ -321,6 +321,7 @@ namespace QuickFileLocker
                 btnRefresh_Click(null, null);
                 btnUnlockFile_Click(null, null);
                 Application.Exit();
+                return;
             }
 
             // Requests from the file manager open a folder only when the configured action is

@@ -118,7 +118,16 @@ namespace QuickFileLocker.Tests
                 {
                     Ui.Get<Button>(main, "btnLockFile").PerformClick();
                     row["Lock"] = true;
-                    Ui.Call(main, "HandleExplorerRequest", (object)new[] { "Exit" });
+                    // With the open-folder action set, nothing after the quit uses the closed window.
+                    LockHelper.LockActionFromWindowsExplorer = LockHelper.LockActionShellExt.OpenFolder;
+                    try
+                    {
+                        Ui.Call(main, "HandleExplorerRequest", (object)new[] { "Exit" });
+                    }
+                    finally
+                    {
+                        LockHelper.LockActionFromWindowsExplorer = LockHelper.LockActionShellExt.None;
+                    }
                 }
                 Assert.True(main.IsDisposed);
                 Assert.False((bool)row["IsLocked"]);

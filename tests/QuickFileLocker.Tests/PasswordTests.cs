@@ -31,6 +31,22 @@ namespace QuickFileLocker.Tests
                 Application.ThreadException += handler;
                 try
                 {
+                    // Cancelling the new password quits before the list is loaded.
+                    using (new Dialogs(Dialogs.Reply(DialogResult.OK), Dialogs.Reply(DialogResult.Cancel)))
+                    {
+                        frmMain cancelled = new frmMain(new string[0]);
+                        cancelled.Show();
+                        Ui.Pump(() => cancelled.IsDisposed);
+                        Ui.Pump(() => false, 300);
+                        Assert.True(cancelled.IsDisposed);
+                        Assert.Null(stopped);
+                    }
+                    // A quit message that Application.Exit may leave ends this modal loop at once.
+                    using (new Dialogs())
+                    using (Form quit = new Form())
+                    {
+                        quit.ShowDialog();
+                    }
                     using (Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK), form =>
                     {
                         tabOrder = form.ActiveControl.Name + " " + form.GetNextControl(form.ActiveControl, true).Name;
