@@ -45,7 +45,7 @@ namespace QuickFileLocker
 		{
 			if (! numbertosetPC1)
 			{
-				if (Settings.Default.Password != SecurityUtilities.md5(txtOldPassword.Text, "QuickFileLocker"))
+				if (!SecurityUtilities.VerifyPassword(txtOldPassword.Text, Settings.Default.Password))
 				{
 					Holder.ShowMessage("Old password is incorrect.");
 					return;
@@ -56,7 +56,7 @@ namespace QuickFileLocker
 				Holder.ShowMessage("New password and confirm new password are not same.");
 				return;
 			}
-			Settings.Default.Password = SecurityUtilities.md5(txtNewPassword.Text, "QuickFileLocker");
+			Settings.Default.Password = SecurityUtilities.HashPassword(txtNewPassword.Text);
 			if ((numbertosetPC1))
 			{
 				Holder.ShowMessage("Password set successfully.");

@@ -68,7 +68,7 @@ namespace A
 		      
 		    private void btnOK_Click(object sender, System.EventArgs e) 
 			{ 
-		      if (QuickFileLocker.Properties.Settings.Default.Password != A.Crypto.Encrypt( 
+		      if (!passwordNotSet && QuickFileLocker.Properties.Settings.Default.Password != A.Crypto.Encrypt( 
 		          txtEncryptionPassword.Text,  
 		          A.StringTable.Get(3023))) 
 		        { 

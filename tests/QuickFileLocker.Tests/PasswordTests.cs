@@ -63,7 +63,9 @@ namespace QuickFileLocker.Tests
                 {
                     Application.ThreadException -= handler;
                 }
-                Assert.Equal(SecurityUtilities.md5("secret", "QuickFileLocker"), Ui.Settings["Password"]);
+                string stored = (string)Ui.Settings["Password"];
+                Assert.NotEqual(SecurityUtilities.md5("secret", "QuickFileLocker"), stored);
+                Assert.True(SecurityUtilities.VerifyPassword("secret", stored));
                 Assert.IsType<TypeInitializationException>(stopped);
                 Assert.Equal("txtNewPassword txtConfirmNewPassword", tabOrder);
             });
@@ -76,12 +78,18 @@ namespace QuickFileLocker.Tests
             {
                 Ui.Settings["Password"] = SecurityUtilities.md5("old", "QuickFileLocker");
                 frmMain main = Ui.OpenMain();
-                using (Dialogs dialogs = new Dialogs(FillPassword("old", "new", "new")))
+                string stored;
+                // A password stored with the fast hash is still taken; the new one is stored salted
+                // and slow, and taken as the old one next time.
+                using (Dialogs dialogs = new Dialogs(FillPassword("old", "new", "new"), Dialogs.Reply(DialogResult.OK), FillPassword("new", "newer", "newer")))
                 {
                     Ui.ClickItem(main, "mnuChangePassword");
+                    stored = (string)Ui.Settings["Password"];
+                    Ui.ClickItem(main, "mnuChangePassword");
                     Assert.Equal("Password changed successfully.", dialogs.Texts[1]);
+                    Assert.Equal("Password changed successfully.", dialogs.Texts[3]);
                 }
-                Assert.Equal(SecurityUtilities.md5("new", "QuickFileLocker"), Ui.Settings["Password"]);
+                Assert.NotEqual(SecurityUtilities.md5("new", "QuickFileLocker"), stored);
             });
         }
 
