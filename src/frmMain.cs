@@ -53,17 +53,17 @@ namespace QuickFileLocker
                     else if (Settings.Default.HK1 == "F10") HK1keyw = System.Windows.Forms.Keys.F10;
                     else if (Settings.Default.HK1 == "F11") HK1keyw = System.Windows.Forms.Keys.F11;
                     else if (Settings.Default.HK1 == "F12") HK1keyw = System.Windows.Forms.Keys.F12;
-                    else if (Settings.Default.HK1 == "NumPad0") HK1keyw = System.Windows.Forms.Keys.D0;
-                    else if (Settings.Default.HK1 == "NumPad1") HK1keyw = System.Windows.Forms.Keys.D1;
-                    else if (Settings.Default.HK1 == "NumPad2") HK1keyw = System.Windows.Forms.Keys.D2;
-                    else if (Settings.Default.HK1 == "NumPad3") HK1keyw = System.Windows.Forms.Keys.D3;
-                    else if (Settings.Default.HK1 == "NumPad4") HK1keyw = System.Windows.Forms.Keys.D4;
-                    else if (Settings.Default.HK1 == "NumPad5") HK1keyw = System.Windows.Forms.Keys.D5;
-                    else if (Settings.Default.HK1 == "NumPad6") HK1keyw = System.Windows.Forms.Keys.D6;
-                    else if (Settings.Default.HK1 == "NumPad7") HK1keyw = System.Windows.Forms.Keys.D7;
-                    else if (Settings.Default.HK1 == "NumPad8") HK1keyw = System.Windows.Forms.Keys.D8;
-                    else if (Settings.Default.HK1 == "NumPad9") HK1keyw = System.Windows.Forms.Keys.D9;
-                    else
+                    else if (Settings.Default.HK1 == "NumPad0") HK1keyw = System.Windows.Forms.Keys.NumPad0;
+                    else if (Settings.Default.HK1 == "NumPad1") HK1keyw = System.Windows.Forms.Keys.NumPad1;
+                    else if (Settings.Default.HK1 == "NumPad2") HK1keyw = System.Windows.Forms.Keys.NumPad2;
+                    else if (Settings.Default.HK1 == "NumPad3") HK1keyw = System.Windows.Forms.Keys.NumPad3;
+                    else if (Settings.Default.HK1 == "NumPad4") HK1keyw = System.Windows.Forms.Keys.NumPad4;
+                    else if (Settings.Default.HK1 == "NumPad5") HK1keyw = System.Windows.Forms.Keys.NumPad5;
+                    else if (Settings.Default.HK1 == "NumPad6") HK1keyw = System.Windows.Forms.Keys.NumPad6;
+                    else if (Settings.Default.HK1 == "NumPad7") HK1keyw = System.Windows.Forms.Keys.NumPad7;
+                    else if (Settings.Default.HK1 == "NumPad8") HK1keyw = System.Windows.Forms.Keys.NumPad8;
+                    else if (Settings.Default.HK1 == "NumPad9") HK1keyw = System.Windows.Forms.Keys.NumPad9;
+                    else if (Settings.Default.HK1 != "")
                     {
                         //HotKeys support only VirtualKey-enums.
                         char c = Settings.Default.HK1.ToCharArray()[0];
@@ -129,17 +129,17 @@ namespace QuickFileLocker
                     else if (Settings.Default.HK2 == "F10") HK2keyw = System.Windows.Forms.Keys.F10;
                     else if (Settings.Default.HK2 == "F11") HK2keyw = System.Windows.Forms.Keys.F11;
                     else if (Settings.Default.HK2 == "F12") HK2keyw = System.Windows.Forms.Keys.F12;
-                    else if (Settings.Default.HK2 == "NumPad0") HK2keyw = System.Windows.Forms.Keys.D0;
-                    else if (Settings.Default.HK2 == "NumPad1") HK2keyw = System.Windows.Forms.Keys.D1;
-                    else if (Settings.Default.HK2 == "NumPad2") HK2keyw = System.Windows.Forms.Keys.D2;
-                    else if (Settings.Default.HK2 == "NumPad3") HK2keyw = System.Windows.Forms.Keys.D3;
-                    else if (Settings.Default.HK2 == "NumPad4") HK2keyw = System.Windows.Forms.Keys.D4;
-                    else if (Settings.Default.HK2 == "NumPad5") HK2keyw = System.Windows.Forms.Keys.D5;
-                    else if (Settings.Default.HK2 == "NumPad6") HK2keyw = System.Windows.Forms.Keys.D6;
-                    else if (Settings.Default.HK2 == "NumPad7") HK2keyw = System.Windows.Forms.Keys.D7;
-                    else if (Settings.Default.HK2 == "NumPad8") HK2keyw = System.Windows.Forms.Keys.D8;
-                    else if (Settings.Default.HK2 == "NumPad9") HK2keyw = System.Windows.Forms.Keys.D9;
-                    else
+                    else if (Settings.Default.HK2 == "NumPad0") HK2keyw = System.Windows.Forms.Keys.NumPad0;
+                    else if (Settings.Default.HK2 == "NumPad1") HK2keyw = System.Windows.Forms.Keys.NumPad1;
+                    else if (Settings.Default.HK2 == "NumPad2") HK2keyw = System.Windows.Forms.Keys.NumPad2;
+                    else if (Settings.Default.HK2 == "NumPad3") HK2keyw = System.Windows.Forms.Keys.NumPad3;
+                    else if (Settings.Default.HK2 == "NumPad4") HK2keyw = System.Windows.Forms.Keys.NumPad4;
+                    else if (Settings.Default.HK2 == "NumPad5") HK2keyw = System.Windows.Forms.Keys.NumPad5;
+                    else if (Settings.Default.HK2 == "NumPad6") HK2keyw = System.Windows.Forms.Keys.NumPad6;
+                    else if (Settings.Default.HK2 == "NumPad7") HK2keyw = System.Windows.Forms.Keys.NumPad7;
+                    else if (Settings.Default.HK2 == "NumPad8") HK2keyw = System.Windows.Forms.Keys.NumPad8;
+                    else if (Settings.Default.HK2 == "NumPad9") HK2keyw = System.Windows.Forms.Keys.NumPad9;
+                    else if (Settings.Default.HK2 != "")
                     {
                         //HotKeys support only VirtualKey-enums, so convert char-values to virtual key values.
                         char c = Settings.Default.HK2.ToCharArray()[0];
@@ -197,17 +197,17 @@ namespace QuickFileLocker
                     else if (Settings.Default.HK3 == "F10") HK3keyw = System.Windows.Forms.Keys.F10;
                     else if (Settings.Default.HK3 == "F11") HK3keyw = System.Windows.Forms.Keys.F11;
                     else if (Settings.Default.HK3 == "F12") HK3keyw = System.Windows.Forms.Keys.F12;
-                    else if (Settings.Default.HK3 == "NumPad0") HK3keyw = System.Windows.Forms.Keys.D0;
-                    else if (Settings.Default.HK3 == "NumPad1") HK3keyw = System.Windows.Forms.Keys.D1;
-                    else if (Settings.Default.HK3 == "NumPad2") HK3keyw = System.Windows.Forms.Keys.D2;
-                    else if (Settings.Default.HK3 == "NumPad3") HK3keyw = System.Windows.Forms.Keys.D3;
-                    else if (Settings.Default.HK3 == "NumPad4") HK3keyw = System.Windows.Forms.Keys.D4;
-                    else if (Settings.Default.HK3 == "NumPad5") HK3keyw = System.Windows.Forms.Keys.D5;
-                    else if (Settings.Default.HK3 == "NumPad6") HK3keyw = System.Windows.Forms.Keys.D6;
-                    else if (Settings.Default.HK3 == "NumPad7") HK3keyw = System.Windows.Forms.Keys.D7;
-                    else if (Settings.Default.HK3 == "NumPad8") HK3keyw = System.Windows.Forms.Keys.D8;
-                    else if (Settings.Default.HK3 == "NumPad9") HK3keyw = System.Windows.Forms.Keys.D9;
-                    else
+                    else if (Settings.Default.HK3 == "NumPad0") HK3keyw = System.Windows.Forms.Keys.NumPad0;
+                    else if (Settings.Default.HK3 == "NumPad1") HK3keyw = System.Windows.Forms.Keys.NumPad1;
+                    else if (Settings.Default.HK3 == "NumPad2") HK3keyw = System.Windows.Forms.Keys.NumPad2;
+                    else if (Settings.Default.HK3 == "NumPad3") HK3keyw = System.Windows.Forms.Keys.NumPad3;
+                    else if (Settings.Default.HK3 == "NumPad4") HK3keyw = System.Windows.Forms.Keys.NumPad4;
+                    else if (Settings.Default.HK3 == "NumPad5") HK3keyw = System.Windows.Forms.Keys.NumPad5;
+                    else if (Settings.Default.HK3 == "NumPad6") HK3keyw = System.Windows.Forms.Keys.NumPad6;
+                    else if (Settings.Default.HK3 == "NumPad7") HK3keyw = System.Windows.Forms.Keys.NumPad7;
+                    else if (Settings.Default.HK3 == "NumPad8") HK3keyw = System.Windows.Forms.Keys.NumPad8;
+                    else if (Settings.Default.HK3 == "NumPad9") HK3keyw = System.Windows.Forms.Keys.NumPad9;
+                    else if (Settings.Default.HK3 != "")
                     {
                         //HotKeys support only VirtualKey-enums, so convert char-values to virtual key values.
                         char c = Settings.Default.HK3.ToCharArray()[0];

@@ -114,7 +114,7 @@ namespace QuickFileLocker.Tests
         }
 
         [Fact]
-        public void EmptyHotkeyRegistersNothingAndATakenOneIsReported()
+        public void EmptyHotkeyRegistersNothingAKeypadDigitIsItsOwnKeyAndATakenOneIsReported()
         {
             Ui.Run(() =>
             {
@@ -126,6 +126,15 @@ namespace QuickFileLocker.Tests
                     Press(main, ModifierKeys.None, Keys.None);
                     Ui.Pump(() => false, 500);
                     Assert.Equal(FormWindowState.Minimized, main.WindowState);
+                    // A keypad digit is a key of its own, apart from the digit above the letters.
+                    Ui.Settings["HK1"] = "NumPad5";
+                    Ui.Settings["HK2"] = "5";
+                    using (Dialogs dialogs = new Dialogs())
+                    {
+                        Assert.True(main.RegisterHotKey1());
+                        Assert.True(main.RegisterHotKey2());
+                        Assert.Empty(dialogs.Texts);
+                    }
                     Ui.Settings["HK1"] = "Q";
                     Ui.Settings["HK2"] = "Q";
                     Assert.True(main.RegisterHotKey1());
