@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
@@ -238,7 +239,16 @@ namespace QuickFileLocker
                 {
                     p1.StartInfo.Arguments = body.InstallerArgsPrefix + Path.Combine(Application.StartupPath, body.ShellExtSource32) + body.InstallerArgsSeparator + Functions.SysExtPath + body.PathQuote;
                 }
-                p1.Start();
+                try
+                {
+                    p1.Start();
+                }
+                catch (Win32Exception)
+                {
+                    // Declining the elevation prompt starts nothing.
+                    Holder.ShowMessage(body.RegShellExtMsgBoxText);
+                    return;
+                }
                 // This waits for the installer to exit so the existence check below sees its
                 // result. It blocks the UI thread until then.
                 p1.WaitForExit();
@@ -260,7 +270,15 @@ namespace QuickFileLocker
             p3.StartInfo.Verb = body.ElevatedVerb;
             p3.StartInfo.FileName = p2;
             p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-            p3.Start();
+            try
+            {
+                p3.Start();
+            }
+            catch (Win32Exception)
+            {
+                Holder.ShowMessage(body.RegShellExtMsgBoxText2);
+                return;
+            }
             p3.WaitForExit();
 
             // Not success? Try the alternate system folder
@@ -272,7 +290,15 @@ namespace QuickFileLocker
                 // subfolder.
                 p3.StartInfo.FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System) + body.AlternateSystemFolderSuffix, body.RegisterToolFileName);
                 p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                p3.Start();
+                try
+                {
+                    p3.Start();
+                }
+                catch (Win32Exception)
+                {
+                    Holder.ShowMessage(body.RegShellExtMsgBoxText2);
+                    return;
+                }
                 p3.WaitForExit();
             }
             else
@@ -297,14 +323,30 @@ namespace QuickFileLocker
                 {
                     p4.StartInfo.Arguments = body.InstallerArgsPrefix + Path.Combine(Application.StartupPath, body.ShellExtSource64) + body.InstallerArgsSeparator + Functions.SysExtPath + body.PathQuote;
                 }
-                bool started = p4.Start();
+                try
+                {
+                    bool started = p4.Start();
+                }
+                catch (Win32Exception)
+                {
+                    Holder.ShowMessage(body.RegShellExtMsgBoxText);
+                    return;
+                }
                 p4.WaitForExit();
 
                 p3 = new Process();
                 p3.StartInfo.Verb = body.ElevatedVerb;
                 p3.StartInfo.FileName = p2;
                 p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                p3.Start();
+                try
+                {
+                    p3.Start();
+                }
+                catch (Win32Exception)
+                {
+                    Holder.ShowMessage(body.RegShellExtMsgBoxText2);
+                    return;
+                }
                 p3.WaitForExit();
 
                 if (p3.ExitCode != 0)
@@ -313,7 +355,15 @@ namespace QuickFileLocker
                     p3.StartInfo.Verb = body.ElevatedVerb;
                     p3.StartInfo.FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System) + body.AlternateSystemFolderSuffix, body.RegisterToolFileName);
                     p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                    p3.Start();
+                    try
+                    {
+                        p3.Start();
+                    }
+                    catch (Win32Exception)
+                    {
+                        Holder.ShowMessage(body.RegShellExtMsgBoxText2);
+                        return;
+                    }
                     p3.WaitForExit();
 
                     if (p3.ExitCode != 0)
@@ -321,6 +371,7 @@ namespace QuickFileLocker
                         Holder.ShowMessage(body.RegShellExtMsgBoxText2);
                         return;
                     }
+                    Holder.ShowMessage(body.RegShellExtMsgBoxText3);
                 }
                 else
                 {
@@ -348,7 +399,14 @@ namespace QuickFileLocker
             p2.StartInfo.Verb = body.ElevatedVerb;
             p2.StartInfo.FileName = p1;
             p2.StartInfo.Arguments = body.CheckArgsPrefix + Functions.SysExtPath + body.PathQuote;
-            Boolean blah = p2.Start();
+            try
+            {
+                Boolean blah = p2.Start();
+            }
+            catch (Win32Exception)
+            {
+                return;
+            }
             p2.WaitForExit();
 
             // Not success? Try the alternate system folder
@@ -358,7 +416,14 @@ namespace QuickFileLocker
                 p2.StartInfo.Verb = body.ElevatedVerb;
                 p2.StartInfo.FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System) + body.AlternateSystemFolderSuffix, body.RegisterToolFileName);
                 p2.StartInfo.Arguments = body.CheckArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                Boolean blah1 = p2.Start();
+                try
+                {
+                    Boolean blah1 = p2.Start();
+                }
+                catch (Win32Exception)
+                {
+                    return;
+                }
                 p2.WaitForExit();
             }
         }

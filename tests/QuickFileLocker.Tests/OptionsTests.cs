@@ -137,10 +137,21 @@ namespace QuickFileLocker.Tests
                     options.Show();
                     using (Dialogs dialogs = new Dialogs())
                     {
+                        // A start that fails, as when the elevation prompt is declined, is reported.
+                        string path = Environment.GetEnvironmentVariable("PATH");
+                        Environment.SetEnvironmentVariable("PATH", "");
+                        try
+                        {
+                            Ui.Get<Button>(options, "btnRegisterShellExt").PerformClick();
+                        }
+                        finally
+                        {
+                            Environment.SetEnvironmentVariable("PATH", path);
+                        }
                         Ui.Get<Button>(options, "btnRegisterShellExt").PerformClick();
                         File.WriteAllText(source, "shell extension");
                         Ui.Get<Button>(options, "btnRegisterShellExt").PerformClick();
-                        Assert.Equal(new[] { "The shell extension could not be installed.", "The shell extension is registered." }, dialogs.Texts);
+                        Assert.Equal(new[] { "The shell extension could not be installed.", "The shell extension could not be installed.", "The shell extension is registered." }, dialogs.Texts);
                     }
                     Assert.Equal("shell extension", File.ReadAllText("SysExt.dll"));
                 }
