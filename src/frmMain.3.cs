@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Diagnostics;
@@ -345,7 +346,8 @@ namespace QuickFileLocker
             // handler reads a missing row.
             if (hitTestInfo.RowIndex >= 0)
             {
-                dgFiles.CurrentCell = dgFiles.Rows[hitTestInfo.RowIndex].Cells[hitTestInfo.ColumnIndex];
+                // Over the row header the column index is -1; the row's first shown cell is taken.
+                dgFiles.CurrentCell = dgFiles.Rows[hitTestInfo.RowIndex].Cells[hitTestInfo.ColumnIndex >= 0 ? hitTestInfo.ColumnIndex : dgFiles.Columns.Cast<DataGridViewColumn>().First(column => column.Visible).Index];
                 // Selecting the row under the cursor makes it part of SelectedRows, which the menu
                 // actions read.
                 dgFiles.Rows[hitTestInfo.RowIndex].Selected = true;
