@@ -239,11 +239,7 @@ namespace QuickFileLocker
                 {
                     p1.StartInfo.Arguments = body.InstallerArgsPrefix + Path.Combine(Application.StartupPath, body.ShellExtSource32) + body.InstallerArgsSeparator + Functions.SysExtPath + body.PathQuote;
                 }
-                try
-                {
-                    p1.Start();
-                }
-                catch (Win32Exception)
+                if (!TryStart(p1))
                 {
                     // Declining the elevation prompt starts nothing.
                     Holder.ShowMessage(body.RegShellExtMsgBoxText);
@@ -270,11 +266,7 @@ namespace QuickFileLocker
             p3.StartInfo.Verb = body.ElevatedVerb;
             p3.StartInfo.FileName = p2;
             p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-            try
-            {
-                p3.Start();
-            }
-            catch (Win32Exception)
+            if (!TryStart(p3))
             {
                 Holder.ShowMessage(body.RegShellExtMsgBoxText2);
                 return;
@@ -290,11 +282,7 @@ namespace QuickFileLocker
                 // subfolder.
                 p3.StartInfo.FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System) + body.AlternateSystemFolderSuffix, body.RegisterToolFileName);
                 p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                try
-                {
-                    p3.Start();
-                }
-                catch (Win32Exception)
+                if (!TryStart(p3))
                 {
                     Holder.ShowMessage(body.RegShellExtMsgBoxText2);
                     return;
@@ -323,11 +311,7 @@ namespace QuickFileLocker
                 {
                     p4.StartInfo.Arguments = body.InstallerArgsPrefix + Path.Combine(Application.StartupPath, body.ShellExtSource64) + body.InstallerArgsSeparator + Functions.SysExtPath + body.PathQuote;
                 }
-                try
-                {
-                    bool started = p4.Start();
-                }
-                catch (Win32Exception)
+                if (!TryStart(p4))
                 {
                     Holder.ShowMessage(body.RegShellExtMsgBoxText);
                     return;
@@ -338,11 +322,7 @@ namespace QuickFileLocker
                 p3.StartInfo.Verb = body.ElevatedVerb;
                 p3.StartInfo.FileName = p2;
                 p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                try
-                {
-                    p3.Start();
-                }
-                catch (Win32Exception)
+                if (!TryStart(p3))
                 {
                     Holder.ShowMessage(body.RegShellExtMsgBoxText2);
                     return;
@@ -355,11 +335,7 @@ namespace QuickFileLocker
                     p3.StartInfo.Verb = body.ElevatedVerb;
                     p3.StartInfo.FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System) + body.AlternateSystemFolderSuffix, body.RegisterToolFileName);
                     p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                    try
-                    {
-                        p3.Start();
-                    }
-                    catch (Win32Exception)
+                    if (!TryStart(p3))
                     {
                         Holder.ShowMessage(body.RegShellExtMsgBoxText2);
                         return;
@@ -399,11 +375,7 @@ namespace QuickFileLocker
             p2.StartInfo.Verb = body.ElevatedVerb;
             p2.StartInfo.FileName = p1;
             p2.StartInfo.Arguments = body.CheckArgsPrefix + Functions.SysExtPath + body.PathQuote;
-            try
-            {
-                Boolean blah = p2.Start();
-            }
-            catch (Win32Exception)
+            if (!TryStart(p2))
             {
                 return;
             }
@@ -416,17 +388,29 @@ namespace QuickFileLocker
                 p2.StartInfo.Verb = body.ElevatedVerb;
                 p2.StartInfo.FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System) + body.AlternateSystemFolderSuffix, body.RegisterToolFileName);
                 p2.StartInfo.Arguments = body.CheckArgsPrefix + Functions.SysExtPath + body.PathQuote;
-                try
-                {
-                    Boolean blah1 = p2.Start();
-                }
-                catch (Win32Exception)
+                if (!TryStart(p2))
                 {
                     return;
                 }
                 p2.WaitForExit();
             }
         }
+
+        /// <summary>
+        /// Starts the process; false when it cannot start, as when the elevation prompt is declined.
+        /// </summary>
+        private static bool TryStart(Process process)
+        {
+            try
+            {
+                return process.Start();
+            }
+            catch (Win32Exception)
+            {
+                return false;
+            }
+        }
+
         private void SetLockAllOnStartup(bool enable)
         {
             // Unhook first
