@@ -29,9 +29,9 @@ namespace QuickFileLocker
         private System.Windows.Forms.Button btnLockFile;
         private System.Windows.Forms.Button btnUnlockFile;
         private System.Windows.Forms.Button btnRefresh;
-        private System.Windows.Forms.TextBox cf1df44594518394f096c09742a39ebba;
-        private System.Windows.Forms.Button c043eebb9f9fd3e261b011c24617453e9;
-        private System.Windows.Forms.Label c2f82cdf8b59954e5360da7b1a9ba6c37;
+        private System.Windows.Forms.TextBox txtSearch;
+        private System.Windows.Forms.Button btnClearSearch;
+        private System.Windows.Forms.Label lblFileCount;
         public System.Windows.Forms.DataGridView dgFiles;
         private System.Windows.Forms.DataGridViewCheckBoxColumn colLock;
         private System.Windows.Forms.DataGridViewTextBoxColumn colName;
@@ -44,19 +44,19 @@ namespace QuickFileLocker
         private System.Windows.Forms.ContextMenuStrip ctxGrid;
         private System.Windows.Forms.ToolStripMenuItem ctxLock;
         private System.Windows.Forms.ToolStripMenuItem ctxUnlock;
-        private System.Windows.Forms.ToolStripMenuItem c3a1ecbcbcfe3c74b47004c579d0612b1;
-        private System.Windows.Forms.ToolStripMenuItem cf0678b4fc4fc96a70fb7a02c3728198b;
-        private System.Windows.Forms.ToolStripMenuItem c94b52c9211b381cb1ac58eccd7083eca;
-        private System.Windows.Forms.ToolStripMenuItem c2642b88fe65406c04e9f0db8e27f5bca;
+        private System.Windows.Forms.ToolStripMenuItem ctxSetDir;
+        private System.Windows.Forms.ToolStripMenuItem ctxOpenFolder;
+        private System.Windows.Forms.ToolStripMenuItem ctxOpenFile;
+        private System.Windows.Forms.ToolStripMenuItem ctxCopyPath;
         private System.Windows.Forms.ToolStripMenuItem ctxProperties;
         private System.Windows.Forms.ToolStripMenuItem ctxRemove;
-        private System.Windows.Forms.ToolStripMenuItem cdb3a562f4b71ebc789d4dc8bedf79deb;
-        private System.Windows.Forms.ContextMenuStrip cb5884d35b350bc6f06b9fcca514c992a;
+        private System.Windows.Forms.ToolStripMenuItem ctxDecrypt;
+        private System.Windows.Forms.ContextMenuStrip ctxColumns;
         private System.Windows.Forms.NotifyIcon notifyIcon1;
         private System.Windows.Forms.ContextMenuStrip ctxTray;
         private System.Windows.Forms.ToolStripMenuItem tsmiShow;
         private System.Windows.Forms.ToolStripMenuItem tsmiExit;
-        private System.Windows.Forms.OpenFileDialog cb8c22ab53bff7f7d0fa0bb9a404efad5;
+        private System.Windows.Forms.OpenFileDialog openFileDialog;
         public System.ComponentModel.BackgroundWorker bwLock;
         public System.ComponentModel.BackgroundWorker bwUnlock;
         private System.ComponentModel.BackgroundWorker bwAddFiles;
@@ -91,9 +91,9 @@ namespace QuickFileLocker
             this.btnLockFile = new System.Windows.Forms.Button();
             this.btnUnlockFile = new System.Windows.Forms.Button();
             this.btnRefresh = new System.Windows.Forms.Button();
-            this.cf1df44594518394f096c09742a39ebba = new System.Windows.Forms.TextBox();
-            this.c043eebb9f9fd3e261b011c24617453e9 = new System.Windows.Forms.Button();
-            this.c2f82cdf8b59954e5360da7b1a9ba6c37 = new System.Windows.Forms.Label();
+            this.txtSearch = new System.Windows.Forms.TextBox();
+            this.btnClearSearch = new System.Windows.Forms.Button();
+            this.lblFileCount = new System.Windows.Forms.Label();
             this.dgFiles = new System.Windows.Forms.DataGridView();
             this.colLock = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.colName = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -106,19 +106,19 @@ namespace QuickFileLocker
             this.ctxGrid = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.ctxLock = new System.Windows.Forms.ToolStripMenuItem();
             this.ctxUnlock = new System.Windows.Forms.ToolStripMenuItem();
-            this.c3a1ecbcbcfe3c74b47004c579d0612b1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.cf0678b4fc4fc96a70fb7a02c3728198b = new System.Windows.Forms.ToolStripMenuItem();
-            this.c94b52c9211b381cb1ac58eccd7083eca = new System.Windows.Forms.ToolStripMenuItem();
-            this.c2642b88fe65406c04e9f0db8e27f5bca = new System.Windows.Forms.ToolStripMenuItem();
+            this.ctxSetDir = new System.Windows.Forms.ToolStripMenuItem();
+            this.ctxOpenFolder = new System.Windows.Forms.ToolStripMenuItem();
+            this.ctxOpenFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.ctxCopyPath = new System.Windows.Forms.ToolStripMenuItem();
             this.ctxProperties = new System.Windows.Forms.ToolStripMenuItem();
             this.ctxRemove = new System.Windows.Forms.ToolStripMenuItem();
-            this.cdb3a562f4b71ebc789d4dc8bedf79deb = new System.Windows.Forms.ToolStripMenuItem();
-            this.cb5884d35b350bc6f06b9fcca514c992a = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.ctxDecrypt = new System.Windows.Forms.ToolStripMenuItem();
+            this.ctxColumns = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.ctxTray = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmiShow = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmiExit = new System.Windows.Forms.ToolStripMenuItem();
-            this.cb8c22ab53bff7f7d0fa0bb9a404efad5 = new System.Windows.Forms.OpenFileDialog();
+            this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.bwLock = new System.ComponentModel.BackgroundWorker();
             this.bwUnlock = new System.ComponentModel.BackgroundWorker();
             this.bwAddFiles = new System.ComponentModel.BackgroundWorker();
@@ -153,7 +153,7 @@ namespace QuickFileLocker
             this.mnuChangePassword.Name = "mnuChangePassword";
             this.mnuChangePassword.Text = "Change password...";
             this.mnuChangePassword.Click += new System.EventHandler(this.mnuChangePassword_Click);
-            this.mnuColumns.DropDown = this.cb5884d35b350bc6f06b9fcca514c992a;
+            this.mnuColumns.DropDown = this.ctxColumns;
             this.mnuColumns.Name = "mnuColumns";
             this.mnuColumns.Text = "Columns";
             this.mnuColumns.DropDownOpening += new System.EventHandler(this.mnuColumns_DropDownOpening);
@@ -234,9 +234,9 @@ namespace QuickFileLocker
             this.pnlTop.Controls.Add(this.btnLockFile);
             this.pnlTop.Controls.Add(this.btnUnlockFile);
             this.pnlTop.Controls.Add(this.btnRefresh);
-            this.pnlTop.Controls.Add(this.cf1df44594518394f096c09742a39ebba);
-            this.pnlTop.Controls.Add(this.c043eebb9f9fd3e261b011c24617453e9);
-            this.pnlTop.Controls.Add(this.c2f82cdf8b59954e5360da7b1a9ba6c37);
+            this.pnlTop.Controls.Add(this.txtSearch);
+            this.pnlTop.Controls.Add(this.btnClearSearch);
+            this.pnlTop.Controls.Add(this.lblFileCount);
             this.pnlTop.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlTop.Name = "pnlTop";
             this.pnlTop.Size = new System.Drawing.Size(684, 36);
@@ -260,20 +260,20 @@ namespace QuickFileLocker
             this.btnRefresh.Size = new System.Drawing.Size(80, 24);
             this.btnRefresh.Text = "Refresh";
             this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
-            this.cf1df44594518394f096c09742a39ebba.Location = new System.Drawing.Point(356, 8);
-            this.cf1df44594518394f096c09742a39ebba.Name = "txtSearch";
-            this.cf1df44594518394f096c09742a39ebba.Size = new System.Drawing.Size(200, 20);
-            this.cf1df44594518394f096c09742a39ebba.TextChanged += new System.EventHandler(this.txtSearch_TextChanged);
-            this.c043eebb9f9fd3e261b011c24617453e9.Location = new System.Drawing.Point(558, 6);
-            this.c043eebb9f9fd3e261b011c24617453e9.Name = "btnClearSearch";
-            this.c043eebb9f9fd3e261b011c24617453e9.Size = new System.Drawing.Size(24, 24);
-            this.c043eebb9f9fd3e261b011c24617453e9.Text = "X";
-            this.c043eebb9f9fd3e261b011c24617453e9.Visible = false;
-            this.c043eebb9f9fd3e261b011c24617453e9.Click += new System.EventHandler(this.btnClearSearch_Click);
-            this.c2f82cdf8b59954e5360da7b1a9ba6c37.Location = new System.Drawing.Point(590, 11);
-            this.c2f82cdf8b59954e5360da7b1a9ba6c37.Name = "lblFileCount";
-            this.c2f82cdf8b59954e5360da7b1a9ba6c37.Size = new System.Drawing.Size(80, 16);
-            this.c2f82cdf8b59954e5360da7b1a9ba6c37.Text = "0";
+            this.txtSearch.Location = new System.Drawing.Point(356, 8);
+            this.txtSearch.Name = "txtSearch";
+            this.txtSearch.Size = new System.Drawing.Size(200, 20);
+            this.txtSearch.TextChanged += new System.EventHandler(this.txtSearch_TextChanged);
+            this.btnClearSearch.Location = new System.Drawing.Point(558, 6);
+            this.btnClearSearch.Name = "btnClearSearch";
+            this.btnClearSearch.Size = new System.Drawing.Size(24, 24);
+            this.btnClearSearch.Text = "X";
+            this.btnClearSearch.Visible = false;
+            this.btnClearSearch.Click += new System.EventHandler(this.btnClearSearch_Click);
+            this.lblFileCount.Location = new System.Drawing.Point(590, 11);
+            this.lblFileCount.Name = "lblFileCount";
+            this.lblFileCount.Size = new System.Drawing.Size(80, 16);
+            this.lblFileCount.Text = "0";
             // 
             // dgFiles
             // 
@@ -341,13 +341,13 @@ namespace QuickFileLocker
             this.ctxGrid.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ctxLock,
             this.ctxUnlock,
-            this.c3a1ecbcbcfe3c74b47004c579d0612b1,
-            this.cf0678b4fc4fc96a70fb7a02c3728198b,
-            this.c94b52c9211b381cb1ac58eccd7083eca,
-            this.c2642b88fe65406c04e9f0db8e27f5bca,
+            this.ctxSetDir,
+            this.ctxOpenFolder,
+            this.ctxOpenFile,
+            this.ctxCopyPath,
             this.ctxProperties,
             this.ctxRemove,
-            this.cdb3a562f4b71ebc789d4dc8bedf79deb});
+            this.ctxDecrypt});
             this.ctxGrid.Name = "ctxGrid";
             this.ctxGrid.Opening += new System.ComponentModel.CancelEventHandler(this.ctxGrid_Opening);
             this.ctxLock.Name = "ctxLock";
@@ -356,18 +356,18 @@ namespace QuickFileLocker
             this.ctxUnlock.Name = "ctxUnlock";
             this.ctxUnlock.Text = "Unlock";
             this.ctxUnlock.Click += new System.EventHandler(this.ctxUnlock_Click);
-            this.c3a1ecbcbcfe3c74b47004c579d0612b1.Name = "ctxSetDir";
-            this.c3a1ecbcbcfe3c74b47004c579d0612b1.Text = "Lock as folder";
-            this.c3a1ecbcbcfe3c74b47004c579d0612b1.Click += new System.EventHandler(this.ctxSetDir_Click);
-            this.cf0678b4fc4fc96a70fb7a02c3728198b.Name = "ctxOpenFolder";
-            this.cf0678b4fc4fc96a70fb7a02c3728198b.Text = "Open folder";
-            this.cf0678b4fc4fc96a70fb7a02c3728198b.Click += new System.EventHandler(this.ctxOpenFolder_Click);
-            this.c94b52c9211b381cb1ac58eccd7083eca.Name = "ctxOpenFile";
-            this.c94b52c9211b381cb1ac58eccd7083eca.Text = "Open file";
-            this.c94b52c9211b381cb1ac58eccd7083eca.Click += new System.EventHandler(this.ctxOpenFile_Click);
-            this.c2642b88fe65406c04e9f0db8e27f5bca.Name = "ctxCopyPath";
-            this.c2642b88fe65406c04e9f0db8e27f5bca.Text = "Copy path";
-            this.c2642b88fe65406c04e9f0db8e27f5bca.Click += new System.EventHandler(this.ctxCopyPath_Click);
+            this.ctxSetDir.Name = "ctxSetDir";
+            this.ctxSetDir.Text = "Lock as folder";
+            this.ctxSetDir.Click += new System.EventHandler(this.ctxSetDir_Click);
+            this.ctxOpenFolder.Name = "ctxOpenFolder";
+            this.ctxOpenFolder.Text = "Open folder";
+            this.ctxOpenFolder.Click += new System.EventHandler(this.ctxOpenFolder_Click);
+            this.ctxOpenFile.Name = "ctxOpenFile";
+            this.ctxOpenFile.Text = "Open file";
+            this.ctxOpenFile.Click += new System.EventHandler(this.ctxOpenFile_Click);
+            this.ctxCopyPath.Name = "ctxCopyPath";
+            this.ctxCopyPath.Text = "Copy path";
+            this.ctxCopyPath.Click += new System.EventHandler(this.ctxCopyPath_Click);
             this.ctxProperties.Name = "ctxProperties";
             this.ctxProperties.Text = "Properties";
             this.ctxProperties.Click += new System.EventHandler(this.ctxProperties_Click);
@@ -375,13 +375,13 @@ namespace QuickFileLocker
             this.ctxRemove.Text = "Remove from list";
             this.ctxRemove.Click += new System.EventHandler(this.ctxRemove_Click);
             this.ctxRemove.Click += new System.EventHandler(this.btnRefresh_Click);
-            this.cdb3a562f4b71ebc789d4dc8bedf79deb.Name = "ctxDecrypt";
-            this.cdb3a562f4b71ebc789d4dc8bedf79deb.Text = "Decrypt";
-            this.cdb3a562f4b71ebc789d4dc8bedf79deb.Click += new System.EventHandler(this.mnuSelectDecrypt_Click);
+            this.ctxDecrypt.Name = "ctxDecrypt";
+            this.ctxDecrypt.Text = "Decrypt";
+            this.ctxDecrypt.Click += new System.EventHandler(this.mnuSelectDecrypt_Click);
             // 
-            // cb5884d35b350bc6f06b9fcca514c992a
+            // ctxColumns
             // 
-            this.cb5884d35b350bc6f06b9fcca514c992a.Name = "ctxColumns";
+            this.ctxColumns.Name = "ctxColumns";
             // 
             // notifyIcon1
             // 

@@ -59,15 +59,15 @@ namespace QuickFileLocker
                 }
             }
             Properties.Settings.Default.GridColumns = text2;
-            cb5884d35b350bc6f06b9fcca514c992a.Visible = false;
+            ctxColumns.Visible = false;
         }
 
         //Filter the grid by the search text
         private void txtSearch_TextChanged(object sender,
             EventArgs e)
         {
-            c043eebb9f9fd3e261b011c24617453e9.Visible = (cf1df44594518394f096c09742a39ebba.Text != string.Empty);
-            if (cf1df44594518394f096c09742a39ebba.Text == string.Empty)
+            btnClearSearch.Visible = (txtSearch.Text != string.Empty);
+            if (txtSearch.Text == string.Empty)
             {
                 DataView dataView = new DataView();
                 dataView.Table = MyDocs.LockTable;
@@ -82,7 +82,7 @@ namespace QuickFileLocker
                 dataView2.Table = MyDocs.LockTable;
                 // The text is escaped so its wildcards and quotes match literally. For example,
                 // "a%b" gives "[Name] LIKE '%a[%]b%'".
-                dataView2.RowFilter = "[Directory] = false And [Name] LIKE '%" + EscapeLikeValue(cf1df44594518394f096c09742a39ebba.Text) +
+                dataView2.RowFilter = "[Directory] = false And [Name] LIKE '%" + EscapeLikeValue(txtSearch.Text) +
                                       "%'";
                 dgFiles.DataSource = dataView2;
             }
@@ -124,10 +124,10 @@ namespace QuickFileLocker
         private void btnClearSearch_Click(object sender,
             EventArgs e)
         {
-            c043eebb9f9fd3e261b011c24617453e9.Visible = false;
+            btnClearSearch.Visible = false;
             // Changing Text raises TextChanged, which rebinds the grid without the name filter. If
             // the text is already empty, no event fires.
-            cf1df44594518394f096c09742a39ebba.Text = "";
+            txtSearch.Text = "";
         }
 
         #endregion
@@ -354,26 +354,26 @@ namespace QuickFileLocker
                 //Adjust directory dependent enable disable options
                 if ((bool)dgFiles.Rows[hitTestInfo.RowIndex].Cells["IsDir"].Value == false)
                 {
-                    c3a1ecbcbcfe3c74b47004c579d0612b1.Enabled = false;
-                    cf0678b4fc4fc96a70fb7a02c3728198b.Enabled = false;
-                    c94b52c9211b381cb1ac58eccd7083eca.Enabled = true;
-                    c2642b88fe65406c04e9f0db8e27f5bca.Enabled = true;
+                    ctxSetDir.Enabled = false;
+                    ctxOpenFolder.Enabled = false;
+                    ctxOpenFile.Enabled = true;
+                    ctxCopyPath.Enabled = true;
                 }
                 else
                 {
-                    c3a1ecbcbcfe3c74b47004c579d0612b1.Enabled = true;
-                    cf0678b4fc4fc96a70fb7a02c3728198b.Enabled = true;
-                    c94b52c9211b381cb1ac58eccd7083eca.Enabled = false;
-                    c2642b88fe65406c04e9f0db8e27f5bca.Enabled = false;
+                    ctxSetDir.Enabled = true;
+                    ctxOpenFolder.Enabled = true;
+                    ctxOpenFile.Enabled = false;
+                    ctxCopyPath.Enabled = false;
                 }
                 //Adjust Decrypt enable disable options
                 if ((bool)dgFiles.Rows[hitTestInfo.RowIndex].Cells["Encrypted"].Value == false)
                 {
-                    cdb3a562f4b71ebc789d4dc8bedf79deb.Enabled = false;
+                    ctxDecrypt.Enabled = false;
                 }
                 else
                 {
-                    cdb3a562f4b71ebc789d4dc8bedf79deb.Enabled = true;
+                    ctxDecrypt.Enabled = true;
                 }
             }
             else
@@ -608,7 +608,7 @@ namespace QuickFileLocker
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop, false))
             {
-                c49af246bd4b987e3feacf8e5e73d9290 = true;
+                draggingFiles = true;
                 // Only file drops are accepted. Anything else shows the no-drop cursor.
                 e.Effect = DragDropEffects.All;
             }
@@ -622,7 +622,7 @@ namespace QuickFileLocker
         private void frmMain_DragOver(object sender,
             DragEventArgs e)
         {
-            c49af246bd4b987e3feacf8e5e73d9290 = true;
+            draggingFiles = true;
             // Copy is used only when the source allows it. Otherwise the effect set on entry
             // stays.
             if ((e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy)
@@ -656,7 +656,7 @@ namespace QuickFileLocker
                     string text = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
                     // Setting the text first triggers the name filter. The ParentDir view assigned
                     // below then replaces it, so this order decides which view stays.
-                    cf1df44594518394f096c09742a39ebba.Text = text;
+                    txtSearch.Text = text;
                     DataView dataView = new DataView();
                     dataView.Table = MyDocs.LockTable;
                     // Shows the rows whose ParentDir is the encrypted item's path.

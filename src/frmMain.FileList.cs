@@ -117,19 +117,19 @@ namespace QuickFileLocker
 
         private void AddFiles_Click(object sender, EventArgs e)
         {
-            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.Filter = A.StringTable.Get(0x4216);
-            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.Multiselect = true;
-            this.cb8c22ab53bff7f7d0fa0bb9a404efad5.FileName = "";
+            this.openFileDialog.Filter = A.StringTable.Get(0x4216);
+            this.openFileDialog.Multiselect = true;
+            this.openFileDialog.FileName = "";
             // Cleared so that the message shown below lists only failures from this batch.
             LockHelper.ErrorMsg = "";
             // Rows at this index and after are treated as the ones just added, for selecting and
             // scrolling.
             int count = this.dgFiles.Rows.Count;
-            if (this.cb8c22ab53bff7f7d0fa0bb9a404efad5.ShowDialog() == DialogResult.OK)
+            if (this.openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 frmProgress progress = new frmProgress(this);
                 progress.Show(this);
-                this.bwAddFiles.RunWorkerAsync(this.cb8c22ab53bff7f7d0fa0bb9a404efad5.FileNames);
+                this.bwAddFiles.RunWorkerAsync(this.openFileDialog.FileNames);
                 while (this.bwAddFiles.IsBusy)
                 {
                     Application.DoEvents();
@@ -175,7 +175,7 @@ namespace QuickFileLocker
             DataView dataSource = (DataView) this.dgFiles.DataSource;
             if (dataSource != null)
             {
-                this.c2f82cdf8b59954e5360da7b1a9ba6c37.Text = dataSource.Count.ToString();
+                this.lblFileCount.Text = dataSource.Count.ToString();
             }
         }
 
@@ -417,14 +417,14 @@ namespace QuickFileLocker
             }
             // Widths and minimum widths are captured only on the first call, before any column is
             // hidden. Later calls keep that first snapshot.
-            if (this.cad497f3828498aa950b43fafd1ffca8e == null)
+            if (this.columnWidths == null)
             {
-                this.cad497f3828498aa950b43fafd1ffca8e = new int[this.dgFiles.Columns.Count];
-                this.cc740a21c5743fe6f5486cb5e5c1dfdcb = new int[this.dgFiles.Columns.Count];
+                this.columnWidths = new int[this.dgFiles.Columns.Count];
+                this.columnMinimumWidths = new int[this.dgFiles.Columns.Count];
                 for (int i = 0; i < this.dgFiles.Columns.Count; i++)
                 {
-                    this.cad497f3828498aa950b43fafd1ffca8e[i] = this.dgFiles.Columns[i].Width;
-                    this.cc740a21c5743fe6f5486cb5e5c1dfdcb[i] = this.dgFiles.Columns[i].MinimumWidth;
+                    this.columnWidths[i] = this.dgFiles.Columns[i].Width;
+                    this.columnMinimumWidths[i] = this.dgFiles.Columns[i].MinimumWidth;
                 }
             }
             for (int j = 0; j < this.dgFiles.Columns.Count; j++)

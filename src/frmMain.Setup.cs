@@ -23,26 +23,25 @@ namespace QuickFileLocker
         // Set once the stored list is loaded; until then closing must not overwrite it.
         private bool listLoaded;
 
-        // WM_HOTKEY
-        private const int cc7f11f37b19d92599aee4317c2309b2c = 0x0312;
-        public event EventHandler<KeyPressedEventArgs> caffa0d261e8c5eb364ce78310542d380;
+        private const int WM_HOTKEY = 0x0312;
+        public event EventHandler<KeyPressedEventArgs> KeyPressed;
 
         // Modifiers, keys and registered flags of hotkeys 1 (show/hide), 2 (lock) and 3 (unlock).
-        private ModifierKeys ccdbf896f1b97c54a7fc29457fe12d7ce;
-        private ModifierKeys c7ca37d769cd2418c9f6f85a099bd1b0a;
-        private ModifierKeys c1adea8a50ba9a2cc2dd5f9203bcc94c6;
-        private Keys c8497cfa90e34bd8d6d41fd72524bd526;
-        private Keys ce8ad64b6443c6ba0ba324789f2802d4b;
-        private Keys c228b3df5d8c73fa0021aa6c29524bf2d;
-        private bool c403d942a4535d4770425cb63cb7976df;
-        private bool cc033901429c60d7892f3fd4f307e2127;
-        private bool cfa06c95955d44769ef234ec65c0a2685;
+        private ModifierKeys hotKey1Modifier;
+        private ModifierKeys hotKey2Modifier;
+        private ModifierKeys hotKey3Modifier;
+        private Keys hotKey1Key;
+        private Keys hotKey2Key;
+        private Keys hotKey3Key;
+        private bool hotKey1Registered;
+        private bool hotKey2Registered;
+        private bool hotKey3Registered;
 
         // Column widths and minimum widths captured by ApplyGridColumns.
-        private int[] cad497f3828498aa950b43fafd1ffca8e;
-        private int[] cc740a21c5743fe6f5486cb5e5c1dfdcb;
+        private int[] columnWidths;
+        private int[] columnMinimumWidths;
         // Set while files are dragged over the window.
-        private bool c49af246bd4b987e3feacf8e5e73d9290;
+        private bool draggingFiles;
 
         /// <param name="paths">The paths the file manager sent, without the action.</param>
         public frmMain(string[] paths)
@@ -51,14 +50,14 @@ namespace QuickFileLocker
             Instance = this;
             explorerPaths = paths;
             hook = new KeyboardHook(this);
-            caffa0d261e8c5eb364ce78310542d380 += hook_KeyPressed;
+            KeyPressed += hook_KeyPressed;
             Application.ApplicationExit += ApplicationClosing;
             foreach (DataGridViewColumn column in dgFiles.Columns)
             {
                 ToolStripMenuItem item = new ToolStripMenuItem(column.HeaderText);
                 item.Tag = column.DataPropertyName;
                 item.Click += mnuColumn_Click;
-                cb5884d35b350bc6f06b9fcca514c992a.Items.Add(item);
+                ctxColumns.Items.Add(item);
             }
         }
 
@@ -239,7 +238,7 @@ namespace QuickFileLocker
             // One item a column, in the grid's order.
             for (int i = 0; i < dgFiles.Columns.Count; i++)
             {
-                ((ToolStripMenuItem)cb5884d35b350bc6f06b9fcca514c992a.Items[i]).Checked = dgFiles.Columns[i].Visible;
+                ((ToolStripMenuItem)ctxColumns.Items[i]).Checked = dgFiles.Columns[i].Visible;
             }
         }
 

@@ -17,22 +17,22 @@ namespace QuickFileLocker
             {
                 // The modifier field is reset first so that flags from an earlier registration do
                 // not carry over.
-                ccdbf896f1b97c54a7fc29457fe12d7ce = QuickFileLocker.ModifierKeys.None;
+                hotKey1Modifier = QuickFileLocker.ModifierKeys.None;
                 if (Settings.Default.HK1Alt)
                 {
-                    ccdbf896f1b97c54a7fc29457fe12d7ce = ccdbf896f1b97c54a7fc29457fe12d7ce | QuickFileLocker.ModifierKeys.Alt;
+                    hotKey1Modifier = hotKey1Modifier | QuickFileLocker.ModifierKeys.Alt;
                 }
                 if (Settings.Default.HK1Shift)
                 {
-                    ccdbf896f1b97c54a7fc29457fe12d7ce = ccdbf896f1b97c54a7fc29457fe12d7ce | QuickFileLocker.ModifierKeys.Shift;
+                    hotKey1Modifier = hotKey1Modifier | QuickFileLocker.ModifierKeys.Shift;
                 }
                 if (Settings.Default.HK1Ctrl)
                 {
-                    ccdbf896f1b97c54a7fc29457fe12d7ce = ccdbf896f1b97c54a7fc29457fe12d7ce | QuickFileLocker.ModifierKeys.Control;
+                    hotKey1Modifier = hotKey1Modifier | QuickFileLocker.ModifierKeys.Control;
                 }
                 if (Settings.Default.HK1Win)
                 {
-                    ccdbf896f1b97c54a7fc29457fe12d7ce = ccdbf896f1b97c54a7fc29457fe12d7ce | QuickFileLocker.ModifierKeys.Win;
+                    hotKey1Modifier = hotKey1Modifier | QuickFileLocker.ModifierKeys.Win;
                 }
                 // A hotkey is registered only when a key or at least one modifier is set. With
                 // everything empty nothing is registered, the enabled flag is left as it was, and
@@ -74,12 +74,12 @@ namespace QuickFileLocker
                         HK1keyw = (System.Windows.Forms.Keys)b;
                     }
                     // Registered Hotkey
-                    hook.RegisterHotKey(ccdbf896f1b97c54a7fc29457fe12d7ce, HK1keyw);
+                    hook.RegisterHotKey(hotKey1Modifier, HK1keyw);
                     // The key and enabled flag are stored only after registration returns. If
                     // registration throws, hook_KeyPressed keeps matching against the previous
                     // values.
-                    c8497cfa90e34bd8d6d41fd72524bd526 = HK1keyw;
-                    c403d942a4535d4770425cb63cb7976df = true;
+                    hotKey1Key = HK1keyw;
+                    hotKey1Registered = true;
                 }
                 return true;
             }
@@ -96,22 +96,22 @@ namespace QuickFileLocker
         {
             try
             {
-                c7ca37d769cd2418c9f6f85a099bd1b0a = QuickFileLocker.ModifierKeys.None;
+                hotKey2Modifier = QuickFileLocker.ModifierKeys.None;
                 if (Settings.Default.HK2Alt)
                 {
-                    c7ca37d769cd2418c9f6f85a099bd1b0a = c7ca37d769cd2418c9f6f85a099bd1b0a | QuickFileLocker.ModifierKeys.Alt;
+                    hotKey2Modifier = hotKey2Modifier | QuickFileLocker.ModifierKeys.Alt;
                 }
                 if (Settings.Default.HK2Shift)
                 {
-                    c7ca37d769cd2418c9f6f85a099bd1b0a = c7ca37d769cd2418c9f6f85a099bd1b0a | QuickFileLocker.ModifierKeys.Shift;
+                    hotKey2Modifier = hotKey2Modifier | QuickFileLocker.ModifierKeys.Shift;
                 }
                 if (Settings.Default.HK2Ctrl)
                 {
-                    c7ca37d769cd2418c9f6f85a099bd1b0a = c7ca37d769cd2418c9f6f85a099bd1b0a | QuickFileLocker.ModifierKeys.Control;
+                    hotKey2Modifier = hotKey2Modifier | QuickFileLocker.ModifierKeys.Control;
                 }
                 if (Settings.Default.HK2Win)
                 {
-                    c7ca37d769cd2418c9f6f85a099bd1b0a = c7ca37d769cd2418c9f6f85a099bd1b0a | QuickFileLocker.ModifierKeys.Win;
+                    hotKey2Modifier = hotKey2Modifier | QuickFileLocker.ModifierKeys.Win;
                 }
                 if ((Settings.Default.HK2 != "") || Settings.Default.HK2Alt || Settings.Default.HK2Ctrl || Settings.Default.HK2Shift || Settings.Default.HK2Win)
                 {
@@ -147,9 +147,9 @@ namespace QuickFileLocker
                         HK2keyw = (System.Windows.Forms.Keys)b;
                     }
                     // Registered Hotkey
-                    hook.RegisterHotKey(c7ca37d769cd2418c9f6f85a099bd1b0a, HK2keyw);
-                    ce8ad64b6443c6ba0ba324789f2802d4b = HK2keyw;
-                    cc033901429c60d7892f3fd4f307e2127 = true;
+                    hook.RegisterHotKey(hotKey2Modifier, HK2keyw);
+                    hotKey2Key = HK2keyw;
+                    hotKey2Registered = true;
                 }
                 return true;
             }
@@ -164,22 +164,22 @@ namespace QuickFileLocker
         {
             try
             {
-                c1adea8a50ba9a2cc2dd5f9203bcc94c6 = QuickFileLocker.ModifierKeys.None;
+                hotKey3Modifier = QuickFileLocker.ModifierKeys.None;
                 if (Settings.Default.HK3Alt)
                 {
-                    c1adea8a50ba9a2cc2dd5f9203bcc94c6 = c1adea8a50ba9a2cc2dd5f9203bcc94c6 | QuickFileLocker.ModifierKeys.Alt;
+                    hotKey3Modifier = hotKey3Modifier | QuickFileLocker.ModifierKeys.Alt;
                 }
                 if (Settings.Default.HK3Shift)
                 {
-                    c1adea8a50ba9a2cc2dd5f9203bcc94c6 = c1adea8a50ba9a2cc2dd5f9203bcc94c6 | QuickFileLocker.ModifierKeys.Shift;
+                    hotKey3Modifier = hotKey3Modifier | QuickFileLocker.ModifierKeys.Shift;
                 }
                 if (Settings.Default.HK3Ctrl)
                 {
-                    c1adea8a50ba9a2cc2dd5f9203bcc94c6 = c1adea8a50ba9a2cc2dd5f9203bcc94c6 | QuickFileLocker.ModifierKeys.Control;
+                    hotKey3Modifier = hotKey3Modifier | QuickFileLocker.ModifierKeys.Control;
                 }
                 if (Settings.Default.HK3Win)
                 {
-                    c1adea8a50ba9a2cc2dd5f9203bcc94c6 = c1adea8a50ba9a2cc2dd5f9203bcc94c6 | QuickFileLocker.ModifierKeys.Win;
+                    hotKey3Modifier = hotKey3Modifier | QuickFileLocker.ModifierKeys.Win;
                 }
                 if ((Settings.Default.HK3 != "") || Settings.Default.HK3Alt || Settings.Default.HK3Ctrl || Settings.Default.HK3Shift || Settings.Default.HK3Win)
                 {
@@ -215,9 +215,9 @@ namespace QuickFileLocker
                         HK3keyw = (System.Windows.Forms.Keys)b;
                     }
                     // Registered Hotkey
-                    hook.RegisterHotKey(c1adea8a50ba9a2cc2dd5f9203bcc94c6, HK3keyw);
-                    c228b3df5d8c73fa0021aa6c29524bf2d = HK3keyw;
-                    cfa06c95955d44769ef234ec65c0a2685 = true;
+                    hook.RegisterHotKey(hotKey3Modifier, HK3keyw);
+                    hotKey3Key = HK3keyw;
+                    hotKey3Registered = true;
                 }
                 return true;
             }
@@ -233,11 +233,11 @@ namespace QuickFileLocker
             // Modifiers must match exactly, so a press with extra modifiers does not match this
             // hotkey. The return below stops hotkeys 2 and 3 from also firing when they share the
             // same combination.
-            if (e.Modifier == ccdbf896f1b97c54a7fc29457fe12d7ce)
+            if (e.Modifier == hotKey1Modifier)
             {
                 // The non-short-circuit & evaluates both sides. The press counts only once this
                 // hotkey has been registered, because the flag is set only after registration.
-                if (e.Key == c8497cfa90e34bd8d6d41fd72524bd526 & c403d942a4535d4770425cb63cb7976df)
+                if (e.Key == hotKey1Key & hotKey1Registered)
                 {
                     IntPtr hwnd = Utils.GetCurrentWindowHandle();
                     // The window is minimized only when it is visible and is the foreground
@@ -266,24 +266,24 @@ namespace QuickFileLocker
                     return;
                 }
             }
-            if (e.Modifier == c7ca37d769cd2418c9f6f85a099bd1b0a)
+            if (e.Modifier == hotKey2Modifier)
             {
-                if (e.Key == ce8ad64b6443c6ba0ba324789f2802d4b & cc033901429c60d7892f3fd4f307e2127)
+                if (e.Key == hotKey2Key & hotKey2Registered)
                 {
                     // The folder box is cleared, then search, refresh and lock run in the same
                     // order the buttons would be pressed.
-                    cf1df44594518394f096c09742a39ebba.Text = "";
+                    txtSearch.Text = "";
                     txtSearch_TextChanged(null, null);
                     btnRefresh_Click(null, null);
                     btnLockFile_Click(null, null);
                     return;
                 }
             }
-            if (e.Modifier == c1adea8a50ba9a2cc2dd5f9203bcc94c6)
+            if (e.Modifier == hotKey3Modifier)
             {
-                if (e.Key == c228b3df5d8c73fa0021aa6c29524bf2d & cfa06c95955d44769ef234ec65c0a2685)
+                if (e.Key == hotKey3Key & hotKey3Registered)
                 {
-                    cf1df44594518394f096c09742a39ebba.Text = "";
+                    txtSearch.Text = "";
                     txtSearch_TextChanged(null, null);
                     btnRefresh_Click(null, null);
                     btnUnlockFile_Click(null, null);
@@ -293,7 +293,7 @@ namespace QuickFileLocker
 
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            if (m.Msg == cc7f11f37b19d92599aee4317c2309b2c)
+            if (m.Msg == WM_HOTKEY)
             {
                 // WM_HOTKEY packs the virtual key into the high word of LParam and the modifier
                 // flags into the low word. For example, 0x00700003 gives key 0x0070 (Keys.F1) and
@@ -301,10 +301,10 @@ namespace QuickFileLocker
                 Keys key = (Keys)(((int)m.LParam >> 16) & 0xFFFF);
                 ModifierKeys modifier = (ModifierKeys)(uint)((int)m.LParam & 0xFFFF);
                 // The event is raised only when it has a subscriber.
-                if (caffa0d261e8c5eb364ce78310542d380 != null)
+                if (KeyPressed != null)
                 {
                     KeyPressedEventArgs e = new KeyPressedEventArgs(modifier, key);
-                    caffa0d261e8c5eb364ce78310542d380(this, e);
+                    KeyPressed(this, e);
                 }
             }
             // The base handler runs for every message, matched or not, so the form's normal
@@ -339,7 +339,7 @@ namespace QuickFileLocker
                 {
                     folder = filePaths[0];
                 }
-                cf1df44594518394f096c09742a39ebba.Text = folder;
+                txtSearch.Text = folder;
                 txtSearch_TextChanged(null, null);
                 btnRefresh_Click(null, null);
                 Show();

@@ -25,7 +25,7 @@ namespace QuickFileLocker.Tests
 
         private static bool[] MenuState(frmMain main)
         {
-            string[] items = { "c3a1ecbcbcfe3c74b47004c579d0612b1", "cf0678b4fc4fc96a70fb7a02c3728198b", "c94b52c9211b381cb1ac58eccd7083eca", "c2642b88fe65406c04e9f0db8e27f5bca", "cdb3a562f4b71ebc789d4dc8bedf79deb" };
+            string[] items = { "ctxSetDir", "ctxOpenFolder", "ctxOpenFile", "ctxCopyPath", "ctxDecrypt" };
             return Array.ConvertAll(items, item => Ui.Get<ToolStripMenuItem>(main, item).Enabled);
         }
 
@@ -45,7 +45,7 @@ namespace QuickFileLocker.Tests
                 Assert.Equal(new[] { false, false, true, true, false }, MenuState(main));
                 Ui.Select(main, 1);
                 Assert.Equal("2", Ui.Count(main));
-                Assert.Equal(rows[1]["ID"], Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba").Text);
+                Assert.Equal(rows[1]["ID"], Ui.Get<TextBox>(main, "txtSearch").Text);
                 int folder = (bool)main.dgFiles.Rows[0].Cells["IsDir"].Value ? 0 : 1;
                 Rectangle bounds = main.dgFiles.GetRowDisplayRectangle(folder, false);
                 Assert.True(OpenMenuAt(main, new Point(bounds.X + 60, bounds.Y + 5)));
@@ -70,7 +70,7 @@ namespace QuickFileLocker.Tests
                     Ui.ClickItem(main, "ctxUnlock");
                     Assert.False((bool)row["IsLocked"]);
                     row["Lock"] = true;
-                    Ui.ClickItem(main, "c3a1ecbcbcfe3c74b47004c579d0612b1");
+                    Ui.ClickItem(main, "ctxSetDir");
                     Assert.Equal("The operation completed successfully.", dialogs.Texts[2]);
                 }
                 // A file marked as folder is still locked as a file.
@@ -93,7 +93,7 @@ namespace QuickFileLocker.Tests
                     Ui.Get<Button>(main, "btnLockFile").PerformClick();
                     row["Lock"] = true;
                     Ui.Select(main, 0);
-                    Ui.ClickItem(main, "c94b52c9211b381cb1ac58eccd7083eca");
+                    Ui.ClickItem(main, "ctxOpenFile");
                 }
                 Ui.Pump(() => File.Exists(marker));
                 Assert.True(File.Exists(marker));
@@ -109,7 +109,7 @@ namespace QuickFileLocker.Tests
                 List<DataRow> rows = Ui.NewList("a.txt", "b.txt");
                 frmMain main = Ui.OpenMain();
                 Ui.Select(main, 1);
-                Ui.ClickItem(main, "c2642b88fe65406c04e9f0db8e27f5bca");
+                Ui.ClickItem(main, "ctxCopyPath");
                 Assert.Equal(rows[1]["ID"], Clipboard.GetText());
                 string bin = Ui.NewFolder();
                 string properties = Ui.Recorder(bin, "rundll32.exe");
@@ -163,8 +163,8 @@ namespace QuickFileLocker.Tests
             {
                 Ui.NewList("z*y.txt", "z%y.txt", "z[1].txt", "it's.txt", "zwy.txt");
                 frmMain main = Ui.OpenMain();
-                TextBox search = Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba");
-                Button clear = Ui.Get<Button>(main, "c043eebb9f9fd3e261b011c24617453e9");
+                TextBox search = Ui.Get<TextBox>(main, "txtSearch");
+                Button clear = Ui.Get<Button>(main, "btnClearSearch");
                 foreach (string text in new[] { "z*y", "%", "[1]", "'" })
                 {
                     search.Text = text;

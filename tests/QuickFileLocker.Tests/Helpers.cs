@@ -249,7 +249,7 @@ namespace QuickFileLocker.Tests
         /// </summary>
         public static string Count(frmMain main)
         {
-            return Get<Label>(main, "c2f82cdf8b59954e5360da7b1a9ba6c37").Text;
+            return Get<Label>(main, "lblFileCount").Text;
         }
     }
 

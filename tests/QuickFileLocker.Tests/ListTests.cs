@@ -101,7 +101,7 @@ namespace QuickFileLocker.Tests
                 {
                     LockHelper.LockActionFromWindowsExplorer = LockHelper.LockActionShellExt.None;
                 }
-                Assert.Equal(row["o_ID"], Ui.Get<TextBox>(main, "cf1df44594518394f096c09742a39ebba").Text);
+                Assert.Equal(row["o_ID"], Ui.Get<TextBox>(main, "txtSearch").Text);
                 Assert.Equal("1", Ui.Count(main));
                 Assert.True(main.Visible);
             });
