@@ -18,14 +18,14 @@ namespace QuickFileLocker
         private global::System.Windows.Forms.RadioButton rbAsk;
         private global::System.Windows.Forms.RadioButton rbNeverRename;
         private global::System.Windows.Forms.GroupBox groupBox3;
-        private global::System.Windows.Forms.ComboBox cbHotkeyMain;
-        private global::System.Windows.Forms.CheckBox checkBox19;
+        private global::System.Windows.Forms.ComboBox cbHotkeyUnlock;
+        private global::System.Windows.Forms.CheckBox cbHK3Windows;
         private global::System.Windows.Forms.CheckBox cbHK3Shift;
         private global::System.Windows.Forms.CheckBox cbHK3Alt;
         private global::System.Windows.Forms.CheckBox cbHK3Ctrl;
         private global::System.Windows.Forms.GroupBox groupBox4;
         private global::System.Windows.Forms.ComboBox cbHotkeyLock;
-        private global::System.Windows.Forms.CheckBox checkBox13;
+        private global::System.Windows.Forms.CheckBox cbHK2Windows;
         private global::System.Windows.Forms.CheckBox cbHK2Shift;
         private global::System.Windows.Forms.CheckBox cbHK2Alt;
         private global::System.Windows.Forms.CheckBox cbHK2Ctrl;
@@ -41,9 +41,9 @@ namespace QuickFileLocker
         private global::System.Windows.Forms.CheckBox cbAskForPassword;
         private global::System.Windows.Forms.CheckBox cbShowMessageOnSuccess;
         private global::System.Windows.Forms.CheckBox cbHideLockedFiles;
-        private global::System.Windows.Forms.CheckBox checkBox18;
-        private global::System.Windows.Forms.CheckBox checkBox9;
-        private global::System.Windows.Forms.CheckBox checkBox17;
+        private global::System.Windows.Forms.CheckBox cbHK3Enable;
+        private global::System.Windows.Forms.CheckBox cbHK2Enable;
+        private global::System.Windows.Forms.CheckBox cbHK1Enable;
         private global::System.Windows.Forms.CheckBox cbAskForLockOnExit;
 
         protected override void Dispose(bool disposing)
@@ -81,21 +81,21 @@ namespace QuickFileLocker
             this.cbAskForSubdirs = new global::System.Windows.Forms.CheckBox();
             this.tpHotkeys = new global::System.Windows.Forms.TabPage();
             this.groupBox3 = new global::System.Windows.Forms.GroupBox();
-            this.checkBox18 = new global::System.Windows.Forms.CheckBox();
-            this.cbHotkeyMain = new global::System.Windows.Forms.ComboBox();
-            this.checkBox19 = new global::System.Windows.Forms.CheckBox();
+            this.cbHK3Enable = new global::System.Windows.Forms.CheckBox();
+            this.cbHotkeyUnlock = new global::System.Windows.Forms.ComboBox();
+            this.cbHK3Windows = new global::System.Windows.Forms.CheckBox();
             this.cbHK3Shift = new global::System.Windows.Forms.CheckBox();
             this.cbHK3Alt = new global::System.Windows.Forms.CheckBox();
             this.cbHK3Ctrl = new global::System.Windows.Forms.CheckBox();
             this.groupBox4 = new global::System.Windows.Forms.GroupBox();
-            this.checkBox9 = new global::System.Windows.Forms.CheckBox();
+            this.cbHK2Enable = new global::System.Windows.Forms.CheckBox();
             this.cbHotkeyLock = new global::System.Windows.Forms.ComboBox();
-            this.checkBox13 = new global::System.Windows.Forms.CheckBox();
+            this.cbHK2Windows = new global::System.Windows.Forms.CheckBox();
             this.cbHK2Shift = new global::System.Windows.Forms.CheckBox();
             this.cbHK2Alt = new global::System.Windows.Forms.CheckBox();
             this.cbHK2Ctrl = new global::System.Windows.Forms.CheckBox();
             this.groupBox5 = new global::System.Windows.Forms.GroupBox();
-            this.checkBox17 = new global::System.Windows.Forms.CheckBox();
+            this.cbHK1Enable = new global::System.Windows.Forms.CheckBox();
             this.cbHotkeyToggle = new global::System.Windows.Forms.ComboBox();
             this.cbHK1Windows = new global::System.Windows.Forms.CheckBox();
             this.cbHK1Shift = new global::System.Windows.Forms.CheckBox();
@@ -225,9 +225,9 @@ namespace QuickFileLocker
             this.tpHotkeys.Name = "tpHotkeys";
             this.tpHotkeys.UseVisualStyleBackColor = true;
 
-            this.groupBox3.Controls.Add(this.checkBox18);
-            this.groupBox3.Controls.Add(this.cbHotkeyMain);
-            this.groupBox3.Controls.Add(this.checkBox19);
+            this.groupBox3.Controls.Add(this.cbHK3Enable);
+            this.groupBox3.Controls.Add(this.cbHotkeyUnlock);
+            this.groupBox3.Controls.Add(this.cbHK3Windows);
             this.groupBox3.Controls.Add(this.cbHK3Shift);
             this.groupBox3.Controls.Add(this.cbHK3Alt);
             this.groupBox3.Controls.Add(this.cbHK3Ctrl);
@@ -235,18 +235,18 @@ namespace QuickFileLocker
             this.groupBox3.Name = "groupBox3";
             this.groupBox3.TabStop = false;
 
-            resources.ApplyResources(this.checkBox18, "checkBox18");
-            this.checkBox18.Name = "checkBox18";
-            this.checkBox18.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this.cbHK3Enable, "cbHK3Enable");
+            this.cbHK3Enable.Name = "cbHK3Enable";
+            this.cbHK3Enable.UseVisualStyleBackColor = true;
 
-            this.cbHotkeyMain.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbHotkeyMain.FormattingEnabled = true;
-            resources.ApplyResources(this.cbHotkeyMain, "cbHotkeyMain");
-            this.cbHotkeyMain.Name = "cbHotkeyMain";
+            this.cbHotkeyUnlock.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbHotkeyUnlock.FormattingEnabled = true;
+            resources.ApplyResources(this.cbHotkeyUnlock, "cbHotkeyUnlock");
+            this.cbHotkeyUnlock.Name = "cbHotkeyUnlock";
 
-            resources.ApplyResources(this.checkBox19, "checkBox19");
-            this.checkBox19.Name = "checkBox19";
-            this.checkBox19.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this.cbHK3Windows, "cbHK3Windows");
+            this.cbHK3Windows.Name = "cbHK3Windows";
+            this.cbHK3Windows.UseVisualStyleBackColor = true;
 
             resources.ApplyResources(this.cbHK3Shift, "cbHK3Shift");
             this.cbHK3Shift.Name = "cbHK3Shift";
@@ -260,9 +260,9 @@ namespace QuickFileLocker
             this.cbHK3Ctrl.Name = "cbHK3Ctrl";
             this.cbHK3Ctrl.UseVisualStyleBackColor = true;
 
-            this.groupBox4.Controls.Add(this.checkBox9);
+            this.groupBox4.Controls.Add(this.cbHK2Enable);
             this.groupBox4.Controls.Add(this.cbHotkeyLock);
-            this.groupBox4.Controls.Add(this.checkBox13);
+            this.groupBox4.Controls.Add(this.cbHK2Windows);
             this.groupBox4.Controls.Add(this.cbHK2Shift);
             this.groupBox4.Controls.Add(this.cbHK2Alt);
             this.groupBox4.Controls.Add(this.cbHK2Ctrl);
@@ -270,18 +270,18 @@ namespace QuickFileLocker
             this.groupBox4.Name = "groupBox4";
             this.groupBox4.TabStop = false;
 
-            resources.ApplyResources(this.checkBox9, "checkBox9");
-            this.checkBox9.Name = "checkBox9";
-            this.checkBox9.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this.cbHK2Enable, "cbHK2Enable");
+            this.cbHK2Enable.Name = "cbHK2Enable";
+            this.cbHK2Enable.UseVisualStyleBackColor = true;
 
             this.cbHotkeyLock.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbHotkeyLock.FormattingEnabled = true;
             resources.ApplyResources(this.cbHotkeyLock, "cbHotkeyLock");
             this.cbHotkeyLock.Name = "cbHotkeyLock";
 
-            resources.ApplyResources(this.checkBox13, "checkBox13");
-            this.checkBox13.Name = "checkBox13";
-            this.checkBox13.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this.cbHK2Windows, "cbHK2Windows");
+            this.cbHK2Windows.Name = "cbHK2Windows";
+            this.cbHK2Windows.UseVisualStyleBackColor = true;
 
             resources.ApplyResources(this.cbHK2Shift, "cbHK2Shift");
             this.cbHK2Shift.Name = "cbHK2Shift";
@@ -295,7 +295,7 @@ namespace QuickFileLocker
             this.cbHK2Ctrl.Name = "cbHK2Ctrl";
             this.cbHK2Ctrl.UseVisualStyleBackColor = true;
 
-            this.groupBox5.Controls.Add(this.checkBox17);
+            this.groupBox5.Controls.Add(this.cbHK1Enable);
             this.groupBox5.Controls.Add(this.cbHotkeyToggle);
             this.groupBox5.Controls.Add(this.cbHK1Windows);
             this.groupBox5.Controls.Add(this.cbHK1Shift);
@@ -305,9 +305,9 @@ namespace QuickFileLocker
             this.groupBox5.Name = "groupBox5";
             this.groupBox5.TabStop = false;
 
-            resources.ApplyResources(this.checkBox17, "checkBox17");
-            this.checkBox17.Name = "checkBox17";
-            this.checkBox17.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this.cbHK1Enable, "cbHK1Enable");
+            this.cbHK1Enable.Name = "cbHK1Enable";
+            this.cbHK1Enable.UseVisualStyleBackColor = true;
 
             this.cbHotkeyToggle.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbHotkeyToggle.FormattingEnabled = true;

@@ -41,11 +41,11 @@ namespace QuickFileLocker
             // The lists must be filled before the SelectedItem assignments below, or the saved key
             // strings have nothing to match.
             FillHotkeyComboBox(cbHotkeyLock);
-            FillHotkeyComboBox(cbHotkeyMain);
+            FillHotkeyComboBox(cbHotkeyUnlock);
 
-            checkBox17.Checked = Properties.Settings.Default.HK1Enable;
-            checkBox9.Checked = Properties.Settings.Default.HK2Enable;
-            checkBox18.Checked = Properties.Settings.Default.HK3Enable;
+            cbHK1Enable.Checked = Properties.Settings.Default.HK1Enable;
+            cbHK2Enable.Checked = Properties.Settings.Default.HK2Enable;
+            cbHK3Enable.Checked = Properties.Settings.Default.HK3Enable;
             cbHK1Alt.Checked = Properties.Settings.Default.HK1Alt;
             cbHK1Ctrl.Checked = Properties.Settings.Default.HK1Ctrl;
             cbHK1Shift.Checked = Properties.Settings.Default.HK1Shift;
@@ -54,13 +54,13 @@ namespace QuickFileLocker
             cbHK2Alt.Checked = Properties.Settings.Default.HK2Alt;
             cbHK2Ctrl.Checked = Properties.Settings.Default.HK2Ctrl;
             cbHK2Shift.Checked = Properties.Settings.Default.HK2Shift;
-            checkBox13.Checked = Properties.Settings.Default.HK2Win;
+            cbHK2Windows.Checked = Properties.Settings.Default.HK2Win;
             cbHotkeyLock.SelectedItem = Properties.Settings.Default.HK2;
             cbHK3Alt.Checked = Properties.Settings.Default.HK3Alt;
             cbHK3Ctrl.Checked = Properties.Settings.Default.HK3Ctrl;
             cbHK3Shift.Checked = Properties.Settings.Default.HK3Shift;
-            checkBox19.Checked = Properties.Settings.Default.HK3Win;
-            cbHotkeyMain.SelectedItem = Properties.Settings.Default.HK3;
+            cbHK3Windows.Checked = Properties.Settings.Default.HK3Win;
+            cbHotkeyUnlock.SelectedItem = Properties.Settings.Default.HK3;
 
             cbMinToTray.Checked = Properties.Settings.Default.MinimizeToTray;
             cbStartMinimized.Checked = Properties.Settings.Default.StartMinimized;
@@ -141,9 +141,9 @@ namespace QuickFileLocker
             Properties.Settings.Default.MinimizeToTray = cbMinToTray.Checked;
             Properties.Settings.Default.StartMinimized = cbStartMinimized.Checked;
             
-            Properties.Settings.Default.HK1Enable = checkBox17.Checked;
-            Properties.Settings.Default.HK2Enable = checkBox9.Checked;
-            Properties.Settings.Default.HK3Enable = checkBox18.Checked;
+            Properties.Settings.Default.HK1Enable = cbHK1Enable.Checked;
+            Properties.Settings.Default.HK2Enable = cbHK2Enable.Checked;
+            Properties.Settings.Default.HK3Enable = cbHK3Enable.Checked;
 
             // The registry is touched only when the checkbox differs from the state read on load.
             // Leaving it unchanged writes nothing.
@@ -172,13 +172,13 @@ namespace QuickFileLocker
             Properties.Settings.Default.HK2Alt = cbHK2Alt.Checked;
             Properties.Settings.Default.HK2Ctrl = cbHK2Ctrl.Checked;
             Properties.Settings.Default.HK2Shift = cbHK2Shift.Checked;
-            Properties.Settings.Default.HK2Win = checkBox13.Checked;
+            Properties.Settings.Default.HK2Win = cbHK2Windows.Checked;
             Properties.Settings.Default.HK2 = cbHotkeyLock.Text;
             Properties.Settings.Default.HK3Alt = cbHK3Alt.Checked;
             Properties.Settings.Default.HK3Ctrl = cbHK3Ctrl.Checked;
             Properties.Settings.Default.HK3Shift = cbHK3Shift.Checked;
-            Properties.Settings.Default.HK3Win = checkBox19.Checked;
-            Properties.Settings.Default.HK3 = cbHotkeyMain.Text;
+            Properties.Settings.Default.HK3Win = cbHK3Windows.Checked;
+            Properties.Settings.Default.HK3 = cbHotkeyUnlock.Text;
 
             // All hotkeys are dropped first, so a hotkey disabled here does not stay registered.
             // Only the enabled ones are registered again.

@@ -24,17 +24,17 @@ namespace QuickFileLocker.Tests
         {
             using (new Dialogs(form =>
             {
-                Ui.Get<CheckBox>(form, "checkBox17").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK1Enable").Checked = true;
                 Ui.Get<CheckBox>(form, "cbHK1Ctrl").Checked = true;
                 Ui.Get<ComboBox>(form, "cbHotkeyToggle").SelectedItem = "F8";
-                Ui.Get<CheckBox>(form, "checkBox9").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK2Enable").Checked = true;
                 Ui.Get<CheckBox>(form, "cbHK2Ctrl").Checked = true;
                 Ui.Get<CheckBox>(form, "cbHK2Alt").Checked = true;
                 Ui.Get<ComboBox>(form, "cbHotkeyLock").SelectedItem = "L";
-                Ui.Get<CheckBox>(form, "checkBox18").Checked = true;
+                Ui.Get<CheckBox>(form, "cbHK3Enable").Checked = true;
                 Ui.Get<CheckBox>(form, "cbHK3Ctrl").Checked = true;
                 Ui.Get<CheckBox>(form, "cbHK3Alt").Checked = true;
-                Ui.Get<ComboBox>(form, "cbHotkeyMain").SelectedItem = "U";
+                Ui.Get<ComboBox>(form, "cbHotkeyUnlock").SelectedItem = "U";
                 Ui.Get<Button>(form, "btnOK").PerformClick();
             }))
             {

@@ -17,9 +17,9 @@ namespace QuickFileLocker.Tests
 
         private static readonly string[] Boxes =
         {
-            "cbAskForSubdirs", "cbRemoveUnlock", "cbMinToTray", "cbStartMinimized", "checkBox17", "checkBox9", "checkBox18",
-            "cbHK1Alt", "cbHK1Ctrl", "cbHK1Shift", "cbHK1Windows", "cbHK2Alt", "cbHK2Ctrl", "cbHK2Shift", "checkBox13",
-            "cbHK3Alt", "cbHK3Ctrl", "cbHK3Shift", "checkBox19", "cbShowMessageOnSuccess", "cbHideLockedFiles", "cbAskForLockOnExit",
+            "cbAskForSubdirs", "cbRemoveUnlock", "cbMinToTray", "cbStartMinimized", "cbHK1Enable", "cbHK2Enable", "cbHK3Enable",
+            "cbHK1Alt", "cbHK1Ctrl", "cbHK1Shift", "cbHK1Windows", "cbHK2Alt", "cbHK2Ctrl", "cbHK2Shift", "cbHK2Windows",
+            "cbHK3Alt", "cbHK3Ctrl", "cbHK3Shift", "cbHK3Windows", "cbShowMessageOnSuccess", "cbHideLockedFiles", "cbAskForLockOnExit",
         };
 
         private static string RunValue()
@@ -71,12 +71,12 @@ namespace QuickFileLocker.Tests
                         box.Checked = !box.Checked;
                     }
                     Assert.True(Ui.Get<RadioButton>(form, "rbNeverRename").Checked);
-                    Assert.Equal("F5|K|7", Ui.Get<ComboBox>(form, "cbHotkeyToggle").Text + "|" + Ui.Get<ComboBox>(form, "cbHotkeyLock").Text + "|" + Ui.Get<ComboBox>(form, "cbHotkeyMain").Text);
+                    Assert.Equal("F5|K|7", Ui.Get<ComboBox>(form, "cbHotkeyToggle").Text + "|" + Ui.Get<ComboBox>(form, "cbHotkeyLock").Text + "|" + Ui.Get<ComboBox>(form, "cbHotkeyUnlock").Text);
                     Assert.True(Ui.Get<CheckBox>(form, "cbAskForPassword").Checked);
                     Ui.Get<RadioButton>(form, "rbAsk").Checked = true;
                     Ui.Get<ComboBox>(form, "cbHotkeyToggle").SelectedItem = "F6";
                     Ui.Get<ComboBox>(form, "cbHotkeyLock").SelectedItem = "L";
-                    Ui.Get<ComboBox>(form, "cbHotkeyMain").SelectedItem = "";
+                    Ui.Get<ComboBox>(form, "cbHotkeyUnlock").SelectedItem = "";
                 });
                 Assert.Empty(messages);
                 for (int i = 0; i < Flags.Length; i++)
