@@ -13,8 +13,8 @@ namespace QuickFileLocker
 		public frmChangePassword(bool new_password)
 		{
 			InitializeComponent();
-			numbertosetPC1 = new_password;
-			if ((numbertosetPC1))
+			passwordNotSet = new_password;
+			if (passwordNotSet)
 			{
 				Label3.Visible = false;
 				txtOldPassword.Visible = false;
@@ -23,7 +23,7 @@ namespace QuickFileLocker
 			
 		}
 		
-		private bool numbertosetPC1;
+		private bool passwordNotSet;
 		private int numbertogetPC2;
 		
 		private IContainer components;
@@ -38,12 +38,12 @@ namespace QuickFileLocker
 		
 		private void cmdCancel_Click(object sender, EventArgs e)
 		{
-			DialogResult = System.Windows.Forms.DialogResult.@Cancel;
+			DialogResult = System.Windows.Forms.DialogResult.Cancel;
 		}
 		
 		private void cmdOK_Click(object sender, EventArgs e)
 		{
-			if (! numbertosetPC1)
+			if (!passwordNotSet)
 			{
 				if (!SecurityUtilities.VerifyPassword(txtOldPassword.Text, Settings.Default.Password))
 				{
@@ -57,7 +57,7 @@ namespace QuickFileLocker
 				return;
 			}
 			Settings.Default.Password = SecurityUtilities.HashPassword(txtNewPassword.Text);
-			if ((numbertosetPC1))
+			if (passwordNotSet)
 			{
 				Holder.ShowMessage("Password set successfully.");
 			}
