@@ -54,7 +54,7 @@ namespace QuickFileLocker
         /// <summary>
         /// Encrypts the listed files among those picked in a file dialog.
         /// </summary>
-        public static void FormsPart1()
+        public static void FormsEncryptFiles()
         {
             using (OpenFileDialog dialog = new OpenFileDialog())
             {

@@ -9,7 +9,7 @@ namespace QuickFileLocker
         private System.Windows.Forms.ToolStripMenuItem mnuChangePassword;
         private System.Windows.Forms.ToolStripMenuItem mnuColumns;
         private System.Windows.Forms.ToolStripMenuItem mnuEncryption;
-        private System.Windows.Forms.ToolStripMenuItem mnuFormsPart1;
+        private System.Windows.Forms.ToolStripMenuItem mnuFormsEncryptFiles;
         private System.Windows.Forms.ToolStripMenuItem mnuSelectEncrypt;
         private System.Windows.Forms.ToolStripMenuItem mnuSelectDecrypt;
         private System.Windows.Forms.ToolStripMenuItem mnuSelectProtected;
@@ -71,7 +71,7 @@ namespace QuickFileLocker
             this.mnuChangePassword = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuColumns = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuEncryption = new System.Windows.Forms.ToolStripMenuItem();
-            this.mnuFormsPart1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuFormsEncryptFiles = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSelectEncrypt = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSelectDecrypt = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSelectProtected = new System.Windows.Forms.ToolStripMenuItem();
@@ -161,16 +161,16 @@ namespace QuickFileLocker
             // mnuEncryption
             // 
             this.mnuEncryption.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.mnuFormsPart1,
+            this.mnuFormsEncryptFiles,
             this.mnuSelectEncrypt,
             this.mnuSelectDecrypt,
             this.mnuSelectProtected,
             this.mnuOpenLLK});
             this.mnuEncryption.Name = "mnuEncryption";
             this.mnuEncryption.Text = "&Encryption";
-            this.mnuFormsPart1.Name = "mnuFormsPart1";
-            this.mnuFormsPart1.Text = "Encrypt files...";
-            this.mnuFormsPart1.Click += new System.EventHandler(this.mnuFormsPart1_Click);
+            this.mnuFormsEncryptFiles.Name = "mnuFormsEncryptFiles";
+            this.mnuFormsEncryptFiles.Text = "Encrypt files...";
+            this.mnuFormsEncryptFiles.Click += new System.EventHandler(this.mnuFormsEncryptFiles_Click);
             this.mnuSelectEncrypt.Name = "mnuSelectEncrypt";
             this.mnuSelectEncrypt.Text = "Encrypt selected";
             this.mnuSelectEncrypt.Click += new System.EventHandler(this.mnuSelectEncrypt_Click);

@@ -211,10 +211,10 @@ namespace QuickFileLocker
             DialogResult dialogResult = frmUninstallQuestionnaire.ShowDialog();
         }
 
-        private void mnuFormsPart1_Click(object sender,
+        private void mnuFormsEncryptFiles_Click(object sender,
             EventArgs e)
         {
-            Encryption.FormsPart1();
+            Encryption.FormsEncryptFiles();
         }
 
         private void mnuSelectEncrypt_Click(object sender,

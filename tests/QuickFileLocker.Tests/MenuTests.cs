@@ -199,7 +199,7 @@ namespace QuickFileLocker.Tests
                     Controls(form).OfType<Button>().First(button => button.Text == "Open").PerformClick();
                 }))
                 {
-                    Ui.ClickItem(main, "mnuFormsPart1");
+                    Ui.ClickItem(main, "mnuFormsEncryptFiles");
                 }
                 Assert.NotEqual("content of a.txt", File.ReadAllText(rows[0]["ID"].ToString()));
                 Assert.Equal("content of b.txt", File.ReadAllText(rows[1]["ID"].ToString()));
