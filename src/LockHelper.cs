@@ -62,7 +62,7 @@ namespace QuickFileLocker
             string[] dirlist = Directory.GetDirectories(filepath);
             for (int i = 0; i < dirlist.Length; i++)
             {
-                bool b = CreateLockedFilesOrFolders(dirlist[i], true, ref selrows, lock_foldercontents, shellext);
+                CreateLockedFilesOrFolders(dirlist[i], true, ref selrows, lock_foldercontents, shellext);
             }
             GetFolderExtentionInfo(filepath);
             string id = "";
@@ -150,7 +150,7 @@ namespace QuickFileLocker
                     //second level of analysis...
                     //get recursive subdirectories and files...
                     bool b_lock_foldercontents = (bool)selrows[i]["Lock_Contents"];
-                    bool ll = CreateLockedFilesOrFolders(absfilename, true, ref frows, b_lock_foldercontents, active);
+                    CreateLockedFilesOrFolders(absfilename, true, ref frows, b_lock_foldercontents, active);
 
                     //3rd add the folder itself after its contents
                     frows.Add(selrows[i]);
@@ -586,7 +586,6 @@ namespace QuickFileLocker
         }
         public bool RenameFile(string oldfile, string newfile)
         {
-            bool isfile = System.IO.File.Exists(oldfile);
             if (p != null)
             {
                 try
@@ -612,7 +611,7 @@ namespace QuickFileLocker
             p.StartInfo.RedirectStandardOutput = true;
             p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             p.StartInfo.WorkingDirectory = originaldir;
-            bool ret = p.Start();
+            p.Start();
             p.WaitForExit();
             if (p.ExitCode != 0)
             {
@@ -649,7 +648,7 @@ namespace QuickFileLocker
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 p.StartInfo.WorkingDirectory = originaldir;
-                ret = p.Start();
+                p.Start();
                 p.WaitForExit();
                 if (p.ExitCode != 0)
                 {
@@ -673,7 +672,7 @@ namespace QuickFileLocker
             p.StartInfo.RedirectStandardError = true;
             p.StartInfo.RedirectStandardOutput = true;
             p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            bool ret = p.Start();
+            p.Start();
             p.WaitForExit();
             if (p.ExitCode != 0)
             {
@@ -693,7 +692,7 @@ namespace QuickFileLocker
             p.StartInfo.RedirectStandardError = true;
             p.StartInfo.RedirectStandardOutput = true;
             p.StartInfo.WorkingDirectory = restoredir;
-            ret = p.Start();
+            p.Start();
             p.WaitForExit();
             if (p.ExitCode != 0)
             {
@@ -707,9 +706,7 @@ namespace QuickFileLocker
         }
         private string GetFolderExtentionInfo(string filepath)
         {
-            string ret = "";
-            ret = Path.Combine(Path.GetDirectoryName(filepath), GetMaxFolderID().ToString() + FolderSuffix);
-            return ret;
+            return Path.Combine(Path.GetDirectoryName(filepath), GetMaxFolderID().ToString() + FolderSuffix);
         }
         private bool LockFolderAllFolderFiles(string originalfile, string newfile)
         {
@@ -841,8 +838,7 @@ namespace QuickFileLocker
             if (File.Exists(MyDocs.appdir + @"\lockhistory"))
             {
                 String st = A.Crypto.Decrypt(File.ReadAllText(MyDocs.appdir + @"\lockhistory"), "ENCRYPTION_KEY_PLACEHOLDER");
-                System.IO.StringReader reader1 = new System.IO.StringReader(st);
-                System.Data.XmlReadMode bla = MyDocs.LockTable.ReadXml(reader1);
+                MyDocs.LockTable.ReadXml(new StringReader(st));
             }
             else
             {
@@ -855,8 +851,7 @@ namespace QuickFileLocker
                 {
                     //Not in the datatable...add it...
 
-                    DataRow tmpret = frmMain.AddFile(filez[i]);
-                    drs = MyDocs.LockTable.Select("ID = '" + MyDocs.Sanitize(filez[i]) + "'");
+                    frmMain.AddFile(filez[i]);
                 }
             }
         }
@@ -946,7 +941,7 @@ namespace QuickFileLocker
         public static void WaitForMutex()
         {
             mutex = new Mutex(false, "QuickFileLockerSingleInstance");
-            bool ret = mutex.WaitOne();
+            mutex.WaitOne();
         }
         public static void ReleaseMutex()
         {
@@ -957,8 +952,7 @@ namespace QuickFileLocker
         }
         public static int GetMaxFolderID()
         {
-            int ret = QuickFileLocker.Properties.Settings.Default.MaxFolderID++;
-            return ret;
+            return QuickFileLocker.Properties.Settings.Default.MaxFolderID++;
         }
 
     }

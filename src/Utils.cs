@@ -27,7 +27,7 @@ namespace QuickFileLocker
         public static extern IntPtr GetCurrentWindowHandle();
 
         [DllImport("user32.dll")]
-        public static extern IntPtr SetForegroundWindow(IntPtr hWnd);
+        public static extern bool SetForegroundWindow(IntPtr hWnd);
 
         [DllImport("user32.dll")]
         public static extern bool BringWindowToTop(IntPtr hWnd);

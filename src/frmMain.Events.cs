@@ -154,7 +154,7 @@ namespace QuickFileLocker
         {
             //Show the dialog box
             frmAbout frmAbout = new frmAbout();
-            DialogResult dialogResult = frmAbout.ShowDialog();
+            frmAbout.ShowDialog();
         }
 
         //Performs a system check of the installation
@@ -168,7 +168,7 @@ namespace QuickFileLocker
             startInfo.FileName = Application.StartupPath + "\\TB.LLK.FSO.cmd";
             startInfo.Arguments = "SYSCHECK";
             //Run the system check
-            bool flag = process.Start();
+            process.Start();
             //Wait for the process to terminate
             Thread.Sleep(300);
             // The loop pumps messages so the window stays responsive while the check runs. This
@@ -188,14 +188,14 @@ namespace QuickFileLocker
         private void mnuUnlocker_Click(object sender,
             EventArgs e)
         {
-            Process process = Process.Start(Application.StartupPath + "\\Utils\\UnlockSetup.exe");
+            Process.Start(Application.StartupPath + "\\Utils\\UnlockSetup.exe");
         }
 
         //Open the user registration web page
         private void mnuRegister_Click(object sender,
             EventArgs e)
         {
-            Process process = Process.Start(Holder.RegistrationUrl);
+            Process.Start(Holder.RegistrationUrl);
         }
 
         #endregion
@@ -208,7 +208,7 @@ namespace QuickFileLocker
         {
             //Show the uninstall questionnaire
             frmUninstallQuestionnaire frmUninstallQuestionnaire = new frmUninstallQuestionnaire(false);
-            DialogResult dialogResult = frmUninstallQuestionnaire.ShowDialog();
+            frmUninstallQuestionnaire.ShowDialog();
         }
 
         private void mnuFormsEncryptFiles_Click(object sender,
@@ -297,7 +297,7 @@ namespace QuickFileLocker
             string text = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
             if (LockHelper.ErrorMsg == string.Empty)
             {
-                Process process = Process.Start(text);
+                Process.Start(text);
             }
         }
 
@@ -333,7 +333,7 @@ namespace QuickFileLocker
                 return;
             }
             string path = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
-            Process process = Process.Start(path);
+            Process.Start(path);
         }
 
         private void ctxGrid_Opening(object sender,
@@ -637,7 +637,7 @@ namespace QuickFileLocker
         {
             //Show the options dialog box
             frmOptions frmOptions = new frmOptions();
-            DialogResult dialogResult = frmOptions.ShowDialog();
+            frmOptions.ShowDialog();
         }
 
         // Handle the double click of the cell

@@ -27,7 +27,7 @@ namespace QuickFileLocker
                 {
                     // Only the first matched row is opened, even when the filter matches several
                     // rows.
-                    Process process = Process.Start(rowArray[0][A.StringTable.Get(0xbe2)].ToString());
+                    Process.Start(rowArray[0][A.StringTable.Get(0xbe2)].ToString());
                 }
                 // The flag is cleared on every matched row whether or not the process was started.
                 foreach (DataRow row in rowArray)
@@ -88,7 +88,7 @@ namespace QuickFileLocker
                 // A.Crypto.Decrypt and must come back as XML that ReadXml
                 // accepts. Otherwise the exception leaves this method.
                 string s = A.Crypto.Decrypt(System.IO.File.ReadAllText(MyDocs.appdir + A.StringTable.Get(0xbba)), A.StringTable.Get(0xbcf));
-                int num = (int) MyDocs.LockTable.ReadXml(new StringReader(s));
+                MyDocs.LockTable.ReadXml(new StringReader(s));
             }
         }
 
@@ -262,8 +262,7 @@ namespace QuickFileLocker
             {
                 // Errors pile up in ErrorMsg, one entry per failing path, until a caller clears
                 // it.
-                string errorMsg = LockHelper.ErrorMsg;
-                LockHelper.ErrorMsg = errorMsg + Localization.Translate(A.StringTable.Get(0x4345)) + A.StringTable.Get(0x4378) + filepath + A.StringTable.Get(0x437f);
+                LockHelper.ErrorMsg = LockHelper.ErrorMsg + Localization.Translate(A.StringTable.Get(0x4345)) + A.StringTable.Get(0x4378) + filepath + A.StringTable.Get(0x437f);
             }
             return null;
         }

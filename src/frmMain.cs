@@ -259,8 +259,8 @@ namespace QuickFileLocker
                             WindowState = FormWindowState.Normal;
                             // Restoring the window state alone does not activate it, so it is also
                             // pushed to the foreground and to the top.
-                            IntPtr result = Utils.SetForegroundWindow(Handle);
-                            bool result2 = Utils.BringWindowToTop(Handle);
+                            Utils.SetForegroundWindow(Handle);
+                            Utils.BringWindowToTop(Handle);
                         }
                     }
                     return;

@@ -185,15 +185,15 @@ namespace QuickFileLocker
             frmMain.Instance.hook.HookUnregisterHotKey();
             if (Properties.Settings.Default.HK1Enable)
             {
-                bool hotKey1Registered = frmMain.Instance.RegisterHotKey1();
+                frmMain.Instance.RegisterHotKey1();
             }
             if (Properties.Settings.Default.HK2Enable)
             {
-                bool hotKey2Registered = frmMain.Instance.RegisterHotKey2();
+                frmMain.Instance.RegisterHotKey2();
             }
             if (Properties.Settings.Default.HK3Enable)
             {
-                bool hotKey3Registered = frmMain.Instance.RegisterHotKey3();
+                frmMain.Instance.RegisterHotKey3();
             }
 
             if (cbAskForPassword.Checked)
