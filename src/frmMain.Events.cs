@@ -33,17 +33,17 @@ namespace QuickFileLocker
             {
                 menuItem.CheckState = CheckState.Unchecked;
             }
-            string text = menuItem.Tag.ToString();
+            string propertyName = menuItem.Tag.ToString();
             // Every column with that DataPropertyName is changed, not just the first.
             for (int i = 0; i < dgFiles.Columns.Count; i++)
             {
-                if (dgFiles.Columns[i].DataPropertyName == text)
+                if (dgFiles.Columns[i].DataPropertyName == propertyName)
                 {
                     dgFiles.Columns[i].Visible = menuItem.CheckState == CheckState.Checked;
                 }
             }
             //Save the currently visible columns
-            string text2 = string.Empty;
+            string visibleColumns = string.Empty;
             // Visible columns are stored in grid order, joined by "|". For example, with Name and
             // Path visible the setting becomes "Name|Path". If no column is visible it becomes an
             // empty string.
@@ -51,14 +51,14 @@ namespace QuickFileLocker
             {
                 if (dgFiles.Columns[j].Visible)
                 {
-                    if (text2 != string.Empty)
+                    if (visibleColumns != string.Empty)
                     {
-                        text2 += "|";
+                        visibleColumns += "|";
                     }
-                    text2 += dgFiles.Columns[j].DataPropertyName;
+                    visibleColumns += dgFiles.Columns[j].DataPropertyName;
                 }
             }
-            Properties.Settings.Default.GridColumns = text2;
+            Properties.Settings.Default.GridColumns = visibleColumns;
             ctxColumns.Visible = false;
         }
 
@@ -294,10 +294,10 @@ namespace QuickFileLocker
             // The file is opened only if the unlock left LockHelper.ErrorMsg empty. Only the first
             // selected row is opened.
             btnUnlockFile_Click(null, null);
-            string text = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
+            string path = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
             if (LockHelper.ErrorMsg == string.Empty)
             {
-                Process.Start(text);
+                Process.Start(path);
             }
         }
 
@@ -389,19 +389,19 @@ namespace QuickFileLocker
             // The rows are copied first because removing data rows changes SelectedRows while it
             // is being read.
             List<DataGridViewRow> list = new List<DataGridViewRow>();
-            bool flag = false;
+            bool anyDirectory = false;
             for (int i = 0; i < dgFiles.SelectedRows.Count; i++)
             {
                 list.Add(dgFiles.SelectedRows[i]);
-                bool flag2 = (bool) dgFiles.SelectedRows[i].Cells["IsDir"].Value;
-                if (flag2)
+                bool isDirectory = (bool) dgFiles.SelectedRows[i].Cells["IsDir"].Value;
+                if (isDirectory)
                 {
-                    flag = true;
+                    anyDirectory = true;
                 }
             }
             // A prompt appears only when at least one selected row is a directory. Cancel changes
             // nothing. Yes removes only the directory rows. No removes every selected row.
-            if (flag)
+            if (anyDirectory)
             {
                 DialogResult dialogResult =
                     Holder.QuestionYesNoCancel(
@@ -416,16 +416,16 @@ namespace QuickFileLocker
                 {
                     for (int j = 0; j < list.Count; j++)
                     {
-                        bool flag3 = (bool) list[j].Cells["IsDir"].Value;
-                        if (flag3)
+                        bool isDirectory = (bool) list[j].Cells["IsDir"].Value;
+                        if (isDirectory)
                         {
                             DataRowView dataRowView = (DataRowView) list[j].DataBoundItem;
                             DataRow row = dataRowView.Row;
-                            bool flag4 = (bool) row["Include"];
+                            bool include = (bool) row["Include"];
                             string path = row["Path"].ToString();
                             // When Include is set, the rows whose ParentDir is this path are
                             // removed too, except the row whose Path equals it.
-                            if (flag4)
+                            if (include)
                             {
                                 DataRow[] array =
                                     MyDocs.LockTable.Select(
@@ -456,9 +456,9 @@ namespace QuickFileLocker
                     {
                         DataRowView dataRowView2 = (DataRowView) list[l].DataBoundItem;
                         DataRow row2 = dataRowView2.Row;
-                        bool flag5 = (bool) row2["Include"];
+                        bool include = (bool) row2["Include"];
                         string path2 = row2["Path"].ToString();
-                        if (flag5)
+                        if (include)
                         {
                             DataRow[] array2 =
                                 MyDocs.LockTable.Select(
@@ -486,9 +486,9 @@ namespace QuickFileLocker
                 {
                     DataRowView dataRowView3 = (DataRowView) list[n].DataBoundItem;
                     DataRow row3 = dataRowView3.Row;
-                    bool flag6 = (bool) row3["Include"];
+                    bool include = (bool) row3["Include"];
                     string path3 = row3["Path"].ToString();
-                    if (flag6)
+                    if (include)
                     {
                         DataRow[] array3 =
                             MyDocs.LockTable.Select("[Path] <> '" + MyDocs.Sanitize(path3) + "' AND [ParentDir] = '" +
@@ -650,17 +650,17 @@ namespace QuickFileLocker
             {
                 // Under Mono this also runs while a selected row is being removed, when its cell
                 // has no value left; such a row counts as not encrypted.
-                bool flag = true.Equals(dgFiles.SelectedRows[0].Cells["Encrypted"].Value);
-                if (flag)
+                bool encrypted = true.Equals(dgFiles.SelectedRows[0].Cells["Encrypted"].Value);
+                if (encrypted)
                 {
-                    string text = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
+                    string path = dgFiles.SelectedRows[0].Cells["Path"].Value.ToString();
                     // Setting the text first triggers the name filter. The ParentDir view assigned
                     // below then replaces it, so this order decides which view stays.
-                    txtSearch.Text = text;
+                    txtSearch.Text = path;
                     DataView dataView = new DataView();
                     dataView.Table = MyDocs.LockTable;
                     // Shows the rows whose ParentDir is the encrypted item's path.
-                    dataView.RowFilter = "[ParentDir] = '" + MyDocs.Sanitize(text) + "'";
+                    dataView.RowFilter = "[ParentDir] = '" + MyDocs.Sanitize(path) + "'";
                     dgFiles.DataSource = dataView;
                     UpdateFileCount();
                 }

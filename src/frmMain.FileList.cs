@@ -408,11 +408,11 @@ namespace QuickFileLocker
             // RemoveEmptyEntries drops the gaps left by doubled or trailing separators. Entries
             // are not trimmed and are compared case-sensitively, so a stray space stops a name
             // from matching.
-            string[] strArray = gridColumns.Split(new string[] { A.StringTable.Get(0x4408) }, StringSplitOptions.RemoveEmptyEntries);
-            bool flag = false;
+            string[] visibleColumns = gridColumns.Split(new string[] { A.StringTable.Get(0x4408) }, StringSplitOptions.RemoveEmptyEntries);
+            bool showAll = false;
             if (Settings.Default.GridColumns.Trim() == string.Empty)
             {
-                flag = true;
+                showAll = true;
             }
             // Widths and minimum widths are captured only on the first call, before any column is
             // hidden. Later calls keep that first snapshot.
@@ -429,11 +429,11 @@ namespace QuickFileLocker
             for (int j = 0; j < this.dgFiles.Columns.Count; j++)
             {
                 bool visible = false;
-                if (!flag)
+                if (!showAll)
                 {
-                    for (int k = 0; k < strArray.Length; k++)
+                    for (int k = 0; k < visibleColumns.Length; k++)
                     {
-                        if (strArray[k] == this.dgFiles.Columns[j].DataPropertyName)
+                        if (visibleColumns[k] == this.dgFiles.Columns[j].DataPropertyName)
                         {
                             visible = true;
                             break;

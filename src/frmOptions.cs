@@ -259,12 +259,12 @@ namespace QuickFileLocker
             }
 
             // The path is kept because the retry after installing the other variant reuses it.
-            string p2 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), body.RegisterToolFileName);
+            string registerTool = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), body.RegisterToolFileName);
 
             // Register it
             Process p3 = new Process();
             p3.StartInfo.Verb = body.ElevatedVerb;
-            p3.StartInfo.FileName = p2;
+            p3.StartInfo.FileName = registerTool;
             p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
             if (!TryStart(p3))
             {
@@ -320,7 +320,7 @@ namespace QuickFileLocker
 
                 p3 = new Process();
                 p3.StartInfo.Verb = body.ElevatedVerb;
-                p3.StartInfo.FileName = p2;
+                p3.StartInfo.FileName = registerTool;
                 p3.StartInfo.Arguments = body.RegisterArgsPrefix + Functions.SysExtPath + body.PathQuote;
                 if (!TryStart(p3))
                 {
@@ -368,12 +368,12 @@ namespace QuickFileLocker
         /// </summary>
         private void btnCheckShellExt_Click(object sender, EventArgs e)
         {
-            string p1 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), body.RegisterToolFileName);
+            string registerTool = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), body.RegisterToolFileName);
 
             // Check if exists
             Process p2 = new Process();
             p2.StartInfo.Verb = body.ElevatedVerb;
-            p2.StartInfo.FileName = p1;
+            p2.StartInfo.FileName = registerTool;
             p2.StartInfo.Arguments = body.CheckArgsPrefix + Functions.SysExtPath + body.PathQuote;
             if (!TryStart(p2))
             {
