@@ -62,9 +62,9 @@ namespace QuickFileLocker
             if (!LockHelper.IsSingleInstance())
             {
                 this.bwProgress.RunWorkerAsync();
-                frmProgress o = new frmProgress(this);
-                o.SetMarquee();
-                o.Show(this);
+                frmProgress progress = new frmProgress(this);
+                progress.SetMarquee();
+                progress.Show(this);
                 // Pumping messages keeps the form responsive while the worker runs. It also lets
                 // user input and posted calls run inside this loop.
                 while (this.bwProgress.IsBusy)
