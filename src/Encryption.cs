@@ -13,8 +13,6 @@ namespace QuickFileLocker
     /// </summary>
     public static class Encryption
     {
-        private const string Key = "ENCRYPTION_KEY_PLACEHOLDER";
-
         public static void FormsSelectEncrypt()
         {
             foreach (DataRow row in SelectedRows())
@@ -33,7 +31,7 @@ namespace QuickFileLocker
                 if (IsUnlockedFile(row) && (bool)row["ContentEncrypted"])
                 {
                     string path = row["ID"].ToString();
-                    string content = A.Crypto.Decrypt(File.ReadAllText(path), Key);
+                    string content = A.Crypto.Decrypt(File.ReadAllText(path), MyDocs.ListKey);
                     File.WriteAllBytes(path, Convert.FromBase64String(content));
                     row["ContentEncrypted"] = false;
                 }
@@ -93,7 +91,7 @@ namespace QuickFileLocker
         {
             string path = row["ID"].ToString();
             string content = Convert.ToBase64String(File.ReadAllBytes(path));
-            File.WriteAllText(path, A.Crypto.Encrypt(content, Key));
+            File.WriteAllText(path, A.Crypto.Encrypt(content, MyDocs.ListKey));
             row["ContentEncrypted"] = true;
         }
 

@@ -837,7 +837,7 @@ namespace QuickFileLocker
             MyDocs.LockTable = new DataTable("Mytable");
             if (File.Exists(MyDocs.appdir + @"\lockhistory"))
             {
-                String st = A.Crypto.Decrypt(File.ReadAllText(MyDocs.appdir + @"\lockhistory"), "ENCRYPTION_KEY_PLACEHOLDER");
+                String st = A.Crypto.Decrypt(File.ReadAllText(MyDocs.appdir + @"\lockhistory"), MyDocs.ListKey);
                 MyDocs.LockTable.ReadXml(new StringReader(st));
             }
             else

@@ -13,6 +13,8 @@ namespace QuickFileLocker
     {
         public static DataTable LockTable = new DataTable("Mytable");
         public static bool lock_isnewfile = false;
+        // The key the stored list is encrypted with.
+        public const string ListKey = "ENCRYPTION_KEY_PLACEHOLDER";
 
         static MyDocs()
         {

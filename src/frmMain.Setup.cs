@@ -257,7 +257,7 @@ namespace QuickFileLocker
                 }
                 StringWriter writer = new StringWriter();
                 MyDocs.LockTable.WriteXml(writer, XmlWriteMode.WriteSchema);
-                File.WriteAllText(MyDocs.appdir + @"\lockhistory", A.Crypto.Encrypt(writer.ToString(), "ENCRYPTION_KEY_PLACEHOLDER"));
+                File.WriteAllText(MyDocs.appdir + @"\lockhistory", A.Crypto.Encrypt(writer.ToString(), MyDocs.ListKey));
             }
             Settings.Default.Maximized = WindowState == FormWindowState.Maximized;
             if (WindowState == FormWindowState.Normal)
